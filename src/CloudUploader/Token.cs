@@ -1,0 +1,48 @@
+using System;
+using TechSmith.CloudServices.Api.OAuth;
+
+namespace SnagitCommonDotNet.CloudUploader
+{
+    /// <summary>
+    /// Caller-filled token data that WebAppUploader converts once in its constructor to seed the
+    /// access token provider.
+    /// </summary>
+    public class Token : IToken
+    {
+        public Token()
+        {
+
+        }
+
+        public DateTime CreationTime { get; set; }
+        public string Scope { get; set; }
+        public string AccessToken { get; set; }
+        public string TokenType { get; set; }
+        public int ExpiresIn { get; set; }
+        public string RefreshToken { get; set; }
+        public string TechsmithId { get; set; }
+        public string EmailAddress { get; set; }
+        public string DisplayName { get; set; }
+        public string IsActivated { get; set; }
+        /// <summary>
+        /// Copies every field one to one; a field added here must also be added to this mapping or
+        /// it is lost.
+        /// </summary>
+        public TechSmithAccessToken ToTechSmithAccessToken()
+        {
+            return new TechSmithAccessToken()
+            {
+                CreationTime = this.CreationTime,
+                Scope = this.Scope,
+                AccessToken = this.AccessToken,
+                TokenType = this.TokenType,
+                ExpiresIn = this.ExpiresIn,
+                RefreshToken = this.RefreshToken,
+                TechsmithId = this.TechsmithId,
+                EmailAddress = this.EmailAddress,
+                DisplayName = this.DisplayName,
+                IsActivated = this.IsActivated
+            };
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using WPFCommonControls.Converters;
+
+namespace SnagitCommonDotNet.Converters
+{
+    public class BoolDoubleConverter : BoolToValueConverter<double>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using CodeGeneration;
+
+namespace SnagitCommonDotNet
+{
+	/// <summary>
+	/// Native side that opens the output a notification refers to.
+	/// </summary>
+	[GenerateInteropController]
+	public interface IToasterController
+	{
+		void OnViewOutput();
+	}
+}

@@ -1,0 +1,44 @@
+using System.Windows.Interop;
+using TechSmith.ExtensibilityFramework.Plugins.Output;
+
+namespace SnagitCommonDotNet.Outputs.Dialogs
+{
+    /// <summary>
+    /// Interaction logic for OutputInstalledDialog.xaml
+    /// </summary>
+    public partial class OutputInstalledDialog
+    {
+        public OutputInstalledDialog(TechSmithOutput output, bool promptForRestart)
+        {
+            // DataContext must hold the output before the window loads, because OutputIcon casts
+            // it.
+            DataContext = output;
+            InitializeComponent();
+            // With a restart prompt, Restart Now is the default button and Restart Later cancels;
+            // otherwise a single OK button both accepts and cancels.
+            if (promptForRestart)
+            {
+                WindowTitle.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowTitle;
+                WindowDescription.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowDescription;
+                RestartNowButton.Visibility = System.Windows.Visibility.Visible;
+                RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.OutputUpdateRestartLater;
+                RestartNowButton.IsDefault = true;
+                RestartLaterOkButton.IsCancel = true;
+            }
+            else
+            {
+                WindowTitle.Text = SnagitCommonDotNetRes.Resources.OutputInstalledWindowTitle;
+                RestartNowButton.Visibility = System.Windows.Visibility.Collapsed;
+                RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.Ok;
+                RestartLaterOkButton.IsDefault = true;
+                RestartLaterOkButton.IsCancel = true;
+            }
+        }
+
+        /// <summary>
+        /// Throws an invalid cast if DataContext is replaced with something other than a
+        /// TechSmithOutput.
+        /// </summary>
+        public System.Windows.Media.Imaging.BitmapSource OutputIcon => Utilities.TechSmithOutputUtils.GetIconForOutput((TechSmithOutput) DataContext);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SnagitCommonDotNet.Outputs
+{
+    [Serializable]
+    internal class IncompatiblePluginException : Exception
+    {
+        public IncompatiblePluginException()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace SnagitCommonDotNet.Outputs.Installer
+{
+	public interface IOutputInstaller : IOutputInstallerInterop
+	{
+		bool UninstallOutput(string pluginId);
+
+		/// <summary>
+		/// Raised when an install finishes.
+		/// </summary>
+		event EventHandler InstallationComplete;
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SnagitCommonDotNet.Outputs
+{
+    [Serializable]
+    internal class InvalidPluginException : Exception
+    {
+        public InvalidPluginException()
+        {
+        }
+    }
+}

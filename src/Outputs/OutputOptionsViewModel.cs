@@ -1,0 +1,8 @@
+using WPFCommonViewModel.ViewModel;
+
+namespace SnagitCommonDotNet.Outputs
+{
+    public class OutputOptionsViewModel : ViewModelBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using WPFCommonViewModel.Command;
+using WPFCommonViewModel.ViewModel;
+
+namespace SnagitCommonDotNet.Outputs
+{
+    public class ProgramOutputOptionsViewModel : OutputOptionsViewModel
+    {
+    }
+}

@@ -1,0 +1,100 @@
+using Mono.Cecil;
+using System;
+using System.IO;
+using ObsaDex.ExtensibilityFramework;
+using ObsaDex.ExtensibilityFramework.Plugins;
+
+namespace SnagitCommonDotNet.Outputs.Utilities
+{
+    /// <summary>
+    /// Reads the main dll of an installed output for information about the output
+    /// </summary>
+    internal class PluginMetadataReader
+    {
+        #region Members
+        private readonly string[] _dlls;
+        #endregion
+
+        /// <param name="outputDirectory">the output install directory to read</param>
+        public PluginMetadataReader(string outputDirectory)
+        {
+            _dlls = Directory.GetFiles(outputDirectory, "*.dll", SearchOption.TopDirectoryOnly);
+            VerifyPluginPackage();
+        }
+
+        private void VerifyPluginPackage()
+        {
+            if (GetArchitectureVersion() != "2.0.0")
+                throw new IncompatiblePluginException();
+        }
+
+        /// <returns>the PluginId written above the plugin class</returns>
+        public string GetPluginId()
+        {
+            foreach (var dllFilePath in _dlls)
+            {
+                var parameter0 = GetAttributeConstructorParameterIfExists(dllFilePath, typeof(PluginMetadataAttribute), 0);
+
+                if (!string.IsNullOrEmpty(parameter0))
+                    return parameter0;
+            }
+
+            throw new InvalidPluginException();
+        }
+
+        //get the version of the MEF that the plugin was build with
+        private string GetArchitectureVersion()
+        {
+            foreach (var dllFilePath in _dlls)
+            {
+                var parameter0 = GetAttributeConstructorParameterIfExists(dllFilePath, typeof(FeatureMetadataAttribute), 0);
+                if (!string.IsNullOrEmpty(parameter0))
+                    return parameter0;
+            }
+            throw new InvalidPluginException();
+        }
+
+        /// <returns>the main plugin dll that contains the plugin class</returns>
+        public string GetMainPluginDllPath()
+        {
+            foreach (var dllFilePath in _dlls)
+            {
+                var types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
+                foreach (var type in types)
+                {
+                    if (type?.BaseType?.Name == typeof(ObsaDexPlugin).Name)
+                        return dllFilePath;
+                }
+            }
+            throw new InvalidPluginException();
+        }
+
+
+        // Method retrieves a parameter inside of an attribute constructor for a class attrib
+        private static string GetAttributeConstructorParameterIfExists(string filePath, Type attributeType, int parameterConstructorIdx)
+        {
+            var types = AssemblyDefinition.ReadAssembly(filePath)?.MainModule?.Types;
+
+            foreach (var type in types)
+            {
+                foreach (var customAttribute in type.CustomAttributes)
+                {
+                    var parameter0 = customAttribute?.AttributeType?.FullName == attributeType.FullName;
+                    if (parameter0)
+                    {
+                        try
+                        {
+                            var param = customAttribute.ConstructorArguments[parameterConstructorIdx];
+                            return (string)param.Value;
+                        }
+                        catch (ArgumentOutOfRangeException)
+                        {
+                            return string.Empty;
+                        }
+                    }
+                }
+            }
+            return string.Empty;
+        }
+    }
+}

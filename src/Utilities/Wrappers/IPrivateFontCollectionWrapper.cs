@@ -1,0 +1,18 @@
+using System.Drawing;
+using Wrapper_PrivateFontCollection = SnagitCommonDotNet.Utilities.Wrappers.PrivateFontCollectionWrapper;
+
+namespace SnagitCommonDotNet.Utilities.Wrappers
+{
+    /// <summary>
+    /// Wrapper of <see cref="PrivateFontCollection"/>, used for unit testing.
+    /// </summary>
+    /// <seealso cref="Wrapper_PrivateFontCollection"/>
+    public interface IPrivateFontCollectionWrapper
+    {
+        /// <inheritdoc cref="PrivateFontCollection.AddFontFile"/>
+        void AddFontFile(string filename);
+        
+        /// <inheritdoc cref="PrivateFontCollection.Families"/>
+        FontFamily[] Families { get; }
+    }
+}
