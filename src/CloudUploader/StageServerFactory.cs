@@ -1,4 +1,4 @@
-using TechSmith.CloudServices.Api;
+using ObsaDex.CloudServices.Api;
 
 namespace SnagitCommonDotNet.CloudUploader
 {

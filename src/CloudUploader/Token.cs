@@ -1,5 +1,5 @@
 using System;
-using TechSmith.CloudServices.Api.OAuth;
+using ObsaDex.CloudServices.Api.OAuth;
 
 namespace SnagitCommonDotNet.CloudUploader
 {
@@ -28,9 +28,9 @@ namespace SnagitCommonDotNet.CloudUploader
         /// Copies every field one to one; a field added here must also be added to this mapping or
         /// it is lost.
         /// </summary>
-        public TechSmithAccessToken ToTechSmithAccessToken()
+        public ObsaDexAccessToken ToTechSmithAccessToken()
         {
-            return new TechSmithAccessToken()
+            return new ObsaDexAccessToken()
             {
                 CreationTime = this.CreationTime,
                 Scope = this.Scope,

@@ -3,23 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Threading;
-using TechSmith.CloudServices.Api;
-using TechSmith.CloudServices.Api.Apis;
-using TechSmith.CloudServices.Api.Apis.Upload;
+using ObsaDex.CloudServices.Api;
+using ObsaDex.CloudServices.Api.Apis;
+using ObsaDex.CloudServices.Api.Apis.Upload;
 using System.Windows;
 using System.Threading.Tasks;
 using System.Threading;
 using System.IO;
 using System.Diagnostics;
 using RestSharp;
-using TechSmith.CloudServices.Api.OAuth;
-using TechSmith.CloudServices.Api.Apis.Library;
-using TechSmith.CloudServices.Api.Apis.Library.Model;
+using ObsaDex.CloudServices.Api.OAuth;
+using ObsaDex.CloudServices.Api.Apis.Library;
+using ObsaDex.CloudServices.Api.Apis.Library.Model;
 using Newtonsoft.Json;
 using System.Net;
 using Newtonsoft.Json.Serialization;
 using System.Globalization;
-using TechSmith.CloudServices.Api.Clients.Upload;
+using ObsaDex.CloudServices.Api.Clients.Upload;
 
 namespace SnagitCommonDotNet.CloudUploader
 {
@@ -43,8 +43,8 @@ namespace SnagitCommonDotNet.CloudUploader
         private readonly Dispatcher _uiDispatcher;
         private CancellationTokenSource _cancellationTokenSource;
         private ProgressBar.ProgressWindow _progressWindow;
-        private TechSmithFile _uploadedFileInfo;
-        private Task<TechSmithFile> _tscFileTask;
+        private ObsaDexFile _uploadedFileInfo;
+        private Task<ObsaDexFile> _tscFileTask;
         private FileStream _fileStream;
         private bool _initiatedUploadForWebApp;
         private bool _isUploading;

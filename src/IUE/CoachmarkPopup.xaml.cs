@@ -6,7 +6,7 @@ using System.Windows.Controls.Primitives;
 using SnagitCommonDotNet.IUE.Coachmarks;
 using SnagitCommonDotNet.IUE.Interfaces;
 using SnagitCommonDotNet.Utilities;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.IUE
 {

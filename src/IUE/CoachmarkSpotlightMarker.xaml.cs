@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using SnagitCommonDotNet.IUE.Interfaces;
 using SnagitCommonDotNet.Utilities;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.IUE
 {

@@ -2,7 +2,7 @@ using System;
 using Identity.Product.UI.Interfaces;
 using SnagitCommonDotNet.Licensing;
 using SnagitCommonDotNet.Redirect;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.IdentityIntegration
 {

@@ -1,7 +1,7 @@
 using Identity.Product.Services.Model;
 using Identity.Product.UI.Interfaces;
 using SnagitCommonDotNet.Redirect;
-using SnagitCommonDotNet.TechSmithServerEnvironment;
+using SnagitCommonDotNet.ObsaDexServerEnvironment;
 using SnagitCommonDotNet.Utilities;
 using static SnagitCommonDotNetRes.Resources;
 using System;

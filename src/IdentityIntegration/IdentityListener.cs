@@ -1,7 +1,7 @@
 using Identity.Product.Services.Model;
 using Identity.Product.UI.Interfaces;
 using System;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using SnagitCommonDotNet.Licensing;
 using SnagitCommonDotNet.Outputs.Contexts;
 using SnagitCommonDotNet.Utilities;

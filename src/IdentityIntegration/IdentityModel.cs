@@ -2,14 +2,14 @@ using Identity.Product.Services;
 using Identity.Product.Services.Extensions;
 using Identity.Product.Services.Model;
 using SnagitCommonDotNet.Licensing;
-using SnagitCommonDotNet.TechSmithServerEnvironment;
+using SnagitCommonDotNet.ObsaDexServerEnvironment;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.IdentityIntegration
 {

@@ -4,9 +4,9 @@ using Identity.Product.Services;
 using Identity.Product.Services.Interfaces;
 using Identity.Product.UI.Controls;
 using Identity.Product.UI.Interfaces;
-using SnagitCommonDotNet.TechSmithServerEnvironment;
+using SnagitCommonDotNet.ObsaDexServerEnvironment;
 using SnagitCommonDotNet.Utilities;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using static Identity.Product.Services.AccountController;
 
 namespace SnagitCommonDotNet.IdentityIntegration

@@ -4,7 +4,7 @@ using System.Windows.Threading;
 using SnagitCommonDotNet.Logging;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
-using TechSmith.DependencyInjection.Dependency;
+using ObsaDex.DependencyInjection;
 
 namespace SnagitCommonDotNet.Licensing
 {

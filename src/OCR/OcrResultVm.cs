@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
-using TechSmith.DependencyInjection.Dependency;
-using TechSmith.Win32;
+using static ObsaDex.DependencyInjection.Dependency;
+using ObsaDex.Win32;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;
 

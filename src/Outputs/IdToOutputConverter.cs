@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Outputs
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
 using WPFCommonViewModel.Command;
 

@@ -3,7 +3,7 @@ using SnagitCommonDotNet.Logging;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
-using SnagitCommonDotNet.TechSmithServerEnvironment;
+using SnagitCommonDotNet.ObsaDexServerEnvironment;
 using SnagitCommonDotNet.Trackerbird;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.MessageBoxes;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
-using TechSmith.ExtensibilityFramework.Plugins.Output;
-using TechSmith.ExtensibilityFramework.Plugins.UI;
+using ObsaDex.ExtensibilityFramework.Plugins.Output;
+using ObsaDex.ExtensibilityFramework.Plugins.UI;
 using ExtensionMethods = TechSmith.DependencyInjection.Utility.ExtensionMethods;
 
 namespace SnagitCommonDotNet.Utilities

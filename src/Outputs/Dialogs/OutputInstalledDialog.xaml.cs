@@ -1,5 +1,5 @@
 using System.Windows.Interop;
-using TechSmith.ExtensibilityFramework.Plugins.Output;
+using ObsaDex.ExtensibilityFramework.Plugins.Output;
 
 namespace SnagitCommonDotNet.Outputs.Dialogs
 {
@@ -8,7 +8,7 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
     /// </summary>
     public partial class OutputInstalledDialog
     {
-        public OutputInstalledDialog(TechSmithOutput output, bool promptForRestart)
+        public OutputInstalledDialog(ObsaDexOutput output, bool promptForRestart)
         {
             // DataContext must hold the output before the window loads, because OutputIcon casts
             // it.
@@ -37,8 +37,8 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 
         /// <summary>
         /// Throws an invalid cast if DataContext is replaced with something other than a
-        /// TechSmithOutput.
+        /// ObsaDexOutput.
         /// </summary>
-        public System.Windows.Media.Imaging.BitmapSource OutputIcon => Utilities.TechSmithOutputUtils.GetIconForOutput((TechSmithOutput) DataContext);
+        public System.Windows.Media.Imaging.BitmapSource OutputIcon => Utilities.ObsaDexOutputUtils.GetIconForOutput((ObsaDexOutput) DataContext);
     }
 }

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using TechSmith.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Outputs.Options
 {

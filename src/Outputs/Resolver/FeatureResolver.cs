@@ -1,28 +1,28 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using TechSmith.ExtensibilityFramework;
-using TechSmith.ExtensibilityFramework.Composition;
-using TechSmith.ExtensibilityFramework.Plugins;
-using TechSmith.ExtensibilityFramework.Plugins.Import;
-using TechSmith.ExtensibilityFramework.Plugins.Output;
+using ObsaDex.ExtensibilityFramework;
+using ObsaDex.ExtensibilityFramework.Composition;
+using ObsaDex.ExtensibilityFramework.Plugins;
+using ObsaDex.ExtensibilityFramework.Plugins.Import;
+using ObsaDex.ExtensibilityFramework.Plugins.Output;
 
 namespace SnagitCommonDotNet.Outputs.Resolver
 {
 	public class OutputsResolvedEventArgs : System.EventArgs
 	{
-		public OutputsResolvedEventArgs(IEnumerable<TechSmithOutput> outputs) 
+		public OutputsResolvedEventArgs(IEnumerable<ObsaDexOutput> outputs) 
 			=> Outputs = outputs;
 
-		public IEnumerable<TechSmithOutput> Outputs { get; }
+		public IEnumerable<ObsaDexOutput> Outputs { get; }
 	}
 
 	public class ImportsResolvedEventArgs : System.EventArgs
 	{
-		public ImportsResolvedEventArgs(IEnumerable<TechSmithImport> imports)
+		public ImportsResolvedEventArgs(IEnumerable<ObsaDexImport> imports)
 			=> Imports = imports;
 
-		public IEnumerable<TechSmithImport> Imports { get; }
+		public IEnumerable<ObsaDexImport> Imports { get; }
 	}
 
 	internal class FeatureResolver : IFeatureResolver
@@ -93,14 +93,14 @@ namespace SnagitCommonDotNet.Outputs.Resolver
 
 		private void NotifyFeaturesResolved(IEnumerable<IFeature> features)
 		{
-			var outputs = new List<TechSmithOutput>();
-			var imports = new List<TechSmithImport>();
+			var outputs = new List<ObsaDexOutput>();
+			var imports = new List<ObsaDexImport>();
 
-			foreach(var plugin in features.OfType<TechSmithPlugin>())
+			foreach(var plugin in features.OfType<ObsaDexPlugin>())
 			{
 				var modules = plugin.GetModules();
-				outputs.AddRange(modules.OfType<TechSmithOutput>());
-				imports.AddRange(modules.OfType<TechSmithImport>());
+				outputs.AddRange(modules.OfType<ObsaDexOutput>());
+				imports.AddRange(modules.OfType<ObsaDexImport>());
 			}
 
 			// An event is raised only when at least one module of its kind was found; a folder

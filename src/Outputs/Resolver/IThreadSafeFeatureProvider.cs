@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using TechSmith.ExtensibilityFramework;
+using ObsaDex.ExtensibilityFramework;
 
 namespace SnagitCommonDotNet.Outputs.Resolver
 {

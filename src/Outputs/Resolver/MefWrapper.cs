@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using TechSmith.ExtensibilityFramework;
-using TechSmith.ExtensibilityFramework.Composition.Catalogs;
+using ObsaDex.ExtensibilityFramework;
+using ObsaDex.ExtensibilityFramework.Composition.Catalogs;
 
 namespace SnagitCommonDotNet.Outputs.Resolver
 {

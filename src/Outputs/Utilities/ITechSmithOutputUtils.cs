@@ -1,12 +1,12 @@
 using System.Windows.Media.Imaging;
-using TechSmith.ExtensibilityFramework.Plugins.Output;
+using ObsaDex.ExtensibilityFramework.Plugins.Output;
 
 namespace SnagitCommonDotNet.Outputs.Utilities
 {
 	public interface ITechSmithOutputUtils
 	{
-		bool IsOutputAvailable(TechSmithOutput output);
-		BitmapSource GetIconForOutput(TechSmithOutput output);
+		bool IsOutputAvailable(ObsaDexOutput output);
+		BitmapSource GetIconForOutput(ObsaDexOutput output);
 		string GetIconLocationForOutput(string outputId);
 
 		/// <summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
 using SnagitCommonDotNet.Utilities;
 using ObsaDex.ExtensibilityFramework.Composition;

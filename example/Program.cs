@@ -1,0 +1,42 @@
+// Stands in for the native host program: it creates the container, calls the library's
+// composition root, registers stand-ins for the controllers the host hands in, then runs the job
+// named on the command line and prints what came back.
+using System;
+using System.Collections.Generic;
+using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet;
+
+namespace Example
+{
+    public static partial class Program
+    {
+        static readonly Dictionary<string, Action<string[]>> Jobs = new Dictionary<string, Action<string[]>>
+        {
+        };
+
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0 || !Jobs.ContainsKey(args[0]))
+            {
+                Console.WriteLine("usage: Example.exe JOB [ARGS...]; jobs: " + string.Join(", ", Jobs.Keys));
+                return 1;
+            }
+            Start();
+            Jobs[args[0]](args);
+            return 0;
+        }
+
+        /// <summary>What the host does at start: container, composition root, its own controllers.</summary>
+        public static void Start()
+        {
+            var container = new DependencyContainer();
+            Dependency.DependencyContainer = container;
+            CompositionRoot.Register(container);
+            RegisterHostControllers(container);
+        }
+
+        static void RegisterHostControllers(DependencyContainer container)
+        {
+        }
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in for the maker's ObsaDex.DependencyInjection library (not served by any registry):
+// the static container the code resolves from, handed on to a real Unity container.
+using Unity;
+using Unity.Lifetime;
+
+namespace ObsaDex.DependencyInjection
+{
+    public static class Dependency
+    {
+        public static DependencyContainer DependencyContainer { get; set; } = new DependencyContainer();
+    }
+
+    public class DependencyContainer
+    {
+        public DependencyContainer() : this(new UnityContainer()) { }
+
+        public DependencyContainer(IUnityContainer container) => Container = container;
+
+        public IUnityContainer Container { get; }
+
+        public T Resolve<T>() => Container.Resolve<T>();
+
+        public bool IsRegistered<T>() => Container.IsRegistered<T>();
+
+        public DependencyContainer RegisterType<TFrom, TTo>() where TTo : TFrom
+        {
+            Container.RegisterType<TFrom, TTo>();
+            return this;
+        }
+
+        public DependencyContainer RegisterSingleton<TFrom, TTo>() where TTo : TFrom
+        {
+            Container.RegisterType<TFrom, TTo>(new ContainerControlledLifetimeManager());
+            return this;
+        }
+
+        public DependencyContainer RegisterSingleton<T>()
+        {
+            Container.RegisterType<T>(new ContainerControlledLifetimeManager());
+            return this;
+        }
+
+        public DependencyContainer RegisterInstance<T>(T instance)
+        {
+            Container.RegisterInstance(instance);
+            return this;
+        }
+    }
+}
