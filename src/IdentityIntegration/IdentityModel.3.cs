@@ -60,6 +60,16 @@ namespace SnagitCommonDotNet.IdentityIntegration
 		/// <summary>
 		///     A sign-in operation is occurring that does not affect the sign-in control's state.
 		/// </summary>
-		Welcome
+		Welcome,
+
+		/// <summary>
+		///     The trial reminder is shown to a user who is not signed in (or is offline), offering sign-in.
+		/// </summary>
+		Signin,
+
+		/// <summary>
+		///     The trial reminder is shown to a signed-in user, offering sign-out.
+		/// </summary>
+		Signout
 	}
 }

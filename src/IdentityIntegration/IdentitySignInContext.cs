@@ -134,7 +134,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
 
     private void ForceCloseSurveyWindow()
     {
-      var surveyWindow = Application.Current?.Windows.OfType<SurveyWindow>().FirstOrDefault();
+      var surveyWindow = Application.Current?.Windows.OfType<Survey.SurveyWindow>().FirstOrDefault();
       if(surveyWindow == null)
         return;
       surveyWindow.CloseForced();

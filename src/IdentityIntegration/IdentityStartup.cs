@@ -96,9 +96,9 @@ namespace SnagitCommonDotNet.IdentityIntegration
         return true;
       }
 
-      //at this point we just know it is really - definately - no question - a trial-only user
       if (welcomeIsNeeded)
       {
+        //at this point we just know it is really - definately - no question - a trial-only user
         _sharedAppController.SetRegistrationWindowShown(true);
         _identityService.ShowWindow(WindowEnum.TrialWelcome);
         return true;
@@ -109,7 +109,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
       {
         ApplicationType.Common => SnagitProcess.Capture,
         ApplicationType.Capture => SnagitProcess.Capture,
-        SnagitCommonDotNet.Utilities.ApplicationType.Editor => SnagitProcess.Editor,
+        ApplicationType.Editor => SnagitProcess.Editor,
         _ => throw new ArgumentOutOfRangeException()
       });
 
@@ -120,6 +120,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
         if (_model.SnagitIsClosing) return false;
       }
 
+      // If the user has not run through the Onboarding welcome, or survey yet, run those.
       if (!captureCount)
       {
         if (!isRegistered || !otherIsRunning)

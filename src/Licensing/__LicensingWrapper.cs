@@ -14,6 +14,10 @@ namespace SnagitCommonDotNet.Licensing
 	public enum LicenseType
 	{
 		Perpetual,
+		/// <summary>
+		/// The name the maintenance code uses for a perpetual licence.
+		/// </summary>
+		Retail = Perpetual,
 		Subscription,
 		Trial,
 		Inactive,
