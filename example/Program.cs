@@ -12,6 +12,8 @@ namespace Example
     {
         static readonly Dictionary<string, Action<string[]>> Jobs = new Dictionary<string, Action<string[]>>
         {
+            ["settings"] = Settings,
+            ["feature-switch"] = FeatureSwitches,
         };
 
         public static int Main(string[] args)
@@ -37,6 +39,7 @@ namespace Example
 
         static void RegisterHostControllers(DependencyContainer container)
         {
+            RegisterFoundationHost(container);
         }
     }
 }

@@ -1,4 +1,11 @@
 using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet.FeatureSwitch;
+using SnagitCommonDotNet.Localization;
+using SnagitCommonDotNet.Progress;
+using SnagitCommonDotNet.Redirect;
+using SnagitCommonDotNet.Registry;
+using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.Wrappers;
 
 namespace SnagitCommonDotNet
 {
@@ -10,6 +17,22 @@ namespace SnagitCommonDotNet
     {
         public static void Register(DependencyContainer container)
         {
+            // Settings, feature switches and the shared services.
+            container.RegisterSingleton<IRegistryConfig, RegistryConfigBridge>();
+            var featureSwitch = new InteropManager();
+            container.RegisterInstance<IFeatureSwitch>(featureSwitch);
+            container.RegisterInstance(featureSwitch);
+            var parentWindow = new ParentWindowWrapper();
+            container.RegisterInstance<IParentWindowWrapper>(parentWindow);
+            container.RegisterInstance<IParentWindowWrapperInterop>(parentWindow);
+            container.RegisterSingleton<IFileAccessor, FileAccessor>();
+            container.RegisterSingleton<IDirectory, DirectoryWrapper>();
+            container.RegisterSingleton<IEnvironment, EnvironmentWrapper>();
+            container.RegisterSingleton<IDateTime, DateTimeWrapper>();
+            container.RegisterSingleton<ICultureRetriever, CultureRetriever>();
+            container.RegisterSingleton<Redirect.IRedirect, RedirectLauncher>();
+            container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
+            container.RegisterType<IProgressBar, ProgressBar>();
         }
     }
 }

@@ -40,6 +40,14 @@ namespace SnagitCommonDotNet.FeatureSwitch
 		public IIdentityController IdentityController { get; private set; }
 
 		/// <summary>
+		/// Asks the host's feature switches, which SetFsController hands in.
+		/// </summary>
+		public bool IsFeatureEnabled(SwitchedFeature feature)
+		{
+			return Controller.IsFeatureEnabled(feature);
+		}
+
+		/// <summary>
 		/// Does nothing when no handler is attached.
 		/// </summary>
 		public void OnFeatureSwitchesUpdated()

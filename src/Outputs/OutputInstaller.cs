@@ -168,7 +168,7 @@ namespace SnagitCommonDotNet.Outputs
             bool showUI)
         {
             var pendingInstallDir = Path.Combine(_pendingInstallDirectory, pluginId);
-            if (_directory.CreateDirectoryIfItDoesntExists(_pendingInstallDirectory) &&
+            if (_directory.CreateDirectoryIfItDoesntExist(_pendingInstallDirectory) &&
                 _directory.DeleteIfExists(pendingInstallDir) &&
                 _directory.Move(unzippedPackage, pendingInstallDir))
             {

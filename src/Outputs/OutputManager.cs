@@ -56,7 +56,7 @@ namespace SnagitCommonDotNet.Outputs
             _registry = registry;
 
             string installDirectory = _snagitPaths.OutputInstallDirectory;
-            directory.CreateDirectoryIfItDoesntExists(installDirectory);
+            directory.CreateDirectoryIfItDoesntExist(installDirectory);
 
             ViewModel = new OutputsViewModel
             {

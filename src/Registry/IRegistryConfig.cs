@@ -130,7 +130,18 @@ namespace SnagitCommonDotNet.Registry
 
       [ConfigItem("TUDIOptedIn", RegistryValueKind.DWord, 0,
                  RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
-      TUDIOptedIn
+      TUDIOptedIn,
+
+      [ConfigItem("MostRecentMajorNotificationShown", RegistryValueKind.DWord, 0,
+                 RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
+      MostRecentMajorNotificationShown,
+
+      /// <summary>
+      /// Seconds to wait before trying again to show the maintenance notice.
+      /// </summary>
+      [ConfigItem("RetryMaintenanceInfoDisplayDelay", RegistryValueKind.DWord, 60,
+                 RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
+      RetryMaintenanceInfoDisplayDelay
    }
 
    /// <summary>
@@ -171,7 +182,19 @@ namespace SnagitCommonDotNet.Registry
       [ConfigItem(
           item: "RevulyticsAesKey", valueType: RegistryValueKind.String, defaultValue: "",
           root: RegistryKeyRoot.HKCU, path: RegistryKeyPath.SnagitVersion, ShouldRoam: false)]
-      RevulyticsAesKey
+      RevulyticsAesKey,
+
+      [ConfigItem("NextScheduledUpdateDate", RegistryValueKind.String, "",
+                 RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
+      NextScheduledUpdateDate,
+
+      [ConfigItem("UpdateProxyList", RegistryValueKind.String, "",
+                 RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
+      UpdateProxyList,
+
+      [ConfigItem("MockUpdateResponseFileLocation", RegistryValueKind.String, "",
+                 RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
+      MockUpdateResponseFileLocation
    }
 
    /// <summary>
@@ -426,7 +449,15 @@ namespace SnagitCommonDotNet.Registry
 
       [ConfigItem("OnboardingFavorites", RegistryValueKind.DWord, false,
                  RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
-      OnboardingFavorites
+      OnboardingFavorites,
+
+      [ConfigItem("AllowSurvey", RegistryValueKind.DWord, true,
+                 RegistryKeyRoot.HKLM, RegistryKeyPath.SnagitVersion, false)]
+      AllowSurvey,
+
+      [ConfigItem("OnboardingWelcomeStarted", RegistryValueKind.DWord, false,
+                 RegistryKeyRoot.HKCU, RegistryKeyPath.SnagitVersion, false)]
+      OnboardingWelcomeStarted
    }
 
 

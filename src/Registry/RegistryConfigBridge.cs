@@ -38,5 +38,10 @@ namespace SnagitCommonDotNet.Registry
         {
             RegistryConfig.SetValue(item, value);
         }
+
+        public bool KeyExists(RegistryKeyPath keyPath, RegistryKeyRoot keyRoot)
+        {
+            return RegistryConfig.KeyExists(keyPath, keyRoot);
+        }
     }
 }

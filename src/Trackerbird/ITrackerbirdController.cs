@@ -12,6 +12,11 @@ namespace SnagitCommonDotNet.Trackerbird
       /// </summary>
       void TrackEventUnderGroupNum(TrackerGroup trackerGroup, TrackerEvent trackerEvent, double num);
 
+      /// <summary>
+      /// Tracks the event with a text value, such as an error message or code.
+      /// </summary>
+      void TrackEventUnderGroupText(TrackerGroup trackerGroup, TrackerEvent trackerEvent, string text);
+
       string GetNextManualReachOutMessage();
 
       /// <summary>
@@ -32,7 +37,8 @@ namespace SnagitCommonDotNet.Trackerbird
       Editor,
       Video,
       Capture,
-      Onboarding
+      Onboarding,
+      Updater
    }
 
    public enum TrackerEvent
@@ -67,6 +73,18 @@ namespace SnagitCommonDotNet.Trackerbird
       /// <summary>
       /// New events are added at the end so existing numeric values keep their meaning.
       /// </summary>
-      CombineImages, CombineImagesPortrait, CombineImagesLandscape, CombineImagesDescriptions, CombineImagesFromImageMenu
+      CombineImages, CombineImagesPortrait, CombineImagesLandscape, CombineImagesDescriptions, CombineImagesFromImageMenu,
+
+      OnboardingStartQVDiscovery, OnboardingStartESDiscovery, OnboardingStartVDDiscovery,
+      OnboardingStartedTourOverviewFromEditor, OnboardingStartedTourOverviewFromCapture,
+      OnboardingStartedTourQVFromEditor, OnboardingStartedTourQVFromCapture,
+      OnboardingStartedTourESFromEditor, OnboardingStartedTourESFromCapture,
+      OnboardingStartedTourVDFromEditor, OnboardingStartedTourVDFromCapture,
+      OnboardingCompletedTourQV, OnboardingCompletedTourQVFromTake2,
+      OnboardingCompletedTourES, OnboardingCompletedTourESFromTake2,
+      OnboardingCompletedTourVD, OnboardingCompletedTourVDFromTake2,
+      OnboardingExitedTour, OnboardingExitedTourFocus,
+
+      CheckForUpdatesFail, DownloadUpdatesFail, InstallUpdatesFail
    }
 }

@@ -8,5 +8,15 @@ namespace SnagitCommonDotNet.Utilities
       bool IsBetaActive();
       bool AllowRegistrationDialog();
       bool AllowAutoUpdateSupport();
+      bool AllowIdentityInBeta();
+      bool LimitedModeOnAndNotExpired();
+      /// <summary>
+      /// Whether the application's windows are hidden.
+      /// </summary>
+      bool IsHidden();
+      /// <summary>
+      /// Records now as the time the trial reminder was last shown.
+      /// </summary>
+      void SetLastTrialReminder();
    }
 }

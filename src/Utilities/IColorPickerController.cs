@@ -30,5 +30,9 @@ namespace SnagitCommonDotNet.Utilities
       /// Rereads saved My Colors, for example after another process changed them.
       /// </summary>
       void ReloadColorPickerMyColors();
+      /// <summary>
+      /// Which application this process is: capture, editor or neither.
+      /// </summary>
+      ApplicationType ApplicationType();
    }
 }

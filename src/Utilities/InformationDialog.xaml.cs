@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
-using ObsaDex.ExtensibilityFramework.Plugins.Output;
-using ObsaDex.ExtensibilityFramework.Plugins.UI;
-using ExtensionMethods = TechSmith.DependencyInjection.Utility.ExtensionMethods;
+using ExtensionMethods = ObsaDex.DependencyInjection.Utility.ExtensionMethods;
 
 namespace SnagitCommonDotNet.Utilities
 {
