@@ -14,6 +14,10 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["identity-startup"] = IdentityStartupJob,
+            ["identity-signin"] = IdentitySignInJob,
+            ["subscription-notice"] = SubscriptionNoticeJob,
+            ["about"] = AboutJob,
         };
 
         public static int Main(string[] args)
@@ -40,6 +44,7 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterIdentityHost(container);
         }
     }
 }

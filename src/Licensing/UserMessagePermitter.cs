@@ -11,7 +11,10 @@ namespace SnagitCommonDotNet.Licensing
     {
         public static bool CanShowMessage()
         {
-            var messageBoxFactory = Dependency.DependencyContainer?.Resolve<IMessageBoxFactory>();
+            var container = Dependency.DependencyContainer;
+            var messageBoxFactory = container != null && container.IsRegistered<IMessageBoxFactory>()
+                ? container.Resolve<IMessageBoxFactory>()
+                : null;
             return !(messageBoxFactory?.GetIsMessageBoxShowing() ?? false);
         }
     }

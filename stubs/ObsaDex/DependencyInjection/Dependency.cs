@@ -18,7 +18,11 @@ namespace ObsaDex.DependencyInjection
 
         public IUnityContainer Container { get; }
 
-        public T Resolve<T>() => Container.Resolve<T>();
+        /// <summary>
+        /// An interface nothing registered resolves to null, as the callers' null checks expect
+        /// ("returns false when no startup service is registered").
+        /// </summary>
+        public T Resolve<T>() => typeof(T).IsInterface && !Container.IsRegistered<T>() ? default : Container.Resolve<T>();
 
         public bool IsRegistered<T>() => Container.IsRegistered<T>();
 
