@@ -104,12 +104,15 @@ namespace Identity.Product.Services
             return Task.CompletedTask;
         }
 
+        /// <summary>Signing out forgets the account on this machine.</summary>
         public bool SignOut(bool signOutOfBrowser)
         {
             if (!_profile.IsSignedIn)
                 return false;
             _profile.IsSignedIn = false;
+            _profile.HasAccount = false;
             _profile.Token = null;
+            _profile.User = new UserInfo();
             _listener?.OnSignedOut();
             return true;
         }
