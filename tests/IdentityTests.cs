@@ -19,7 +19,7 @@ namespace SnagitCommonDotNet.Tests
     /// </summary>
     public class IdentityTests
     {
-        private class PlainModel : IIdentityModel
+        internal class PlainModel : IIdentityModel
         {
             public ProductData ProductData { get; set; } = new ProductData();
             public UserProfile UserData { get; set; } = new UserProfile();

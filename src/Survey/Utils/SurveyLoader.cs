@@ -15,7 +15,8 @@ namespace SnagitCommonDotNet.Survey.Utils
         /// </summary>
         public Model.Survey[] LoadSurveys(string filename, bool trialMode)
         {
-            var folder = Path.GetDirectoryName(typeof(SurveyLoader).Assembly.Location);
+            // CodeBase is where the library was loaded from, also when the loader shadow-copies it.
+            var folder = Path.GetDirectoryName(new System.Uri(typeof(SurveyLoader).Assembly.CodeBase).LocalPath);
             var path = Path.Combine(folder, "Survey", filename);
             if (!File.Exists(path))
             {
