@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using Example.Host;
 using Identity.Product.Services.Model;
 using ObsaDex.DependencyInjection;
+using Identity.Product.UI.Interfaces;
 using SnagitCommonDotNet.IdentityIntegration;
+using SnagitCommonDotNet.ObsaDexServerEnvironment;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
 using Xunit;
@@ -21,6 +23,7 @@ namespace SnagitCommonDotNet.Tests
     {
         internal class PlainModel : IIdentityModel
         {
+            public PlainModel() => ProductData.ProfileCacheFolders.Add(Guid.NewGuid().ToString());
             public ProductData ProductData { get; set; } = new ProductData();
             public UserProfile UserData { get; set; } = new UserProfile();
             public SignInType ActiveSignInType { get; set; }
@@ -181,6 +184,20 @@ namespace SnagitCommonDotNet.Tests
             _model.ActiveSignInType = SignInType.Welcome;
             interop.RetrySignIn();
             Assert.Equal(new[] { "OnTrialWelcome" }, _identity.Calls);
+        }
+
+        [Fact]
+        public void ContentProvider_LinksFollowEnvironmentAndRunningApp()
+        {
+            Dependency.DependencyContainer.Resolve<IServerEnvironmentManager>().SetServerEnvironment(ServerEnvironment.Stage);
+            var content = Dependency.DependencyContainer.Resolve<IContentProvider>();
+
+            Assert.Equal("https://login.stage.vendor.example/authorize?response_type=code&code_challenge_method=S256&audience=https%3a%2f%2fapis.vendor.example",
+                content.GetSignInLink().AbsoluteUri);
+            var redirect = content.GetRedirectLink().Query;
+            Assert.Contains("target=IdentitySignInComplete", redirect);
+            Assert.Contains("launchurl=com.vendor.snagitcapture24%3a%2f%2fauthenticate%2f", redirect);
+            Assert.Equal("com.vendor.snagitcapture24://logout/", content.GetSignOutRedirectLink().AbsoluteUri);
         }
 
         [Fact]

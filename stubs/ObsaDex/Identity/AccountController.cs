@@ -3,6 +3,8 @@
 // calls the listener back as a sign-in service would. It talks to no server, shows no window and
 // grants no licence (key polling never finds a key).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Identity.Product.Services.Interfaces;
 using Identity.Product.Services.Model;
@@ -39,11 +41,12 @@ namespace Identity.Product.Services
         public enum TokenEnum { AccessToken, RefreshToken }
         public enum ServerEnum { Beta, Staging, Prod }
 
-        /// <summary>The in-memory profile cache, shared by every controller of the process.</summary>
-        private static UserProfile _cachedProfile;
+        /// <summary>The in-memory profile cache of the process, one profile per product cache folder.</summary>
+        private static readonly Dictionary<string, UserProfile> CachedProfiles = new Dictionary<string, UserProfile>();
 
         private readonly UserProfile _profile;
         private readonly IAccountListener _listener;
+        private readonly string _cacheFolder;
 
         public AccountController(ProductData productData, UserProfile userProfile, ITrialManager trialManager,
             IUserAction userAction, IUnlocker unlocker, IAccountListener listener, IContentProvider contentProvider,
@@ -52,6 +55,7 @@ namespace Identity.Product.Services
         {
             _profile = userProfile;
             _listener = listener;
+            _cacheFolder = productData.ProfileCacheFolders.FirstOrDefault() ?? string.Empty;
         }
 
         public bool HasAccount() => _profile.HasAccount;
@@ -147,7 +151,7 @@ namespace Identity.Product.Services
 
         public void CacheUserProfile()
         {
-            _cachedProfile = new UserProfile
+            CachedProfiles[_cacheFolder] = new UserProfile
             {
                 HasAccount = _profile.HasAccount,
                 IsSignedIn = _profile.IsSignedIn,
@@ -158,12 +162,12 @@ namespace Identity.Product.Services
 
         public void RestoreUserProfileFromCache()
         {
-            if (_cachedProfile == null)
+            if (!CachedProfiles.TryGetValue(_cacheFolder, out var cached))
                 return;
-            _profile.HasAccount = _cachedProfile.HasAccount;
-            _profile.IsSignedIn = _cachedProfile.IsSignedIn;
-            _profile.User = _cachedProfile.User;
-            _profile.Token = _cachedProfile.Token;
+            _profile.HasAccount = cached.HasAccount;
+            _profile.IsSignedIn = cached.IsSignedIn;
+            _profile.User = cached.User;
+            _profile.Token = cached.Token;
         }
     }
 }
