@@ -82,7 +82,7 @@ namespace Example
             {
                 for (var inner = e; inner != null; inner = inner.InnerException)
                 {
-                    if ((inner is TypeLoadException || inner is FileNotFoundException) && inner.Message.Contains("Presentation"))
+                    if (inner is TypeLoadException || inner is FileNotFoundException && inner.Message.Contains("Presentation"))
                     {
                         Console.WriteLine("stops at the WPF boundary (no PresentationCore/PresentationFramework here)");
                         return true;
