@@ -1,4 +1,3 @@
-using SnagitCommonDotNet.Extensions;
 using SnagitCommonDotNet.Logging;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
@@ -157,12 +156,10 @@ namespace SnagitCommonDotNet.Updater
                 {
                     _progressBar.Show(progressController,
                                       UpdaterWindowTitle,
-                                      indeterminate: false,
+                                      false,
                                       Resources.UpdaterCheckingForUpdatesHeader,
-                                      cancellable: true,
-                                      movable: true,
-                                      closeButtonVisible: true,
-                                      taskBarIconVisible: true);
+                                      cancelButton: true,
+                                      indeterminate: false);
                     progressDialogShown = true;
                     await checkForUpdatesTask; // Wait for the check to complete
                 }
@@ -200,12 +197,10 @@ namespace SnagitCommonDotNet.Updater
                         {
                             _progressBar.Show(progressController,
                                               UpdaterWindowTitle,
-                                              indeterminate: false,
+                                              false,
                                               Resources.UpdaterDownloadingUpdatesHeader,
-                                              cancellable: true,
-                                              movable: true,
-                                              closeButtonVisible: false,
-                                              taskBarIconVisible: true);
+                                              cancelButton: true,
+                                              indeterminate: false);
                         }
                     }
                     else

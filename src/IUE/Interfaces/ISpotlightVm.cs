@@ -24,7 +24,7 @@ namespace SnagitCommonDotNet.IUE.Interfaces
 		/// <summary>
 		/// forceToShow makes the spotlight appear even where it would otherwise stay hidden.
 		/// </summary>
-		void ShowSpotlight(bool forceToShow);
+		void ShowSpotlight(bool forceToShow = false);
 		void MakeSpotlightTopmost();
 		void MakeSpotlightNotTopmost();
 		void ActivateSpotlightWindow();
