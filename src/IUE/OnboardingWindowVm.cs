@@ -7,6 +7,7 @@ using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
 using WPFCommonViewModel.ViewModel;
 using WPFCommonViewModel.Command;
+using WPFCommonControls.ExtensionMethods;
 
 namespace SnagitCommonDotNet.IUE
 {

@@ -81,7 +81,8 @@ namespace SnagitCommonDotNet.IUE
             if (marker.SpotlightAsImage)
             {
                 // A target that lives in a popup is drawn into the spotlight as a picture.
-                var image = marker.GetPlacementTargetAsImage(new DPI(_parentWindowWrapper?.WindowDpi ?? 96));
+                double dpi = _parentWindowWrapper?.WindowDpi ?? 96;
+                var image = marker.GetPlacementTargetAsImage(new DPI(dpi, dpi));
                 Canvas.SetLeft(image, hole.X);
                 Canvas.SetTop(image, hole.Y);
                 _canvas.Children.Add(image);

@@ -19,6 +19,8 @@ using System.Windows.Threading;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;
 using TSCUpdater;
+using IRedirect = SnagitCommonDotNet.Redirect.IRedirect;
+using IDispatcher = SnagitCommonDotNet.Utilities.Wrappers.IDispatcher;
 
 namespace SnagitCommonDotNet.Updater
 {

@@ -8,6 +8,7 @@ using SnagitCommonDotNet.IUE.Coachmarks;
 using SnagitCommonDotNet.IUE.Interfaces;
 using SnagitCommonDotNet.Utilities;
 using WPFCommonViewModel.Command;
+using WPFCommonControls.ExtensionMethods;
 using Application = System.Windows.Application;
 
 namespace SnagitCommonDotNet.IUE.Coachmarks
