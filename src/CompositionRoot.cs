@@ -1,11 +1,17 @@
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.FeatureSwitch;
+using SnagitCommonDotNet.IUE;
+using SnagitCommonDotNet.IUE.Coachmarks;
+using SnagitCommonDotNet.IUE.Interfaces;
 using SnagitCommonDotNet.Localization;
+using SnagitCommonDotNet.Logging;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
+using SnagitCommonDotNet.Updater;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.Wrappers;
+using TSCUpdater;
 
 namespace SnagitCommonDotNet
 {
@@ -33,6 +39,24 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<Redirect.IRedirect, RedirectLauncher>();
             container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
             container.RegisterType<IProgressBar, ProgressBar>();
+
+            // Onboarding tour and updater (issue 7): one manager, messenger and spotlight per
+            // process, since popups, markers and the host's messages must reach the same ones.
+            container.RegisterSingleton<CoachmarkInteropMessenger>();
+            container.RegisterType<ICoachmarkInteropMessenger, CoachmarkInteropMessenger>();
+            container.RegisterSingleton<CoachmarkManager>();
+            container.RegisterType<ICoachmarkManager, CoachmarkManager>();
+            container.RegisterType<ICoachmarkManagerInterop, CoachmarkManager>();
+            container.RegisterType<ICoachmarkAnalytics, CoachmarkAnalytics>();
+            container.RegisterSingleton<ICoachMarkConstants, CoachMarkConstants>();
+            container.RegisterSingleton<ISpotlightVm, SpotlightVm>();
+            container.RegisterType<IOnboardingWindowVm, OnboardingWindowVm>();
+            container.RegisterSingleton<ICommonMessageLogger, CommonMessageLogger>();
+            container.RegisterType<IDialogService, DialogServiceWrapper>();
+            container.RegisterType<ITask, TaskWrapper>();
+            container.RegisterSingleton<IUpdater, UpdateClient>();
+            container.RegisterType<IReleaseNotesDialogFactory, ReleaseNotesDialogFactory>();
+            container.RegisterSingleton<IUpdaterViewModel, UpdaterViewModel>();
         }
     }
 }
