@@ -14,6 +14,8 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["onboarding-samples"] = OnboardingSamples,
+            ["updater-check"] = UpdaterCheck,
         };
 
         public static int Main(string[] args)
@@ -40,6 +42,7 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterTourUpdaterHost(container);
         }
     }
 }
