@@ -155,11 +155,10 @@ namespace SnagitCommonDotNet.IUE
             spotlight?.Close();
         }
 
-        public Window GetSpotlight()
-        {
-            EnsureSpotlight();
-            return _spotlight;
-        }
+        /// <summary>
+        /// Null while no spotlight is shown, so a dialog owned by it then has no owner.
+        /// </summary>
+        public Window GetSpotlight() => _spotlight;
 
         /// <summary>
         /// Keeps exactly one key handler on the current window.
