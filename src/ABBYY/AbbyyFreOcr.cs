@@ -8,6 +8,9 @@ namespace SnagitCommonDotNet.ABBYY
 	public class AbbyyFreOcr : IOcrEngine
 	{
 		private const int ERR_FREN_OPERATION_CANCELED = -2147467260;
+		private const int E_OUTOFMEMORY = -2147024882;
+		private const int ERROR_HANDLE_DISK_FULL = -2147024857;
+		private const int ERROR_DISK_FULL = -2147024784;
 		private const int _freExpectedPasses = 3;
 
 		private int _prevProgressPercentage;
@@ -18,6 +21,63 @@ namespace SnagitCommonDotNet.ABBYY
 		public AbbyyFreOcr(IFileAccessor fileAccessor)
 		{
 			_fileAccessor = fileAccessor;
+		}
+
+		public OcrEngineResult Ocr(IntPtr hbitmap, int horizRes, int vertRes, string rtfOutputFilePath,
+			BackgroundWorker backgroundWorker)
+		{
+			_backgroundWorker = backgroundWorker;
+			_prevProgressPercentage = 0;
+			_freEnginePass = 0;
+
+			try
+			{
+				using (var engineLoader = new EngineLoader())
+				{
+					var frDocument = engineLoader.Engine.CreateFRDocument();
+					frDocument.OnProgress += ProgressHandler;
+					try
+					{
+						frDocument.AddImageFromBitmap(hbitmap, horizRes, vertRes);
+						frDocument.Process();
+						OcrDocExportToFile(rtfOutputFilePath, frDocument, engineLoader.Engine.CreateRTFExportParams());
+					}
+					finally
+					{
+						frDocument.OnProgress -= ProgressHandler;
+						frDocument.Close();
+					}
+				}
+
+				return OcrEngineResult.Success;
+			}
+			catch (Exception ex)
+			{
+				return ResultFromException(ex);
+			}
+			finally
+			{
+				_backgroundWorker = null;
+			}
+		}
+
+		/// <summary>
+		/// Maps the engine's failure, by its HRESULT, onto the result the caller shows.
+		/// </summary>
+		public static OcrEngineResult ResultFromException(Exception ex)
+		{
+			switch (ex.HResult)
+			{
+				case ERR_FREN_OPERATION_CANCELED:
+					return OcrEngineResult.Canceled;
+				case E_OUTOFMEMORY:
+					return OcrEngineResult.OutOfMemory;
+				case ERROR_DISK_FULL:
+				case ERROR_HANDLE_DISK_FULL:
+					return OcrEngineResult.DiskFull;
+				default:
+					return OcrEngineResult.UnknownError;
+			}
 		}
 
 		private void ProgressHandler(FREngine.FRDocument sender, int percentage, ref bool cancel)

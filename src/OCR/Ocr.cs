@@ -61,8 +61,8 @@ namespace SnagitCommonDotNet.OCR
 			}
 
 			_trackerbird.TrackEventUnderGroup(TrackerGroup.Editor, _imageHelper.DocumentHasSelection()
-				? TrackerEvent.SnagitEditorOcr1CInspect
-				: TrackerEvent.SnagitEditorOcr1Inspect);
+				? TrackerEvent.OcrSelection
+				: TrackerEvent.OcrWholeImage);
 
 			var compositeResolution = _imageHelper.GetActiveDocHorizVertResolution();
 
