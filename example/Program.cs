@@ -14,6 +14,7 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["ocr"] = GrabText,
         };
 
         public static int Main(string[] args)
@@ -40,6 +41,7 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterOcrHost(container);
         }
     }
 }

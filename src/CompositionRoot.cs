@@ -33,6 +33,11 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<Redirect.IRedirect, RedirectLauncher>();
             container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
             container.RegisterType<IProgressBar, ProgressBar>();
+
+            // Grab text (OCR): one Ocr with its one worker; the engine and the host's image.
+            container.RegisterSingleton<OCR.IOcr, OCR.Ocr>();
+            container.RegisterType<OCR.IOcrEngine, ABBYY.AbbyyFreOcr>();
+            container.RegisterType<RenderedImage.IImageHelper, RenderedImage.ImageHelper>();
         }
     }
 }

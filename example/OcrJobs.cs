@@ -1,0 +1,44 @@
+using System;
+using Example.Host;
+using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet.OCR;
+using SnagitCommonDotNet.RenderedImage;
+using SnagitCommonDotNet.Trackerbird;
+
+namespace Example
+{
+    public static partial class Program
+    {
+        /// <summary>
+        /// ocr [PREVIEW=true] [COPY=true] [selection]: the host asks for the text of its active
+        /// document (or of its selection). The engine is native and the dialog is WPF, so under Mono
+        /// the call stops at the first of them and the job prints where.
+        /// </summary>
+        static void GrabText(string[] args)
+        {
+            var previewInEditor = args.Length < 2 || bool.Parse(args[1]);
+            var copyToClipboard = args.Length < 3 || bool.Parse(args[2]);
+            Dependency.DependencyContainer.Resolve<ImageControllerHost>().HasSelection = args.Length > 3 && args[3] == "selection";
+            try
+            {
+                Dependency.DependencyContainer.Resolve<IOcr>().DoOcr(previewInEditor, copyToClipboard).Wait();
+                Console.WriteLine("DoOcr: recognition started on the worker");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"DoOcr stopped: {ex.GetBaseException().GetType().Name}: {ex.GetBaseException().Message}");
+            }
+            Console.WriteLine("tracked: " + string.Join(", ", Dependency.DependencyContainer.Resolve<TrackerbirdControllerHost>().Events));
+        }
+
+        static void RegisterOcrHost(DependencyContainer container)
+        {
+            var image = new ImageControllerHost();
+            container.RegisterInstance(image);
+            container.RegisterInstance<IImageController>(image);
+            var trackerbird = new TrackerbirdControllerHost();
+            container.RegisterInstance(trackerbird);
+            container.RegisterInstance<ITrackerbirdController>(trackerbird);
+        }
+    }
+}
