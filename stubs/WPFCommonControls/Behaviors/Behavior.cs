@@ -1,13 +1,19 @@
 // Stand-in for Microsoft.Xaml.Behaviors (not served by the registry here): Behavior<T> attached to
 // an element through the Interaction.Behaviors collection.
-using System.Collections.ObjectModel;
+using System;
+using System.Collections.Specialized;
 using System.Windows;
+using System.Windows.Media.Animation;
 
 namespace Microsoft.Xaml.Behaviors
 {
-    public abstract class Behavior : DependencyObject
+    // Freezable, in a FreezableCollection set on the element, so that bindings on a behavior's
+    // properties see the element's DataContext.
+    public abstract class Behavior : Animatable
     {
         internal abstract void Attach(DependencyObject element);
+
+        protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
     }
 
     public abstract class Behavior<T> : Behavior where T : DependencyObject
@@ -25,15 +31,20 @@ namespace Microsoft.Xaml.Behaviors
         protected virtual void OnDetaching() { }
     }
 
-    public class BehaviorCollection : Collection<Behavior>
+    public class BehaviorCollection : FreezableCollection<Behavior>
     {
         internal DependencyObject Owner;
 
-        protected override void InsertItem(int index, Behavior item)
+        public BehaviorCollection()
         {
-            base.InsertItem(index, item);
-            item.Attach(Owner);
+            ((INotifyCollectionChanged)this).CollectionChanged += (s, e) =>
+            {
+                foreach (Behavior item in e.NewItems ?? new Behavior[0])
+                    item.Attach(Owner);
+            };
         }
+
+        protected override Freezable CreateInstanceCore() => new BehaviorCollection();
     }
 
     public static class Interaction
