@@ -14,6 +14,7 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["ocr"] = GrabText,
             ["onboarding-samples"] = OnboardingSamples,
             ["updater-check"] = UpdaterCheck,
         };
@@ -42,6 +43,7 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterOcrHost(container);
             RegisterTourUpdaterHost(container);
         }
     }

@@ -6,7 +6,6 @@ using Example.Host;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.IUE;
 using SnagitCommonDotNet.IUE.Interfaces;
-using SnagitCommonDotNet.Trackerbird;
 using SnagitCommonDotNet.Updater;
 using SnagitCommonDotNet.Utilities;
 using TSCUpdater;
@@ -99,7 +98,6 @@ namespace Example
             c.RegisterInstance<IIPCNotifyController>(new IPCNotifyControllerHost());
             c.RegisterInstance<IDotNetAppUtils>(new DotNetAppUtilsHost());
             c.RegisterInstance<ISnagitProcessController>(new SnagitProcessControllerHost());
-            c.RegisterInstance<ITrackerbirdController>(new TrackerbirdControllerHost());
         }
     }
 }

@@ -40,6 +40,11 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
             container.RegisterType<IProgressBar, ProgressBar>();
 
+            // Grab text (OCR): one Ocr with its one worker; the engine and the host's image.
+            container.RegisterSingleton<OCR.IOcr, OCR.Ocr>();
+            container.RegisterType<OCR.IOcrEngine, ABBYY.AbbyyFreOcr>();
+            container.RegisterType<RenderedImage.IImageHelper, RenderedImage.ImageHelper>();
+
             // Onboarding tour and updater (issue 7): one manager, messenger and spotlight per
             // process, since popups, markers and the host's messages must reach the same ones.
             container.RegisterSingleton<CoachmarkInteropMessenger>();

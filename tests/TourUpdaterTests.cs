@@ -34,11 +34,11 @@ namespace SnagitCommonDotNet.Tests
 
             Assert.Equal(new[]
             {
-                "Onboarding OnboardingStartedTourQVFromCapture",
-                "Onboarding OnboardingStartedTourOverviewFromEditor",
-                "Onboarding OnboardingStartVDDiscovery",
-                "Onboarding OnboardingCompletedTourESFromTake2",
-                "Onboarding OnboardingCompletedTourES",
+                "Onboarding/OnboardingStartedTourQVFromCapture",
+                "Onboarding/OnboardingStartedTourOverviewFromEditor",
+                "Onboarding/OnboardingStartVDDiscovery",
+                "Onboarding/OnboardingCompletedTourESFromTake2",
+                "Onboarding/OnboardingCompletedTourES",
             }, tracker.Events);
             // The overview has no discovery start and is never completed.
             Assert.Throws<ArgumentOutOfRangeException>(() => analytics.TrackWorkflowStarted(OnboardingEnum.None, WorkflowStartedFrom.DiscoveryHub));
@@ -58,8 +58,8 @@ namespace SnagitCommonDotNet.Tests
 
             Assert.Equal(new[]
             {
-                "Onboarding OnboardingExitedTourFocus Name of Tour: Quick Video | Step Exited: 3 | Workflow Started From: Capture",
-                "Onboarding OnboardingExitedTour Name of Tour: Visual Docs | Step Exited: 2 | Workflow Started From: Editor",
+                "Onboarding/OnboardingExitedTourFocus=Name of Tour: Quick Video | Step Exited: 3 | Workflow Started From: Capture",
+                "Onboarding/OnboardingExitedTour=Name of Tour: Visual Docs | Step Exited: 2 | Workflow Started From: Editor",
             }, tracker.Events);
         }
 

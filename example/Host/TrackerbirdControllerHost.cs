@@ -1,6 +1,4 @@
-// Stands in for the native host's usage tracker: the events it is given, kept in a list and
-// printed.
-using System;
+// Stands in for the native host's usage tracking: it keeps the events it is given in a list.
 using System.Collections.Generic;
 using SnagitCommonDotNet.Trackerbird;
 
@@ -10,17 +8,16 @@ namespace Example.Host
     {
         public List<string> Events { get; } = new List<string>();
 
-        private void Record(string e)
-        {
-            Events.Add(e);
-            Console.WriteLine("tracked: " + e);
-        }
+        public void TrackEventUnderGroup(TrackerGroup trackerGroup, TrackerEvent trackerEvent) => Events.Add($"{trackerGroup}/{trackerEvent}");
 
-        public void TrackEventUnderGroup(TrackerGroup trackerGroup, TrackerEvent trackerEvent) => Record($"{trackerGroup} {trackerEvent}");
-        public void TrackEventUnderGroupNum(TrackerGroup trackerGroup, TrackerEvent trackerEvent, double num) => Record($"{trackerGroup} {trackerEvent} {num}");
-        public void TrackEventUnderGroupText(TrackerGroup trackerGroup, TrackerEvent trackerEvent, string text) => Record($"{trackerGroup} {trackerEvent} {text}");
+        public void TrackEventUnderGroupNum(TrackerGroup trackerGroup, TrackerEvent trackerEvent, double num) => Events.Add($"{trackerGroup}/{trackerEvent}={num}");
+
+        public void TrackEventUnderGroupText(TrackerGroup trackerGroup, TrackerEvent trackerEvent, string text) => Events.Add($"{trackerGroup}/{trackerEvent}={text}");
+
         public string GetNextManualReachOutMessage() => "";
+
         public bool SyncWithServer(bool forceSync) => false;
+
         public void RestartTracking() { }
     }
 }
