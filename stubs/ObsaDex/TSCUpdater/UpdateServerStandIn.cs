@@ -72,7 +72,7 @@ namespace TSCUpdater
             }
             else
             {
-                context.Response.StatusCode = 400;
+                context.Response.StatusCode = 404;
                 body = new byte[0];
             }
             context.Response.ContentLength64 = body.Length;
