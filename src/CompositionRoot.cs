@@ -1,10 +1,12 @@
 using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet.DynamicResources;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.Localization;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 
 namespace SnagitCommonDotNet
@@ -33,6 +35,13 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<Redirect.IRedirect, RedirectLauncher>();
             container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
             container.RegisterType<IProgressBar, ProgressBar>();
+
+            // Message boxes (one factory, so its showing flag is shared) and the error dialog.
+            container.RegisterSingleton<IDynamicResourcesWrapper, DynamicResourcesWrapper>();
+            var messageBoxes = new MessageBoxFactory(container.Resolve<IDynamicResourcesWrapper>());
+            container.RegisterInstance<IMessageBoxFactory>(messageBoxes);
+            container.RegisterInstance<IMessageBoxFactoryInterop>(messageBoxes);
+            container.RegisterSingleton<IErrorDialog, ErrorDialog>();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace SnagitCommonDotNet
     /// Bridge for the share history. The most recently constructed instance becomes the one
     /// returned by Instance().
     /// </summary>
-    public class DotNetShareHistory : IShareHistoryInterop
+    public class DotNetShareHistory : IShareHistoryInterop, ShareHistory.IShareHistory
     {
         private static DotNetShareHistory _instance;
         private ShareHistoryVm _model;

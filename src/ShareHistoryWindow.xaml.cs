@@ -30,5 +30,17 @@ namespace SnagitCommonDotNet
             InitializeComponent();
             DataContext = model;
         }
+
+        /// <summary>
+        /// A column header's Tag names its sorting type; clicking the current column again flips
+        /// the direction (see ShareHistoryVm.CurrentSortingType).
+        /// </summary>
+        private void OnColumnHeaderClick(object sender, RoutedEventArgs e)
+        {
+            if ((e.OriginalSource as System.Windows.Controls.GridViewColumnHeader)?.Tag is SortingType sortingType)
+            {
+                ((ShareHistoryVm)DataContext).CurrentSortingType = sortingType;
+            }
+        }
     }
 }

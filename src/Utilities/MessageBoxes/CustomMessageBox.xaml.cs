@@ -47,6 +47,12 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
 
         public bool DontShowAgainChecked => DontShowAgainCheckBox.IsChecked == true;
 
+        public string DontShowAgainCheckText
+        {
+            get => DontShowAgainCheckBox.Content as string;
+            set => DontShowAgainCheckBox.Content = value;
+        }
+
         /// <summary>
         /// When set, a help link under the message runs this command.
         /// </summary>
