@@ -14,6 +14,14 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["share-history"] = ShareHistory,
+            ["message-box"] = MessageBox,
+            ["contextual-message-box"] = ContextualMessageBox,
+            ["ok-message-box"] = OkMessageBox,
+            ["buttons-message-box"] = ButtonsMessageBox,
+            ["error-dialog"] = ErrorDialog,
+            ["information-dialog"] = InformationDialog,
+            ["toaster"] = Toaster,
         };
 
         public static int Main(string[] args)
@@ -40,6 +48,7 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterCommonUiHost(container);
         }
     }
 }

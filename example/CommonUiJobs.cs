@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Example.Host;
+using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet;
+using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.MessageBoxes;
+
+namespace Example
+{
+    public static partial class Program
+    {
+        /// <summary>share-history DIR [DOCUMENT DESTINATION LINK]: records one share event in
+        /// DIR/ShareHistory.xml, loads the history back and opens the history window.</summary>
+        static void ShareHistory(string[] args) => UntilWpf(() =>
+        {
+            var history = new DotNetShareHistory();
+            history.CreateShareHistoryWindow(Dependency.DependencyContainer.Resolve<IShareHistoryController>(), args[1]);
+            using (var image = new Bitmap(160, 120))
+            {
+                history.AddShareEvent(Arg(args, 2, "Capture.png"), Arg(args, 3, "Clipboard"), Arg(args, 4, "http://localhost/capture"), image.GetHbitmap());
+            }
+            history.LoadShareHistory();
+            history.OpenShareHistoryWindow();
+        });
+
+        /// <summary>message-box TYPE [check]: shows a MessageBoxType, optionally with the
+        /// don't-show-again box, and prints the answer.</summary>
+        static void MessageBox(string[] args) => UntilWpf(() =>
+        {
+            var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactoryInterop>();
+            var result = factory.ShowMessageBox((MessageBoxType)Enum.Parse(typeof(MessageBoxType), args[1]), Arg(args, 2, "") == "check");
+            Console.WriteLine($"{result.MessageBoxResponse} DontShowAgain={result.DontShowAgain}");
+        });
+
+        /// <summary>contextual-message-box TYPE DATA...: shows a ContextualMessageBoxType filled
+        /// with DATA and prints the answer.</summary>
+        static void ContextualMessageBox(string[] args) => UntilWpf(() =>
+        {
+            var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactoryInterop>();
+            var result = factory.ShowContextualMessageBox((ContextualMessageBoxType)Enum.Parse(typeof(ContextualMessageBoxType), args[1]), args.Skip(2).ToList());
+            Console.WriteLine($"{result.MessageBoxResponse} DontShowAgain={result.DontShowAgain}");
+        });
+
+        /// <summary>ok-message-box MESSAGE [TITLE [ICON]]: the plain OK box.</summary>
+        static void OkMessageBox(string[] args) => UntilWpf(() =>
+        {
+            var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactoryInterop>();
+            factory.ShowOkMessageBox(args[1], Arg(args, 2, null), (CustomMessageBoxIconType)Enum.Parse(typeof(CustomMessageBoxIconType), Arg(args, 3, "Information")));
+            Console.WriteLine("closed");
+        });
+
+        /// <summary>buttons-message-box MESSAGE TITLE BUTTON...: the box with the caller's buttons
+        /// (ids 1, 2, ...; the last answers Escape) and the check box; prints the clicked id.</summary>
+        static void ButtonsMessageBox(string[] args) => UntilWpf(() =>
+        {
+            var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactory>();
+            var buttons = args.Skip(3).Select((text, i) => new ButtonInfo { Text = text, Id = (uint)i + 1, IsDefault = i == 0, IsCancel = i == args.Length - 4 }).ToList();
+            var id = factory.ShowMessageBox(args[1], args[2], buttons, true, out var dontShowAgain);
+            Console.WriteLine($"button {id} DontShowAgain={dontShowAgain}");
+        });
+
+        /// <summary>error-dialog ERROR [DATA]: a GenericError, or a ContextSensitiveError with DATA.</summary>
+        static void ErrorDialog(string[] args) => UntilWpf(() =>
+        {
+            var dialog = Dependency.DependencyContainer.Resolve<IErrorDialog>();
+            var answer = Enum.TryParse(args[1], out GenericError generic)
+                ? dialog.Show(generic)
+                : dialog.Show((ContextSensitiveError)Enum.Parse(typeof(ContextSensitiveError), args[1]), Arg(args, 2, ""));
+            Console.WriteLine(answer);
+        });
+
+        /// <summary>information-dialog TITLE BODY: the information dialog, owned by no window.</summary>
+        static void InformationDialog(string[] args) => UntilWpf(() =>
+        {
+            new InformationDialog(args[1], args[2]).ShowInfoDialog(IntPtr.Zero);
+        });
+
+        /// <summary>toaster LINK [output]: the notification's view command (through the host for an
+        /// output, else the link opens) and its copy-link command.</summary>
+        static void Toaster(string[] args) => UntilWpf(() =>
+        {
+            var toaster = Dependency.DependencyContainer.Resolve<ToasterVm>();
+            toaster.ClipboardString = args[1];
+            toaster.FromOutput = Arg(args, 2, "") == "output";
+            toaster.ViewOutputCommand.Execute(null);
+            toaster.GetLinkCommand.Execute(null);
+            Console.WriteLine("link copied: " + toaster.CanGetLink);
+        });
+
+        static string Arg(string[] args, int index, string fallback) => args.Length > index ? args[index] : fallback;
+
+        /// <summary>Mono has no WPF: a job that reaches a WPF type stops there with this line.</summary>
+        static void UntilWpf(Action job)
+        {
+            try
+            {
+                job();
+            }
+            catch (Exception e) when (Type.GetType("Mono.Runtime") != null)
+            {
+                Console.WriteLine("stopped at WPF (not available under Mono): " + e.GetType().Name + ": " + e.Message);
+            }
+        }
+
+        static void RegisterCommonUiHost(DependencyContainer container)
+        {
+            container.RegisterInstance<IShareHistoryController>(new ShareHistoryControllerHost());
+            var toaster = new ToasterControllerHost();
+            container.RegisterInstance(toaster);
+            container.RegisterInstance<IToasterController>(toaster);
+        }
+    }
+}
