@@ -17,6 +17,14 @@ namespace Example
             ["ocr"] = GrabText,
             ["onboarding-samples"] = OnboardingSamples,
             ["updater-check"] = UpdaterCheck,
+            ["share-history"] = ShareHistory,
+            ["message-box"] = MessageBox,
+            ["contextual-message-box"] = ContextualMessageBox,
+            ["ok-message-box"] = OkMessageBox,
+            ["buttons-message-box"] = ButtonsMessageBox,
+            ["error-dialog"] = ErrorDialog,
+            ["information-dialog"] = InformationDialog,
+            ["toaster"] = Toaster,
         };
 
         public static int Main(string[] args)
@@ -45,6 +53,7 @@ namespace Example
             RegisterFoundationHost(container);
             RegisterOcrHost(container);
             RegisterTourUpdaterHost(container);
+            RegisterCommonUiHost(container);
         }
     }
 }

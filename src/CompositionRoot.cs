@@ -1,4 +1,5 @@
 using ObsaDex.DependencyInjection;
+using SnagitCommonDotNet.DynamicResources;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.IUE;
 using SnagitCommonDotNet.IUE.Coachmarks;
@@ -10,6 +11,7 @@ using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Updater;
 using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using TSCUpdater;
 
@@ -62,6 +64,13 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<IUpdater, UpdateClient>();
             container.RegisterType<IReleaseNotesDialogFactory, ReleaseNotesDialogFactory>();
             container.RegisterSingleton<IUpdaterViewModel, UpdaterViewModel>();
+
+            // Message boxes (one factory, so its showing flag is shared) and the error dialog.
+            container.RegisterSingleton<IDynamicResourcesWrapper, DynamicResourcesWrapper>();
+            var messageBoxes = new MessageBoxFactory(container.Resolve<IDynamicResourcesWrapper>());
+            container.RegisterInstance<IMessageBoxFactory>(messageBoxes);
+            container.RegisterInstance<IMessageBoxFactoryInterop>(messageBoxes);
+            container.RegisterSingleton<IErrorDialog, ErrorDialog>();
         }
     }
 }
