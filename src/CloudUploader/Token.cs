@@ -20,7 +20,7 @@ namespace SnagitCommonDotNet.CloudUploader
         public string TokenType { get; set; }
         public int ExpiresIn { get; set; }
         public string RefreshToken { get; set; }
-        public string TechsmithId { get; set; }
+        public string ObsadexId { get; set; }
         public string EmailAddress { get; set; }
         public string DisplayName { get; set; }
         public string IsActivated { get; set; }
@@ -28,7 +28,7 @@ namespace SnagitCommonDotNet.CloudUploader
         /// Copies every field one to one; a field added here must also be added to this mapping or
         /// it is lost.
         /// </summary>
-        public ObsaDexAccessToken ToTechSmithAccessToken()
+        public ObsaDexAccessToken ToObsaDexAccessToken()
         {
             return new ObsaDexAccessToken()
             {
@@ -38,7 +38,7 @@ namespace SnagitCommonDotNet.CloudUploader
                 TokenType = this.TokenType,
                 ExpiresIn = this.ExpiresIn,
                 RefreshToken = this.RefreshToken,
-                TechsmithId = this.TechsmithId,
+                ObsadexId = this.ObsadexId,
                 EmailAddress = this.EmailAddress,
                 DisplayName = this.DisplayName,
                 IsActivated = this.IsActivated

@@ -133,10 +133,14 @@ namespace SnagitCommonDotNet.CloudUploader
             IServerConfig _serverConfig = svrFactory.MakeServerConfiguration();
             var redirectUri = new Uri(_serverConfig.RedirectUrl);
             var accessTokenRequestConfig = new AccessTokenRequestConfig(_serverConfig.ClientId, _serverConfig.ClientSecret, _serverConfig.StsBaseUrl, redirectUri, new string[] { _serverConfig.Scope });
-            _accessTokenProvider = new ExistingTokenPairAccessTokenProvider(accessTokenRequestConfig, token.ToTechSmithAccessToken());
+            _accessTokenProvider = new ExistingTokenPairAccessTokenProvider(accessTokenRequestConfig, token.ToObsaDexAccessToken());
 
             // Add StorageClient
             _storageClient = new StorageClient(_accessTokenProvider, _serverConfig.StorageBaseUrl);
+            _storageClient.UploadProgressChanged += UploadProgressChanged;
+            // The storage client raises completion off the UI thread; BeginInvoke moves the
+            // follow-up work back to it.
+            _storageClient.UploadCompleted += (s, e) => _uiDispatcher.BeginInvoke(new Action(FileUploadCompleted));
 
             // Add CaptureApi
             ApiConfig config = new ApiConfig( _serverConfig.ApiBaseUrl );
@@ -200,12 +204,6 @@ namespace SnagitCommonDotNet.CloudUploader
 
                 _isUploading = true;
                 _cancellationTokenSource = new CancellationTokenSource();
-                // Handlers are added on every call, so a second upload with the same instance runs
-                // them twice.
-                _storageClient.UploadProgressChanged += UploadProgressChanged;
-                // The storage client raises completion off the UI thread; BeginInvoke moves the
-                // follow-up work back to it.
-                _storageClient.UploadCompleted += (s, e) => _uiDispatcher.BeginInvoke(new Action(FileUploadCompleted));
                 _tscFileTask = _storageClient.UploadAsync(_fileStream, filename, _cancellationTokenSource.Token);
                 // A faulted task may never raise UploadCompleted, so the fault path schedules the
                 // same completion handler.
@@ -394,7 +392,7 @@ namespace SnagitCommonDotNet.CloudUploader
 
                     // Metadata is attached before publishing, so the item is published with its
                     // metadata.
-                    _metadataApi.SetAsync(_uploadedFileInfo.Id, metadata).RunSynchronously();
+                    _metadataApi.SetAsync(_uploadedFileInfo.Id, metadata).Wait();
                 }
 
                 // Errors from publishing are shown but do not stop the completion callback below.
@@ -486,7 +484,7 @@ namespace SnagitCommonDotNet.CloudUploader
                 var request = new CapturePublishRequest(new List<CaptureJobRequest>() { job_request });
 
                 // Runs the publish request to completion before completion is signalled.
-                _capturesApi.PublishCapturesAsync(request).RunSynchronously();
+                _capturesApi.PublishCapturesAsync(request).Wait();
             }
             catch (Exception e)
             {
