@@ -14,6 +14,7 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["cloud-upload"] = CloudUpload,
         };
 
         public static int Main(string[] args)
