@@ -14,6 +14,7 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["ocr"] = GrabText,
             ["cloud-upload"] = CloudUpload,
         };
 
@@ -41,6 +42,7 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterOcrHost(container);
         }
     }
 }
