@@ -25,6 +25,7 @@ namespace Example
             ["error-dialog"] = ErrorDialog,
             ["information-dialog"] = InformationDialog,
             ["toaster"] = Toaster,
+            ["cloud-upload"] = CloudUpload,
         };
 
         public static int Main(string[] args)
