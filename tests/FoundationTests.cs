@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using System.Reflection;
 using Example.Host;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet;
@@ -12,7 +14,8 @@ namespace SnagitCommonDotNet.Tests
         [Fact]
         public void Settings_DefaultUntilWritten_ThenRoundTrip()
         {
-            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\ObsaDex\SnagIt\19", false);
+            var path = typeof(RegistryKeyPath).GetField(nameof(RegistryKeyPath.SnagitVersion)).GetCustomAttribute<DescriptionAttribute>().Description;
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(path, false);
             var registry = new RegistryConfigBridge();
 
             Assert.False(registry.KeyExists(RegistryKeyPath.SnagitVersion, RegistryKeyRoot.HKCU));
@@ -28,7 +31,7 @@ namespace SnagitCommonDotNet.Tests
             Assert.Equal(120, registry.GetValue(IntItem.QuickStylesHeight));
             Assert.False(registry.GetValue(BoolItem.CanvasSnappingEnabled));
             Assert.Equal("2027-01-01", registry.GetValue(StringItem.NextScheduledUpdateDate));
-            Assert.Equal(120, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\ObsaDex\SnagIt\19\").GetValue("QuickStylesHeight"));
+            Assert.Equal(120, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path).GetValue("QuickStylesHeight"));
         }
 
         [Fact]
