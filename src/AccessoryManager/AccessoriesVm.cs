@@ -7,6 +7,7 @@ using SnagitCommonDotNet.Utilities;
 using WPFCommonControls.ExtensionMethods;
 using WPFCommonViewModel.ViewModel;
 using Microsoft.WindowsAPICodePack.Taskbar;
+using SnagitCommonDotNet.Utilities.Wrappers;
 using ObsaDex.DependencyInjection;
 using WPFCommonControls.Utilities;
 
@@ -19,6 +20,7 @@ namespace AccessoryManager
     public class AccessoriesVm : ViewModelBase, IAccessoryManagerInterop
     {
         private readonly IAccessoryManagerController _controller;
+        private readonly ITaskbarManager _taskbarManager;
         private DocumentShareType _currentDocumentShareType;
         private bool _finishPresetVisible;
         private AccessoryVm _activeAccessory;
@@ -30,9 +32,10 @@ namespace AccessoryManager
         private ObservableCollection<AccessoryVm> _accessories = new ObservableCollection<AccessoryVm>();
         private ObservableCollection<AccessoryVm> _myPlaces = new ObservableCollection<AccessoryVm>();
 
-        public AccessoriesVm(IAccessoryManagerController controller)
+        public AccessoriesVm(IAccessoryManagerController controller, ITaskbarManager taskbarManager)
         {
             _controller = controller;
+            _taskbarManager = taskbarManager;
         }
 
         public void SetCurrentShareType(DocumentShareType documentShareType)
@@ -89,9 +92,9 @@ namespace AccessoryManager
             CanCancelOutput = bCanCancel;
             OutputProgress = 0;
             OutputInProgress = true;
-            if (TaskbarManager.IsPlatformSupported)
+            if (_taskbarManager.GetIsPlatformSupported())
             {
-                TaskbarManager.Instance.SetProgressState(bIsContinuous ? TaskbarProgressBarState.Normal : TaskbarProgressBarState.Indeterminate);
+                _taskbarManager.SetProgressState(bIsContinuous ? TaskbarProgressBarState.Normal : TaskbarProgressBarState.Indeterminate);
             }
         }
 
@@ -108,18 +111,18 @@ namespace AccessoryManager
             }
 
             OutputProgress = progress;
-            if (TaskbarManager.IsPlatformSupported)
+            if (_taskbarManager.GetIsPlatformSupported())
             {
-                TaskbarManager.Instance.SetProgressValue(progress, 100);
+                _taskbarManager.SetProgressValue(progress, 100);
             }
         }
         
         public void FinishOutputProgress()
         {
             OutputInProgress = false;
-            if (TaskbarManager.IsPlatformSupported)
+            if (_taskbarManager.GetIsPlatformSupported())
             {
-                TaskbarManager.Instance.SetProgressState(TaskbarProgressBarState.NoProgress);
+                _taskbarManager.SetProgressState(TaskbarProgressBarState.NoProgress);
             }
         }
 

@@ -51,7 +51,9 @@ namespace AccessoryManager
             OnPropertyChanged("Menu");
         }
 
-        public BitmapSource IconBitmap { get; set; }
+        // Held as object so the class loads where WPF is absent.
+        private object _iconBitmap;
+        public BitmapSource IconBitmap { get => (BitmapSource)_iconBitmap; set => _iconBitmap = value; }
         public ObservableCollection<AccessoryMenuItem> Menu { get; set; }
 
         public bool HasMenu { get; set; }

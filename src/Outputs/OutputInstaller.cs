@@ -5,8 +5,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using Microsoft.Practices.ObjectBuilder2;
 using SnagitCommonDotNet.Outputs.Dialogs;
+using SnagitCommonDotNet.Outputs.Installer;
 using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.Registry;
@@ -17,7 +17,7 @@ using ObsaDex.ExtensibilityFramework.Plugins.Output;
 
 namespace SnagitCommonDotNet.Outputs
 {
-    internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop
+    internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop, ISilentOutputInstaller
     {
         private class OutputInstallParameters
         {
@@ -193,7 +193,8 @@ namespace SnagitCommonDotNet.Outputs
                 {
                     lock (_queueLock)
                     {
-                        _queuedOutputs.ForEach(x => x.ShowUI = false);
+                        foreach (var x in _queuedOutputs)
+                            x.ShowUI = false;
                     }
 
                     InstallQueuedOutputs();
@@ -310,6 +311,11 @@ namespace SnagitCommonDotNet.Outputs
             return true;
         }
 
+        void ISilentOutputInstaller.UninstallOutput(string pluginId)
+        {
+            UninstallOutput(pluginId, false);
+        }
+
         public void ShowInstallPermissionsError()
         {
             _errorDialog.Show(GenericError.NoPermissionToInstallPlugin);
@@ -344,7 +350,8 @@ namespace SnagitCommonDotNet.Outputs
                 var markerFiles = pendingInstallSubDir.GetFiles(PendingInstallMarker);
                 if (markerFiles.Length!=0)
                 {
-                    markerFiles.ForEach(x => x.Delete());
+                    foreach (var x in markerFiles)
+                        x.Delete();
                     var outputInstallDir = Path.Combine(_snagitPaths.OutputInstallDirectory,
                         pendingInstallSubDir.Name);
                     _directory.DeleteIfExists(outputInstallDir);

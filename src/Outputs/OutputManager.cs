@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AccessoryManager;
+using SnagitCommonDotNet.Outputs.Installer;
 using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.Outputs.Updater;
 using SnagitCommonDotNet.Outputs.Utilities;
@@ -156,7 +158,7 @@ namespace SnagitCommonDotNet.Outputs
                             );
                             outputVm.UninstallOutputCommand = new RelayCommand(execute: () =>
                             {
-                                outputVm.IsPendingUninstall = _outputInstaller.UninstallOutput(outputVm.PluginId, forceFileDeletion: true);
+                                outputVm.IsPendingUninstall = _outputInstaller.UninstallOutput(outputVm.PluginId, showUI: true);
                             });
                             outputVm.UpdateOutputCommand = new RelayCommand(execute: () =>
                             {

@@ -4,7 +4,7 @@ namespace SnagitCommonDotNet.Outputs.Installer
 {
 	public interface IOutputInstaller : IOutputInstallerInterop
 	{
-		bool UninstallOutput(string pluginId);
+		bool UninstallOutput(string pluginId, bool showUI);
 
 		/// <summary>
 		/// Raised when an install finishes.

@@ -8,6 +8,7 @@ namespace SnagitCommonDotNet.Outputs.Updater
    public enum UpdateState
    {
       None,
+      UpToDate,
       Available,
       InProgress,
       /// <summary>

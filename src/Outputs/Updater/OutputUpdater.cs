@@ -1,4 +1,5 @@
 using System;
+using SnagitCommonDotNet.Outputs.Installer;
 using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
@@ -66,7 +67,7 @@ namespace SnagitCommonDotNet.Outputs.Updater
                         };
 
                         _outputInstaller.InstallationComplete += updateFinishedHandler;
-                        _outputInstaller.InstallOutput(packageFile, promptUserOnFileDeletion: false);
+                        _outputInstaller.InstallOutput(packageFile, showUI: false);
                         return;
                     }
                 }

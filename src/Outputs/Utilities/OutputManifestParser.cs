@@ -26,7 +26,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         public IEnumerable<OutputManifestEntry> GetManifestEntries()
         {
             var entries = new List<OutputManifestEntry>();
-            foreach (XmlNode outputNode in _manifestXml.FirstChild.ChildNodes)
+            foreach (XmlNode outputNode in _manifestXml.DocumentElement.ChildNodes)
             {
                 try
                 {

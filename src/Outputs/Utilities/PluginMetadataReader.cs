@@ -9,7 +9,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
     /// <summary>
     /// Reads the main dll of an installed output for information about the output
     /// </summary>
-    internal class PluginMetadataReader
+    internal class PluginMetadataReader : IPluginMetadataReader
     {
         #region Members
         private readonly string[] _dlls;
@@ -22,10 +22,15 @@ namespace SnagitCommonDotNet.Outputs.Utilities
             VerifyPluginPackage();
         }
 
-        private void VerifyPluginPackage()
+        public void VerifyPluginPackage()
         {
             if (GetArchitectureVersion() != "2.0.0")
                 throw new IncompatiblePluginException();
+        }
+
+        public string[] GetAllPluginDllPaths()
+        {
+            return _dlls;
         }
 
         /// <returns>the PluginId written above the plugin class</returns>
