@@ -12,6 +12,14 @@ namespace Example
     {
         static readonly Dictionary<string, Action<string[]>> Jobs = new Dictionary<string, Action<string[]>>
         {
+            { "output-make-plugin", OutputMakePluginJob },
+            { "output-install", OutputInstallJob },
+            { "output-list", OutputListJob },
+            { "output-pending", OutputPendingJob },
+            { "output-defaults", OutputDefaultsJob },
+            { "output-uninstall", OutputUninstallJob },
+            { "output-updates", OutputUpdatesJob },
+            { "accessories", AccessoriesJob },
         };
 
         public static int Main(string[] args)
@@ -37,6 +45,7 @@ namespace Example
 
         static void RegisterHostControllers(DependencyContainer container)
         {
+            RegisterOutputHost(container);
         }
     }
 }

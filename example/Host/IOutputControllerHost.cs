@@ -1,0 +1,32 @@
+// Stands in for the native host program: its output controller. It answers from its own state
+// (signature verdict, manifest URL) and records what it is told.
+using System;
+using System.Collections.Generic;
+using SnagitCommonDotNet.Outputs;
+
+namespace Example.Host
+{
+    public class IOutputControllerHost : IOutputController
+    {
+        public bool SignaturesValid { get; set; } = true;
+        public string ManifestUrl { get; set; } = string.Empty;
+        public List<string> InstalledPluginIds { get; } = new List<string>();
+        public int RestartRequests { get; private set; }
+
+        public bool VerifySignature(string dllFilePath) => SignaturesValid;
+
+        public void NotifyOutputInstalled(string pluginId)
+        {
+            InstalledPluginIds.Add(pluginId);
+            Console.WriteLine("host: output installed " + pluginId);
+        }
+
+        public void TryToRestartSnagit() => RestartRequests++;
+
+        public bool PrepareScreencast() => true;
+
+        public bool PrepareRelay() => true;
+
+        public string GetOutputManifestUrl() => ManifestUrl;
+    }
+}

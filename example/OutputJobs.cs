@@ -1,0 +1,217 @@
+// Output plugin and accessories jobs: what the host calls on the output installer, the output
+// manager, the output updater and the accessories panel.
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using AccessoryManager;
+using Example.Host;
+using Microsoft.CSharp;
+using ObsaDex.DependencyInjection;
+using ObsaDex.ExtensibilityFramework.Plugins;
+using SnagitCommonDotNet.Outputs;
+using SnagitCommonDotNet.Outputs.Installer;
+using SnagitCommonDotNet.Outputs.Resolver;
+using SnagitCommonDotNet.Outputs.Updater;
+using SnagitCommonDotNet.Utilities;
+
+namespace Example
+{
+    public static partial class Program
+    {
+        public const string SamplePluginId = "{5A3D6E1C-0B7F-4C55-9E61-7D2C1E0F4A11}";
+
+        static void RegisterOutputHost(DependencyContainer c)
+        {
+            c.RegisterInstance<IOutputController>(new IOutputControllerHost());
+            c.RegisterInstance<IAccessoryManagerController>(new IAccessoryManagerControllerHost());
+        }
+
+        /// <summary>
+        /// Builds a small output plugin (one class deriving from ObsaDexPlugin with the metadata
+        /// attributes, offering one output) and zips it into DIR/sample-VERSION.tscplugin.
+        /// </summary>
+        public static string MakePluginPackage(string dir, string pluginId = SamplePluginId, string version = "1.0.0.0",
+            string architectureVersion = "2.0.0")
+        {
+            var source = $@"using System.Collections.Generic;
+using ObsaDex.ExtensibilityFramework;
+using ObsaDex.ExtensibilityFramework.Plugins;
+using ObsaDex.ExtensibilityFramework.Plugins.Output;
+[assembly: System.Reflection.AssemblyVersion(""{version}"")]
+[FeatureMetadata(""{architectureVersion}"")]
+[PluginMetadata(""{pluginId}"")]
+public class SamplePlugin : ObsaDexPlugin
+{{
+    protected override IEnumerable<IFeatureModule> CreateModules() {{ return new IFeatureModule[] {{ new SampleOutput(this) }}; }}
+}}
+public class SampleOutput : ObsaDexOutput
+{{
+    public SampleOutput(ObsaDexPlugin plugin) : base(plugin) {{ }}
+    public override string Id {{ get {{ return ""{pluginId}""; }} }}
+    public override string Name {{ get {{ return ""Sample output""; }} }}
+    public override IEnumerable<FileFormat> SupportedFileFormats {{ get {{ return new[] {{ new FileFormat(FileFormatType.ImageFormat, "".png"", "".jpg"") }}; }} }}
+}}";
+            var work = Path.Combine(Path.GetTempPath(), "sample-plugin-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.ComponentModel.Composition.dll",
+                typeof(ObsaDexPlugin).Assembly.Location }, Path.Combine(work, "SamplePlugin" + version.Replace('.', '_') + ".dll"));
+            var result = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
+            if (result.Errors.HasErrors)
+                throw new InvalidOperationException(string.Join("\n", result.Errors.Cast<CompilerError>()));
+            Directory.CreateDirectory(dir);
+            var package = Path.Combine(Path.GetFullPath(dir), $"sample-{version}.tscplugin");
+            File.Delete(package);
+            ZipFile.CreateFromDirectory(work, package);
+            Directory.Delete(work, true);
+            return package;
+        }
+
+        /// <summary>Polls until the condition holds or ten seconds pass.</summary>
+        public static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+                Thread.Sleep(50);
+            return condition();
+        }
+
+        /// <summary>Installs the package without UI and waits until the install has finished.</summary>
+        public static void InstallAndWait(IOutputInstaller installer, string package)
+        {
+            using (var done = new ManualResetEventSlim())
+            {
+                EventHandler handler = (s, e) => done.Set();
+                installer.InstallationComplete += handler;
+                installer.InstallOutput(package, false);
+                done.Wait(TimeSpan.FromSeconds(20));
+                installer.InstallationComplete -= handler;
+            }
+        }
+
+        /// <summary>What the host does at start: pending operations, then the installed outputs.</summary>
+        public static IOutputManager LoadOutputs()
+        {
+            var manager = Dependency.DependencyContainer.Resolve<IOutputManager>();
+            using (var resolved = new ManualResetEventSlim())
+            {
+                EventHandler<OutputsResolvedEventArgs> handler = (s, e) => resolved.Set();
+                var resolver = Dependency.DependencyContainer.Resolve<IFeatureResolver>();
+                resolver.OutputsResolved += handler;
+                manager.LoadInstalledOutputs();
+                resolved.Wait(TimeSpan.FromSeconds(5));
+                resolver.OutputsResolved -= handler;
+            }
+            return manager;
+        }
+
+        static void PrintOutputs(IOutputManager manager)
+        {
+            foreach (var o in manager.ViewModel.Outputs)
+                Console.WriteLine($"{o.PluginId}  {o.Title}  version {o.CurrentVersion}  update {o.CurrentUpdateState} {o.LatestAvailableVersion}" +
+                                  (o.IsPendingUninstall ? "  (pending uninstall)" : ""));
+            Console.WriteLine($"{manager.ViewModel.Outputs.Count} output(s) in {Dependency.DependencyContainer.Resolve<ISnagitPaths>().OutputInstallDirectory}");
+        }
+
+        // output-make-plugin DIR [PLUGIN_ID] [VERSION] [ARCHITECTURE_VERSION]
+        static void OutputMakePluginJob(string[] args)
+        {
+            Console.WriteLine(MakePluginPackage(args[1], args.Length > 2 ? args[2] : SamplePluginId,
+                args.Length > 3 ? args[3] : "1.0.0.0", args.Length > 4 ? args[4] : "2.0.0"));
+        }
+
+        // output-install PACKAGE
+        static void OutputInstallJob(string[] args)
+        {
+            var manager = LoadOutputs();
+            var installer = Dependency.DependencyContainer.Resolve<IOutputInstaller>();
+            int before = manager.ViewModel.Outputs.Count;
+            InstallAndWait(installer, args[1]);
+            WaitFor(() => manager.ViewModel.Outputs.Count > before);
+            PrintOutputs(manager);
+        }
+
+        // output-list
+        static void OutputListJob(string[] args) => PrintOutputs(LoadOutputs());
+
+        // output-pending: the start-up pass over pending deletes and installs
+        static void OutputPendingJob(string[] args)
+        {
+            Dependency.DependencyContainer.Resolve<IOutputInstallerInterop>().DoPendingOutputOperations();
+            PrintOutputs(LoadOutputs());
+        }
+
+        // output-defaults: installs the packages in DefaultOutputsDirectory once
+        static void OutputDefaultsJob(string[] args)
+        {
+            var paths = Dependency.DependencyContainer.Resolve<ISnagitPaths>();
+            Console.WriteLine("default packages: " + paths.DefaultOutputsDirectory);
+            Dependency.DependencyContainer.Resolve<ISilentOutputInstaller>().InstallDefaultOutputs();
+            PrintOutputs(LoadOutputs());
+        }
+
+        // output-uninstall PLUGIN_ID | --all
+        static void OutputUninstallJob(string[] args)
+        {
+            var manager = LoadOutputs();
+            var installer = Dependency.DependencyContainer.Resolve<ISilentOutputInstaller>();
+            if (args[1] == "--all")
+                installer.UninstallOutputs();
+            else
+                installer.UninstallOutput(args[1]);
+            Console.WriteLine("uninstalled; an output that was loaded goes at the next start (output-pending)");
+        }
+
+        // output-updates: serves a manifest with a newer version of each installed plugin from this
+        // machine, checks for updates and updates each output that has one
+        static void OutputUpdatesJob(string[] args)
+        {
+            var manager = LoadOutputs();
+            var updater = Dependency.DependencyContainer.Resolve<IOutputUpdater>();
+            using (var server = new OutputServer())
+            {
+                var work = Path.Combine(Path.GetTempPath(), "output-updates");
+                var entries = manager.ViewModel.Outputs.Where(o => o.CurrentVersion != null).Select(o =>
+                {
+                    var next = new Version(o.CurrentVersion.Major, o.CurrentVersion.Minor + 1, 0, 0).ToString();
+                    var package = MakePluginPackage(work, o.PluginId, next);
+                    return (o.PluginId, next, server.Add(Path.GetFileName(package), File.ReadAllBytes(package)));
+                }).ToArray();
+                ((IOutputControllerHost)Dependency.DependencyContainer.Resolve<IOutputController>()).ManifestUrl = server.AddManifest(entries);
+                updater.CheckForOutputUpdatesAsync(manager.ViewModel.Outputs).Wait();
+                PrintOutputs(manager);
+                foreach (var output in manager.ViewModel.Outputs.Where(o => o.CurrentUpdateState == UpdateState.Available).ToList())
+                {
+                    updater.UpdateOutputAsync(output).Wait();
+                    WaitFor(() => output.CurrentUpdateState == UpdateState.PendingRestart);
+                }
+                PrintOutputs(manager);
+            }
+        }
+
+        // accessories: the host loads accessories, sets the share type, runs an output with progress
+        static void AccessoriesJob(string[] args)
+        {
+            var panel = Dependency.DependencyContainer.Resolve<IAccessoryManagerInterop>();
+            var vm = (AccessoriesVm)panel;
+            panel.LoadAccessories(new List<AccessoryVm>
+            {
+                new AccessoryVm { Id = AccessoryGuids.FileGuid, Title = "File", ShareTypes = DocumentShareType.ImageAndVideoShareType },
+                new AccessoryVm { Id = AccessoryGuids.PrintGuid, Title = "Print", ShareTypes = DocumentShareType.ImageShareType, HasMenu = true },
+            });
+            panel.SetCurrentShareType(DocumentShareType.VideoShareType);
+            foreach (var a in vm.Accessories)
+                Console.WriteLine($"{a.Title}: supports {vm.CurrentDocumentShareType}: {vm.IdSupportsDocType(a.Id, vm.CurrentDocumentShareType)}");
+            panel.SetActiveAccessory(AccessoryGuids.FileGuid);
+            panel.StartOutputProgress(true, true);
+            panel.ReportOutputProgress(40);
+            Console.WriteLine($"active {vm.ActiveAccessory?.Title}, progress {vm.OutputProgress}%");
+            vm.LoadAccessoryMenu(vm.GetAccessoryVmById(AccessoryGuids.PrintGuid));
+            vm.CancelOutput();
+            panel.FinishOutputProgress();
+            Console.WriteLine("host calls: " + string.Join(", ", ((IAccessoryManagerControllerHost)Dependency.DependencyContainer.Resolve<IAccessoryManagerController>()).Calls));
+        }
+    }
+}
