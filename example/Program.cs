@@ -12,14 +12,16 @@ namespace Example
     {
         static readonly Dictionary<string, Action<string[]>> Jobs = new Dictionary<string, Action<string[]>>
         {
-            { "output-make-plugin", OutputMakePluginJob },
-            { "output-install", OutputInstallJob },
-            { "output-list", OutputListJob },
-            { "output-pending", OutputPendingJob },
-            { "output-defaults", OutputDefaultsJob },
-            { "output-uninstall", OutputUninstallJob },
-            { "output-updates", OutputUpdatesJob },
-            { "accessories", AccessoriesJob },
+            ["settings"] = Settings,
+            ["feature-switch"] = FeatureSwitches,
+            ["output-make-plugin"] = OutputMakePluginJob,
+            ["output-install"] = OutputInstallJob,
+            ["output-list"] = OutputListJob,
+            ["output-pending"] = OutputPendingJob,
+            ["output-defaults"] = OutputDefaultsJob,
+            ["output-uninstall"] = OutputUninstallJob,
+            ["output-updates"] = OutputUpdatesJob,
+            ["accessories"] = AccessoriesJob,
         };
 
         public static int Main(string[] args)
@@ -45,6 +47,7 @@ namespace Example
 
         static void RegisterHostControllers(DependencyContainer container)
         {
+            RegisterFoundationHost(container);
             RegisterOutputHost(container);
         }
     }

@@ -2,13 +2,19 @@ using AccessoryManager;
 using ObsaDex.DependencyInjection;
 using ObsaDex.ExtensibilityFramework;
 using ObsaDex.ExtensibilityFramework.Composition;
+using SnagitCommonDotNet.FeatureSwitch;
+using SnagitCommonDotNet.Localization;
 using SnagitCommonDotNet.Outputs;
 using SnagitCommonDotNet.Outputs.Contexts;
 using SnagitCommonDotNet.Outputs.Installer;
 using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.Outputs.Updater;
 using SnagitCommonDotNet.Outputs.Utilities;
+using SnagitCommonDotNet.Progress;
+using SnagitCommonDotNet.Redirect;
+using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.Wrappers;
 using Unity;
 
 namespace SnagitCommonDotNet
@@ -21,6 +27,22 @@ namespace SnagitCommonDotNet
     {
         public static void Register(DependencyContainer container)
         {
+            // Settings, feature switches and the shared services.
+            container.RegisterSingleton<IRegistryConfig, RegistryConfigBridge>();
+            var featureSwitch = new InteropManager();
+            container.RegisterInstance<IFeatureSwitch>(featureSwitch);
+            container.RegisterInstance(featureSwitch);
+            var parentWindow = new ParentWindowWrapper();
+            container.RegisterInstance<IParentWindowWrapper>(parentWindow);
+            container.RegisterInstance<IParentWindowWrapperInterop>(parentWindow);
+            container.RegisterSingleton<IFileAccessor, FileAccessor>();
+            container.RegisterSingleton<IDirectory, DirectoryWrapper>();
+            container.RegisterSingleton<IEnvironment, EnvironmentWrapper>();
+            container.RegisterSingleton<IDateTime, DateTimeWrapper>();
+            container.RegisterSingleton<ICultureRetriever, CultureRetriever>();
+            container.RegisterSingleton<Redirect.IRedirect, RedirectLauncher>();
+            container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
+            container.RegisterType<IProgressBar, ProgressBar>();
             RegisterOutputs(container);
         }
 
