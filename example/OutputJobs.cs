@@ -26,8 +26,9 @@ namespace Example
 
         static void RegisterOutputHost(DependencyContainer c)
         {
-            c.RegisterInstance<IOutputController>(new IOutputControllerHost());
-            c.RegisterInstance<IAccessoryManagerController>(new IAccessoryManagerControllerHost());
+            c.RegisterInstance<IOutputController>(new OutputControllerHost());
+            c.RegisterInstance<IAccessoryManagerController>(new AccessoryManagerControllerHost());
+            c.RegisterInstance<IAppUtilsController>(new AppUtilsControllerHost());
         }
 
         /// <summary>
@@ -179,7 +180,7 @@ public class SampleOutput : ObsaDexOutput
                     var package = MakePluginPackage(work, o.PluginId, next);
                     return (o.PluginId, next, server.Add(Path.GetFileName(package), File.ReadAllBytes(package)));
                 }).ToArray();
-                ((IOutputControllerHost)Dependency.DependencyContainer.Resolve<IOutputController>()).ManifestUrl = server.AddManifest(entries);
+                ((OutputControllerHost)Dependency.DependencyContainer.Resolve<IOutputController>()).ManifestUrl = server.AddManifest(entries);
                 updater.CheckForOutputUpdatesAsync(manager.ViewModel.Outputs).Wait();
                 PrintOutputs(manager);
                 foreach (var output in manager.ViewModel.Outputs.Where(o => o.CurrentUpdateState == UpdateState.Available).ToList())
@@ -211,7 +212,7 @@ public class SampleOutput : ObsaDexOutput
             vm.LoadAccessoryMenu(vm.GetAccessoryVmById(AccessoryGuids.PrintGuid));
             vm.CancelOutput();
             panel.FinishOutputProgress();
-            Console.WriteLine("host calls: " + string.Join(", ", ((IAccessoryManagerControllerHost)Dependency.DependencyContainer.Resolve<IAccessoryManagerController>()).Calls));
+            Console.WriteLine("host calls: " + string.Join(", ", ((AccessoryManagerControllerHost)Dependency.DependencyContainer.Resolve<IAccessoryManagerController>()).Calls));
         }
     }
 }

@@ -60,6 +60,8 @@ namespace SnagitCommonDotNet
                 .RegisterSingleton<ParentHandleProvider>()
                 .RegisterType<IOutputDownloader, OutputDownloader>()
                 .RegisterType<ISnagitPaths, SnagitPaths>()
+                .RegisterType<IErrorDialog, ErrorDialog>()
+                .RegisterType<ITaskbarManager, TaskbarManagerWrapper>()
                 .RegisterSingleton<IOutputInstaller, OutputInstaller>()
                 .RegisterSingleton<IOutputUpdater, OutputUpdater>()
                 .RegisterSingleton<IOutputManager, OutputManager>()

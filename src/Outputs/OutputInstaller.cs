@@ -14,6 +14,7 @@ using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using ObsaDex.ExtensibilityFramework.Composition;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
+using WPFCommonControls.ExtensionMethods;
 
 namespace SnagitCommonDotNet.Outputs
 {

@@ -26,16 +26,18 @@ namespace SnagitCommonDotNet.Utilities
     public static class UtilityMethods
     {
         /// <summary>
-        /// Runs the action on the application's UI thread and waits for it; runs it in place when
-        /// this is that thread or when there is no application.
+        /// Runs the action on the application's UI thread, waiting for it unless blocksUIThread is
+        /// false; runs it in place when this is that thread or when there is no application.
         /// </summary>
-        public static void CallOnUIThread(Action action)
+        public static void CallOnUIThread(Action action, bool blocksUIThread = true)
         {
             var dispatcher = UIDispatcher();
             if (dispatcher == null || dispatcher.CheckAccess())
                 action();
-            else
+            else if (blocksUIThread)
                 dispatcher.Invoke(action);
+            else
+                dispatcher.BeginInvoke(action);
         }
 
         /// <summary>

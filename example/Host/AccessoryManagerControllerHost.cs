@@ -5,7 +5,7 @@ using AccessoryManager;
 
 namespace Example.Host
 {
-    public class IAccessoryManagerControllerHost : IAccessoryManagerController
+    public class AccessoryManagerControllerHost : IAccessoryManagerController
     {
         public List<string> Calls { get; } = new List<string>();
 

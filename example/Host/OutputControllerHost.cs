@@ -6,7 +6,7 @@ using SnagitCommonDotNet.Outputs;
 
 namespace Example.Host
 {
-    public class IOutputControllerHost : IOutputController
+    public class OutputControllerHost : IOutputController
     {
         public bool SignaturesValid { get; set; } = true;
         public string ManifestUrl { get; set; } = string.Empty;

@@ -1,0 +1,21 @@
+// Stands in for the native host program: its application policy controller. Every answer comes
+// from its own state; no beta, no limited mode, automatic updates allowed.
+using SnagitCommonDotNet.Utilities;
+
+namespace Example.Host
+{
+    public class AppUtilsControllerHost : IAppUtilsController
+    {
+        public bool BetaActive { get; set; }
+        public bool AutoUpdateSupport { get; set; } = true;
+        public int TrialRemindersRecorded { get; private set; }
+
+        public bool IsBetaActive() => BetaActive;
+        public bool AllowRegistrationDialog() => false;
+        public bool AllowAutoUpdateSupport() => AutoUpdateSupport;
+        public bool AllowIdentityInBeta() => false;
+        public bool LimitedModeOnAndNotExpired() => false;
+        public bool IsHidden() => false;
+        public void SetLastTrialReminder() => TrialRemindersRecorded++;
+    }
+}
