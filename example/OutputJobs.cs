@@ -10,6 +10,7 @@ using System.Threading;
 using AccessoryManager;
 using Example.Host;
 using Microsoft.CSharp;
+using Unity;
 using ObsaDex.DependencyInjection;
 using ObsaDex.ExtensibilityFramework.Plugins;
 using SnagitCommonDotNet.Outputs;
@@ -29,6 +30,10 @@ namespace Example
             c.RegisterInstance<IOutputController>(new OutputControllerHost());
             c.RegisterInstance<IAccessoryManagerController>(new AccessoryManagerControllerHost());
             c.RegisterInstance<IAppUtilsController>(new AppUtilsControllerHost());
+            // Without WPF (Mono) no error dialog can load (it returns a WPF MessageBoxResult); the
+            // jobs here install without UI, where it is never shown.
+            if (Type.GetType("System.Windows.MessageBox, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
+                c.Container.RegisterFactory<IErrorDialog>(_ => null);
         }
 
         /// <summary>
@@ -192,27 +197,41 @@ public class SampleOutput : ObsaDexOutput
             }
         }
 
-        // accessories: the host loads accessories, sets the share type, runs an output with progress
+        // accessories [SHARE_TYPE]: the host loads accessories and My Places; the panel answers which
+        // support the share type (default VideoShareType), then an output runs with progress
         static void AccessoriesJob(string[] args)
         {
             var panel = Dependency.DependencyContainer.Resolve<IAccessoryManagerInterop>();
             var vm = (AccessoriesVm)panel;
+            var host = (AccessoryManagerControllerHost)Dependency.DependencyContainer.Resolve<IAccessoryManagerController>();
+            var shareType = args.Length > 1 ? (DocumentShareType)Enum.Parse(typeof(DocumentShareType), args[1]) : DocumentShareType.VideoShareType;
             panel.LoadAccessories(new List<AccessoryVm>
             {
                 new AccessoryVm { Id = AccessoryGuids.FileGuid, Title = "File", ShareTypes = DocumentShareType.ImageAndVideoShareType },
                 new AccessoryVm { Id = AccessoryGuids.PrintGuid, Title = "Print", ShareTypes = DocumentShareType.ImageShareType, HasMenu = true },
             });
-            panel.SetCurrentShareType(DocumentShareType.VideoShareType);
-            foreach (var a in vm.Accessories)
-                Console.WriteLine($"{a.Title}: supports {vm.CurrentDocumentShareType}: {vm.IdSupportsDocType(a.Id, vm.CurrentDocumentShareType)}");
+            panel.LoadMyPlaces(new List<AccessoryVm> { new AccessoryVm { Id = "place-1", Title = "Shared folder", ShareTypes = DocumentShareType.ImageShareType } });
+            foreach (var a in vm.Accessories.Concat(vm.MyPlaces).Append(AccessoryVm.None))
+                Console.WriteLine($"{vm.GetNameById(a.Id)}: supports {shareType}: {vm.IdSupportsDocType(a.Id, shareType)}");
             panel.SetActiveAccessory(AccessoryGuids.FileGuid);
-            panel.StartOutputProgress(true, true);
-            panel.ReportOutputProgress(40);
-            Console.WriteLine($"active {vm.ActiveAccessory?.Title}, progress {vm.OutputProgress}%");
             vm.LoadAccessoryMenu(vm.GetAccessoryVmById(AccessoryGuids.PrintGuid));
-            vm.CancelOutput();
-            panel.FinishOutputProgress();
-            Console.WriteLine("host calls: " + string.Join(", ", ((AccessoryManagerControllerHost)Dependency.DependencyContainer.Resolve<IAccessoryManagerController>()).Calls));
+            panel.UpdateAccessoryMenu(AccessoryGuids.PrintGuid, new List<AccessoryMenuItem> { new AccessoryMenuItem { Id = 1, Label = "Print preview" } });
+            Console.WriteLine($"active {vm.ActiveAccessory?.Title}; Print menu: {string.Join(", ", vm.GetAccessoryVmById(AccessoryGuids.PrintGuid).Menu.Select(m => m.Label))}");
+            try
+            {
+                // CommandManager (WPF) is asked to requery here: under Mono the job stops at this point.
+                panel.SetCurrentShareType(shareType);
+                panel.StartOutputProgress(true, true);
+                panel.ReportOutputProgress(40);
+                Console.WriteLine($"progress {vm.OutputProgress}%");
+                vm.CancelOutput();
+                panel.FinishOutputProgress();
+            }
+            catch (FileNotFoundException e) when (e.Message.Contains("PresentationCore"))
+            {
+                Console.WriteLine("stops at CommandManager: WPF is absent here");
+            }
+            Console.WriteLine("host calls: " + string.Join(", ", host.Calls));
         }
     }
 }

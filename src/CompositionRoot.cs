@@ -65,11 +65,11 @@ namespace SnagitCommonDotNet
                 .RegisterSingleton<IOutputInstaller, OutputInstaller>()
                 .RegisterSingleton<IOutputUpdater, OutputUpdater>()
                 .RegisterSingleton<IOutputManager, OutputManager>()
-                .RegisterSingleton<IAccessoryManagerInterop, AccessoriesVm>();
+                .RegisterSingleton<AccessoriesVm>();
             unity.RegisterFactory<IOutputInstallerInterop>(c => c.Resolve<IOutputInstaller>());
             unity.RegisterFactory<ISilentOutputInstaller>(c => (ISilentOutputInstaller)c.Resolve<IOutputInstaller>());
             unity.RegisterFactory<IOutputManagerInterop>(c => c.Resolve<IOutputManager>());
-            unity.RegisterFactory<AccessoriesVm>(c => (AccessoriesVm)c.Resolve<IAccessoryManagerInterop>());
+            unity.RegisterFactory<IAccessoryManagerInterop>(c => c.Resolve<AccessoriesVm>());
         }
     }
 }

@@ -36,12 +36,16 @@ namespace AccessoryManager
             //generate thumbnail from icon handle
             if (IconHandle != IntPtr.Zero)
             {
-                IconBitmap = Imaging.CreateBitmapSourceFromHIcon(IconHandle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                _iconBitmap = CreateBitmap(IconHandle);
                 SnagitCommonDotNet.Utilities.NativeMethods.DestroyIcon(IconHandle);
                 IconHandle = IntPtr.Zero;
             }
         }
         
+        // Kept apart so that GenerateThumbnail also runs where WPF is absent (no handle, no bitmap).
+        private static object CreateBitmap(IntPtr iconHandle) =>
+            Imaging.CreateBitmapSourceFromHIcon(iconHandle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+
         /// <summary>
         /// Menu is an auto-property, so change notification is raised here explicitly.
         /// </summary>

@@ -79,7 +79,7 @@ namespace SnagitCommonDotNet.Outputs
             else
             {
                 if (showUI)
-                    _errorDialog.Show(GenericError.OldPlugin);
+                    ShowError(GenericError.OldPlugin);
             }
         }
 
@@ -130,7 +130,7 @@ namespace SnagitCommonDotNet.Outputs
                 if (showUI && !_controller.VerifySignature(metadataReader.GetMainPluginDllPath()))
                 {
                     var packageName = Path.GetFileName(packageFilePath);
-                    if (_errorDialog.Show(ContextSensitiveError.PluginNotSigned, packageName) == MessageBoxResult.Yes)
+                    if (ShowError(ContextSensitiveError.PluginNotSigned, packageName))
                         return;
                 }
                 pluginId = metadataReader.GetPluginId();
@@ -139,14 +139,14 @@ namespace SnagitCommonDotNet.Outputs
             {
                 _directory.DeleteIfExists(unzippedPackage);
                 if (showUI)
-                    _errorDialog.Show(GenericError.InvalidPlugin);
+                    ShowError(GenericError.InvalidPlugin);
                 return;
             }
             catch (IncompatiblePluginException)
             {
                 _directory.DeleteIfExists(unzippedPackage);
                 if (showUI)
-                    _errorDialog.Show(GenericError.IncompatiblePlugin);
+                    ShowError(GenericError.IncompatiblePlugin);
                 return;
             }
 
@@ -284,17 +284,15 @@ namespace SnagitCommonDotNet.Outputs
             {
                 if (showUI)
                 {
-                    var uninstallOutputDialog = new UninstallOutputDialog(output.Name);
-                    uninstallOutputDialog.ShowDialog();
-                    if (uninstallOutputDialog.Result ==
-                        UninstallOutputDialogResult.UninstallAndRestart)
+                    var result = AskToUninstall(output.Name);
+                    if (result == UninstallOutputDialogResult.UninstallAndRestart)
                     {
                         UninstallOutputOnNextRun(outputDirectory);
                         _controller.TryToRestartSnagit();
                         return true;
                     }
 
-                    if (uninstallOutputDialog.Result == UninstallOutputDialogResult.Uninstall)
+                    if (result == UninstallOutputDialogResult.Uninstall)
                     {
                         UninstallOutputOnNextRun(outputDirectory);
                         return true;
@@ -315,6 +313,20 @@ namespace SnagitCommonDotNet.Outputs
         void ISilentOutputInstaller.UninstallOutput(string pluginId)
         {
             UninstallOutput(pluginId, false);
+        }
+
+        // The dialogs are reached only through these helpers, so that the install and uninstall
+        // paths also run where WPF is absent: a helper is compiled only when its dialog shows.
+        private void ShowError(GenericError error) => _errorDialog.Show(error);
+
+        /// <returns>true when the user answers Yes</returns>
+        private bool ShowError(ContextSensitiveError error, string data) => _errorDialog.Show(error, data) == MessageBoxResult.Yes;
+
+        private static UninstallOutputDialogResult AskToUninstall(string outputName)
+        {
+            var uninstallOutputDialog = new UninstallOutputDialog(outputName);
+            uninstallOutputDialog.ShowDialog();
+            return uninstallOutputDialog.Result;
         }
 
         public void ShowInstallPermissionsError()

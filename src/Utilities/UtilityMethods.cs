@@ -34,10 +34,11 @@ namespace SnagitCommonDotNet.Utilities
             var dispatcher = UIDispatcher();
             if (dispatcher == null || dispatcher.CheckAccess())
                 action();
+            // The Delegate overloads exist in every WindowsBase, Mono's included.
             else if (blocksUIThread)
-                dispatcher.Invoke(action);
+                dispatcher.Invoke((Delegate)action);
             else
-                dispatcher.BeginInvoke(action);
+                dispatcher.BeginInvoke((Delegate)action);
         }
 
         /// <summary>

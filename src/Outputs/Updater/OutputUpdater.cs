@@ -74,9 +74,12 @@ namespace SnagitCommonDotNet.Outputs.Updater
                 catch { /* exception is already logged */ }
             }
 
-            _errorDialog.Show(GenericError.PluginUpdateError);
+            ShowUpdateError();
             output.CurrentUpdateState = UpdateState.Available;
         }
+
+        // Kept apart so that the update path also runs where WPF (the message box) is absent.
+        private void ShowUpdateError() => _errorDialog.Show(GenericError.PluginUpdateError);
 
         public bool CanUpdateOutputs()
         {
