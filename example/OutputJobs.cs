@@ -64,7 +64,7 @@ public class SampleOutput : ObsaDexOutput
             var work = Path.Combine(Path.GetTempPath(), "sample-plugin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
             var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.ComponentModel.Composition.dll",
-                typeof(ObsaDexPlugin).Assembly.Location }, Path.Combine(work, "SamplePlugin" + version.Replace('.', '_') + ".dll"));
+                typeof(ObsaDexPlugin).Assembly.Location }, Path.Combine(work, PluginDllName(pluginId, version)));
             var result = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
             if (result.Errors.HasErrors)
                 throw new InvalidOperationException(string.Join("\n", result.Errors.Cast<CompilerError>()));
@@ -75,6 +75,10 @@ public class SampleOutput : ObsaDexOutput
             Directory.Delete(work, true);
             return package;
         }
+
+        /// <summary>One assembly name per plugin id and version, so that each loads on its own.</summary>
+        public static string PluginDllName(string pluginId, string version) =>
+            $"Plugin{new string(pluginId.Where(char.IsLetterOrDigit).Take(8).ToArray())}_{version.Replace('.', '_')}.dll";
 
         /// <summary>Polls until the condition holds or ten seconds pass.</summary>
         public static bool WaitFor(Func<bool> condition)
@@ -154,8 +158,10 @@ public class SampleOutput : ObsaDexOutput
         {
             var paths = Dependency.DependencyContainer.Resolve<ISnagitPaths>();
             Console.WriteLine("default packages: " + paths.DefaultOutputsDirectory);
+            var manager = Dependency.DependencyContainer.Resolve<IOutputManager>();
             Dependency.DependencyContainer.Resolve<ISilentOutputInstaller>().InstallDefaultOutputs();
-            PrintOutputs(LoadOutputs());
+            WaitFor(() => manager.ViewModel.Outputs.Count > 0);
+            PrintOutputs(manager);
         }
 
         // output-uninstall PLUGIN_ID | --all
