@@ -14,6 +14,9 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["ocr"] = GrabText,
+            ["onboarding-samples"] = OnboardingSamples,
+            ["updater-check"] = UpdaterCheck,
             ["output-make-plugin"] = OutputMakePluginJob,
             ["output-install"] = OutputInstallJob,
             ["output-list"] = OutputListJob,
@@ -48,6 +51,8 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterOcrHost(container);
+            RegisterTourUpdaterHost(container);
             RegisterOutputHost(container);
         }
     }

@@ -3,7 +3,11 @@ using ObsaDex.DependencyInjection;
 using ObsaDex.ExtensibilityFramework;
 using ObsaDex.ExtensibilityFramework.Composition;
 using SnagitCommonDotNet.FeatureSwitch;
+using SnagitCommonDotNet.IUE;
+using SnagitCommonDotNet.IUE.Coachmarks;
+using SnagitCommonDotNet.IUE.Interfaces;
 using SnagitCommonDotNet.Localization;
+using SnagitCommonDotNet.Logging;
 using SnagitCommonDotNet.Outputs;
 using SnagitCommonDotNet.Outputs.Contexts;
 using SnagitCommonDotNet.Outputs.Installer;
@@ -13,8 +17,10 @@ using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
+using SnagitCommonDotNet.Updater;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.Wrappers;
+using TSCUpdater;
 using Unity;
 
 namespace SnagitCommonDotNet
@@ -43,6 +49,29 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<Redirect.IRedirect, RedirectLauncher>();
             container.RegisterSingleton<Utilities.IRedirect, RedirectLauncher>();
             container.RegisterType<IProgressBar, ProgressBar>();
+
+            // Grab text (OCR): one Ocr with its one worker; the engine and the host's image.
+            container.RegisterSingleton<OCR.IOcr, OCR.Ocr>();
+            container.RegisterType<OCR.IOcrEngine, ABBYY.AbbyyFreOcr>();
+            container.RegisterType<RenderedImage.IImageHelper, RenderedImage.ImageHelper>();
+
+            // Onboarding tour and updater (issue 7): one manager, messenger and spotlight per
+            // process, since popups, markers and the host's messages must reach the same ones.
+            container.RegisterSingleton<CoachmarkInteropMessenger>();
+            container.RegisterType<ICoachmarkInteropMessenger, CoachmarkInteropMessenger>();
+            container.RegisterSingleton<CoachmarkManager>();
+            container.RegisterType<ICoachmarkManager, CoachmarkManager>();
+            container.RegisterType<ICoachmarkManagerInterop, CoachmarkManager>();
+            container.RegisterType<ICoachmarkAnalytics, CoachmarkAnalytics>();
+            container.RegisterSingleton<ICoachMarkConstants, CoachMarkConstants>();
+            container.RegisterSingleton<ISpotlightVm, SpotlightVm>();
+            container.RegisterType<IOnboardingWindowVm, OnboardingWindowVm>();
+            container.RegisterSingleton<ICommonMessageLogger, CommonMessageLogger>();
+            container.RegisterType<IDialogService, DialogServiceWrapper>();
+            container.RegisterType<ITask, TaskWrapper>();
+            container.RegisterSingleton<IUpdater, UpdateClient>();
+            container.RegisterType<IReleaseNotesDialogFactory, ReleaseNotesDialogFactory>();
+            container.RegisterSingleton<IUpdaterViewModel, UpdaterViewModel>();
             RegisterOutputs(container);
         }
 
