@@ -1,7 +1,8 @@
 using AccessoryManager;
 using ObsaDex.DependencyInjection;
-using ObsaDex.ExtensibilityFramework;
 using ObsaDex.ExtensibilityFramework.Composition;
+using ObsaDex.ExtensibilityFramework;
+using SnagitCommonDotNet.DynamicResources;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.IUE;
 using SnagitCommonDotNet.IUE.Coachmarks;
@@ -19,6 +20,7 @@ using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Updater;
 using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using TSCUpdater;
 using Unity;
@@ -72,6 +74,13 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<IUpdater, UpdateClient>();
             container.RegisterType<IReleaseNotesDialogFactory, ReleaseNotesDialogFactory>();
             container.RegisterSingleton<IUpdaterViewModel, UpdaterViewModel>();
+
+            // Message boxes (one factory, so its showing flag is shared) and the error dialog.
+            container.RegisterSingleton<IDynamicResourcesWrapper, DynamicResourcesWrapper>();
+            var messageBoxes = new MessageBoxFactory(container.Resolve<IDynamicResourcesWrapper>());
+            container.RegisterInstance<IMessageBoxFactory>(messageBoxes);
+            container.RegisterInstance<IMessageBoxFactoryInterop>(messageBoxes);
+            container.RegisterSingleton<IErrorDialog, ErrorDialog>();
             RegisterOutputs(container);
         }
 
@@ -89,7 +98,6 @@ namespace SnagitCommonDotNet
                 .RegisterSingleton<ParentHandleProvider>()
                 .RegisterType<IOutputDownloader, OutputDownloader>()
                 .RegisterType<ISnagitPaths, SnagitPaths>()
-                .RegisterType<IErrorDialog, ErrorDialog>()
                 .RegisterType<ITaskbarManager, TaskbarManagerWrapper>()
                 .RegisterSingleton<IOutputInstaller, OutputInstaller>()
                 .RegisterSingleton<IOutputUpdater, OutputUpdater>()
