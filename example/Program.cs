@@ -26,6 +26,14 @@ namespace Example
             ["information-dialog"] = InformationDialog,
             ["toaster"] = Toaster,
             ["cloud-upload"] = CloudUpload,
+            ["output-make-plugin"] = OutputMakePluginJob,
+            ["output-install"] = OutputInstallJob,
+            ["output-list"] = OutputListJob,
+            ["output-pending"] = OutputPendingJob,
+            ["output-defaults"] = OutputDefaultsJob,
+            ["output-uninstall"] = OutputUninstallJob,
+            ["output-updates"] = OutputUpdatesJob,
+            ["accessories"] = AccessoriesJob,
         };
 
         public static int Main(string[] args)
@@ -55,6 +63,7 @@ namespace Example
             RegisterOcrHost(container);
             RegisterTourUpdaterHost(container);
             RegisterCommonUiHost(container);
+            RegisterOutputHost(container);
         }
     }
 }

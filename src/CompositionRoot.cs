@@ -1,4 +1,7 @@
+using AccessoryManager;
 using ObsaDex.DependencyInjection;
+using ObsaDex.ExtensibilityFramework.Composition;
+using ObsaDex.ExtensibilityFramework;
 using SnagitCommonDotNet.DynamicResources;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.IUE;
@@ -6,6 +9,12 @@ using SnagitCommonDotNet.IUE.Coachmarks;
 using SnagitCommonDotNet.IUE.Interfaces;
 using SnagitCommonDotNet.Localization;
 using SnagitCommonDotNet.Logging;
+using SnagitCommonDotNet.Outputs;
+using SnagitCommonDotNet.Outputs.Contexts;
+using SnagitCommonDotNet.Outputs.Installer;
+using SnagitCommonDotNet.Outputs.Resolver;
+using SnagitCommonDotNet.Outputs.Updater;
+using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
 using SnagitCommonDotNet.Registry;
@@ -14,6 +23,7 @@ using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using TSCUpdater;
+using Unity;
 
 namespace SnagitCommonDotNet
 {
@@ -71,6 +81,32 @@ namespace SnagitCommonDotNet
             container.RegisterInstance<IMessageBoxFactory>(messageBoxes);
             container.RegisterInstance<IMessageBoxFactoryInterop>(messageBoxes);
             container.RegisterSingleton<IErrorDialog, ErrorDialog>();
+            RegisterOutputs(container);
+        }
+
+        /// <summary>
+        /// Issue 4: the output plugins (one feature store, resolver, installer, updater and
+        /// manager for the whole program, each interface on the same instance) and the
+        /// accessories panel.
+        /// </summary>
+        private static void RegisterOutputs(DependencyContainer container)
+        {
+            var unity = container.Container;
+            container.RegisterSingleton<IFeatureProvider, FeatureProvider>()
+                .RegisterType<IPluginContext, PluginContext>()
+                .RegisterSingleton<IFeatureResolver, FeatureResolver>()
+                .RegisterSingleton<ParentHandleProvider>()
+                .RegisterType<IOutputDownloader, OutputDownloader>()
+                .RegisterType<ISnagitPaths, SnagitPaths>()
+                .RegisterType<ITaskbarManager, TaskbarManagerWrapper>()
+                .RegisterSingleton<IOutputInstaller, OutputInstaller>()
+                .RegisterSingleton<IOutputUpdater, OutputUpdater>()
+                .RegisterSingleton<IOutputManager, OutputManager>()
+                .RegisterSingleton<AccessoriesVm>();
+            unity.RegisterFactory<IOutputInstallerInterop>(c => c.Resolve<IOutputInstaller>());
+            unity.RegisterFactory<ISilentOutputInstaller>(c => (ISilentOutputInstaller)c.Resolve<IOutputInstaller>());
+            unity.RegisterFactory<IOutputManagerInterop>(c => c.Resolve<IOutputManager>());
+            unity.RegisterFactory<IAccessoryManagerInterop>(c => c.Resolve<AccessoriesVm>());
         }
     }
 }
