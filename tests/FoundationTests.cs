@@ -7,6 +7,9 @@ using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.Registry;
 using Xunit;
 
+// The tests share the static container and the registry, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SnagitCommonDotNet.Tests
 {
     public class FoundationTests
