@@ -100,13 +100,9 @@ namespace Example
             c.RegisterInstance(appUtils).RegisterInstance<IAppUtilsController>(appUtils);
             var shared = new SharedAppConfigControllerHost();
             c.RegisterInstance(shared).RegisterInstance<ISharedAppConfigController>(shared);
-            var ipc = new IPCNotifyControllerHost();
-            c.RegisterInstance(ipc).RegisterInstance<IIPCNotifyController>(ipc);
             var identity = new IdentityControllerHost();
             c.RegisterInstance(identity).RegisterInstance<IIdentityController>(identity)
              .RegisterInstance<ITrialManager>(identity).RegisterInstance<IUnlocker>(identity);
-            c.RegisterInstance<IDotNetAppUtils>(new DotNetAppUtilsHost());
-            c.RegisterInstance<ISnagitPaths>(new SnagitPathsHost());
             c.RegisterInstance(new AboutDialogControllerHost());
         }
     }

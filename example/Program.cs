@@ -14,6 +14,26 @@ namespace Example
         {
             ["settings"] = Settings,
             ["feature-switch"] = FeatureSwitches,
+            ["ocr"] = GrabText,
+            ["onboarding-samples"] = OnboardingSamples,
+            ["updater-check"] = UpdaterCheck,
+            ["share-history"] = ShareHistory,
+            ["message-box"] = MessageBox,
+            ["contextual-message-box"] = ContextualMessageBox,
+            ["ok-message-box"] = OkMessageBox,
+            ["buttons-message-box"] = ButtonsMessageBox,
+            ["error-dialog"] = ErrorDialog,
+            ["information-dialog"] = InformationDialog,
+            ["toaster"] = Toaster,
+            ["cloud-upload"] = CloudUpload,
+            ["output-make-plugin"] = OutputMakePluginJob,
+            ["output-install"] = OutputInstallJob,
+            ["output-list"] = OutputListJob,
+            ["output-pending"] = OutputPendingJob,
+            ["output-defaults"] = OutputDefaultsJob,
+            ["output-uninstall"] = OutputUninstallJob,
+            ["output-updates"] = OutputUpdatesJob,
+            ["accessories"] = AccessoriesJob,
             ["identity-startup"] = IdentityStartupJob,
             ["identity-signin"] = IdentitySignInJob,
             ["subscription-notice"] = SubscriptionNoticeJob,
@@ -44,6 +64,10 @@ namespace Example
         static void RegisterHostControllers(DependencyContainer container)
         {
             RegisterFoundationHost(container);
+            RegisterOcrHost(container);
+            RegisterTourUpdaterHost(container);
+            RegisterCommonUiHost(container);
+            RegisterOutputHost(container);
             RegisterIdentityHost(container);
         }
     }

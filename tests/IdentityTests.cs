@@ -10,9 +10,6 @@ using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
 using Xunit;
 
-// The tests of several areas swap the one static container, so they must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SnagitCommonDotNet.Tests
 {
     /// <summary>

@@ -6,12 +6,13 @@ using Example.Host;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.Licensing;
+using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
 using Xunit;
 
 namespace SnagitCommonDotNet.Tests
 {
-    public class LicensingTests
+    public class LicensingTests : IDisposable
     {
         private class Clock : IDateTime
         {
@@ -28,9 +29,11 @@ namespace SnagitCommonDotNet.Tests
         {
             Example.Program.Start();
             var c = Dependency.DependencyContainer;
-            c.RegisterInstance<ISnagitPaths>(new SnagitPathsHost { Root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) });
+            c.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
             c.RegisterInstance<IDateTime>(_clock);
         }
+
+        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, "");
 
         private static SnagitLicenseInfo Retail(string url = "https://www.vendor.example/m?id=1") => new SnagitLicenseInfo
         {

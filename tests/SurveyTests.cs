@@ -9,13 +9,16 @@ using SnagitCommonDotNet.OfflineActivation.ReusableDialog.ViewModel;
 using SnagitCommonDotNet.Survey;
 using SnagitCommonDotNet.Survey.Model;
 using SnagitCommonDotNet.Survey.Utils;
+using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
 using Xunit;
 
 namespace SnagitCommonDotNet.Tests
 {
-    public class SurveyTests
+    public class SurveyTests : IDisposable
     {
+        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, "");
+
         [Fact]
         public void Survey_AnswerKeptLocallyUntilSignIn_ThenSynced_SkipStaysLocal()
         {
@@ -23,7 +26,7 @@ namespace SnagitCommonDotNet.Tests
             var c = Dependency.DependencyContainer;
             var model = new IdentityTests.PlainModel();
             c.RegisterInstance<IIdentityModel>(model);
-            c.RegisterInstance<ISnagitPaths>(new SnagitPathsHost { Root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) });
+            c.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
             c.Resolve<IIdentityService>().Initialize();
             var loader = c.Resolve<ISurveyLoader>();
             var persistence = c.Resolve<ISurveyPersistence>();

@@ -1,6 +1,5 @@
-// Stands in for the native host's app utilities controller: a released (non-beta) build in normal
-// mode, answered from its own state.
-using System;
+// Stands in for the native host program: its application policy controller. Every answer comes
+// from its own state; no beta, no limited mode, automatic updates allowed.
 using SnagitCommonDotNet.Utilities;
 
 namespace Example.Host
@@ -10,15 +9,15 @@ namespace Example.Host
         public bool BetaActive { get; set; }
         public bool IdentityInBeta { get; set; }
         public bool LimitedMode { get; set; }
-        public bool Hidden { get; set; }
-        public DateTime? LastTrialReminder { get; private set; }
+        public bool AutoUpdateSupport { get; set; } = true;
+        public int TrialRemindersRecorded { get; private set; }
 
         public bool IsBetaActive() => BetaActive;
-        public bool AllowRegistrationDialog() => true;
-        public bool AllowAutoUpdateSupport() => false;
+        public bool AllowRegistrationDialog() => false;
+        public bool AllowAutoUpdateSupport() => AutoUpdateSupport;
         public bool AllowIdentityInBeta() => IdentityInBeta;
         public bool LimitedModeOnAndNotExpired() => LimitedMode;
-        public bool IsHidden() => Hidden;
-        public void SetLastTrialReminder() => LastTrialReminder = DateTime.Now;
+        public bool IsHidden() => false;
+        public void SetLastTrialReminder() => TrialRemindersRecorded++;
     }
 }

@@ -5,8 +5,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using Microsoft.Practices.ObjectBuilder2;
 using SnagitCommonDotNet.Outputs.Dialogs;
+using SnagitCommonDotNet.Outputs.Installer;
 using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.Registry;
@@ -14,10 +14,11 @@ using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using ObsaDex.ExtensibilityFramework.Composition;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
+using WPFCommonControls.ExtensionMethods;
 
 namespace SnagitCommonDotNet.Outputs
 {
-    internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop
+    internal class OutputInstaller : IOutputInstaller, IOutputInstallerInterop, ISilentOutputInstaller
     {
         private class OutputInstallParameters
         {
@@ -78,7 +79,7 @@ namespace SnagitCommonDotNet.Outputs
             else
             {
                 if (showUI)
-                    _errorDialog.Show(GenericError.OldPlugin);
+                    ShowError(GenericError.OldPlugin);
             }
         }
 
@@ -129,7 +130,7 @@ namespace SnagitCommonDotNet.Outputs
                 if (showUI && !_controller.VerifySignature(metadataReader.GetMainPluginDllPath()))
                 {
                     var packageName = Path.GetFileName(packageFilePath);
-                    if (_errorDialog.Show(ContextSensitiveError.PluginNotSigned, packageName) == MessageBoxResult.Yes)
+                    if (ShowError(ContextSensitiveError.PluginNotSigned, packageName))
                         return;
                 }
                 pluginId = metadataReader.GetPluginId();
@@ -138,14 +139,14 @@ namespace SnagitCommonDotNet.Outputs
             {
                 _directory.DeleteIfExists(unzippedPackage);
                 if (showUI)
-                    _errorDialog.Show(GenericError.InvalidPlugin);
+                    ShowError(GenericError.InvalidPlugin);
                 return;
             }
             catch (IncompatiblePluginException)
             {
                 _directory.DeleteIfExists(unzippedPackage);
                 if (showUI)
-                    _errorDialog.Show(GenericError.IncompatiblePlugin);
+                    ShowError(GenericError.IncompatiblePlugin);
                 return;
             }
 
@@ -193,7 +194,8 @@ namespace SnagitCommonDotNet.Outputs
                 {
                     lock (_queueLock)
                     {
-                        _queuedOutputs.ForEach(x => x.ShowUI = false);
+                        foreach (var x in _queuedOutputs)
+                            x.ShowUI = false;
                     }
 
                     InstallQueuedOutputs();
@@ -282,17 +284,15 @@ namespace SnagitCommonDotNet.Outputs
             {
                 if (showUI)
                 {
-                    var uninstallOutputDialog = new UninstallOutputDialog(output.Name);
-                    uninstallOutputDialog.ShowDialog();
-                    if (uninstallOutputDialog.Result ==
-                        UninstallOutputDialogResult.UninstallAndRestart)
+                    var result = AskToUninstall(output.Name);
+                    if (result == UninstallOutputDialogResult.UninstallAndRestart)
                     {
                         UninstallOutputOnNextRun(outputDirectory);
                         _controller.TryToRestartSnagit();
                         return true;
                     }
 
-                    if (uninstallOutputDialog.Result == UninstallOutputDialogResult.Uninstall)
+                    if (result == UninstallOutputDialogResult.Uninstall)
                     {
                         UninstallOutputOnNextRun(outputDirectory);
                         return true;
@@ -308,6 +308,25 @@ namespace SnagitCommonDotNet.Outputs
             }
 
             return true;
+        }
+
+        void ISilentOutputInstaller.UninstallOutput(string pluginId)
+        {
+            UninstallOutput(pluginId, false);
+        }
+
+        // The dialogs are reached only through these helpers, so that the install and uninstall
+        // paths also run where WPF is absent: a helper is compiled only when its dialog shows.
+        private void ShowError(GenericError error) => _errorDialog.Show(error);
+
+        /// <returns>true when the user answers Yes</returns>
+        private bool ShowError(ContextSensitiveError error, string data) => _errorDialog.Show(error, data) == MessageBoxResult.Yes;
+
+        private static UninstallOutputDialogResult AskToUninstall(string outputName)
+        {
+            var uninstallOutputDialog = new UninstallOutputDialog(outputName);
+            uninstallOutputDialog.ShowDialog();
+            return uninstallOutputDialog.Result;
         }
 
         public void ShowInstallPermissionsError()
@@ -344,7 +363,8 @@ namespace SnagitCommonDotNet.Outputs
                 var markerFiles = pendingInstallSubDir.GetFiles(PendingInstallMarker);
                 if (markerFiles.Length!=0)
                 {
-                    markerFiles.ForEach(x => x.Delete());
+                    foreach (var x in markerFiles)
+                        x.Delete();
                     var outputInstallDir = Path.Combine(_snagitPaths.OutputInstallDirectory,
                         pendingInstallSubDir.Name);
                     _directory.DeleteIfExists(outputInstallDir);

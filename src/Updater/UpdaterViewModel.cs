@@ -1,4 +1,3 @@
-using SnagitCommonDotNet.Extensions;
 using SnagitCommonDotNet.Logging;
 using SnagitCommonDotNet.Progress;
 using SnagitCommonDotNet.Redirect;
@@ -20,6 +19,8 @@ using System.Windows.Threading;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;
 using TSCUpdater;
+using IRedirect = SnagitCommonDotNet.Redirect.IRedirect;
+using IDispatcher = SnagitCommonDotNet.Utilities.Wrappers.IDispatcher;
 
 namespace SnagitCommonDotNet.Updater
 {
@@ -157,12 +158,10 @@ namespace SnagitCommonDotNet.Updater
                 {
                     _progressBar.Show(progressController,
                                       UpdaterWindowTitle,
-                                      indeterminate: false,
+                                      false,
                                       Resources.UpdaterCheckingForUpdatesHeader,
-                                      cancellable: true,
-                                      movable: true,
-                                      closeButtonVisible: true,
-                                      taskBarIconVisible: true);
+                                      cancelButton: true,
+                                      indeterminate: false);
                     progressDialogShown = true;
                     await checkForUpdatesTask; // Wait for the check to complete
                 }
@@ -200,12 +199,10 @@ namespace SnagitCommonDotNet.Updater
                         {
                             _progressBar.Show(progressController,
                                               UpdaterWindowTitle,
-                                              indeterminate: false,
+                                              false,
                                               Resources.UpdaterDownloadingUpdatesHeader,
-                                              cancellable: true,
-                                              movable: true,
-                                              closeButtonVisible: false,
-                                              taskBarIconVisible: true);
+                                              cancelButton: true,
+                                              indeterminate: false);
                         }
                     }
                     else

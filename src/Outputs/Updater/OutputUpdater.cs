@@ -1,4 +1,5 @@
 using System;
+using SnagitCommonDotNet.Outputs.Installer;
 using SnagitCommonDotNet.Outputs.Utilities;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
@@ -66,16 +67,19 @@ namespace SnagitCommonDotNet.Outputs.Updater
                         };
 
                         _outputInstaller.InstallationComplete += updateFinishedHandler;
-                        _outputInstaller.InstallOutput(packageFile, promptUserOnFileDeletion: false);
+                        _outputInstaller.InstallOutput(packageFile, showUI: false);
                         return;
                     }
                 }
                 catch { /* exception is already logged */ }
             }
 
-            _errorDialog.Show(GenericError.PluginUpdateError);
+            ShowUpdateError();
             output.CurrentUpdateState = UpdateState.Available;
         }
+
+        // Kept apart so that the update path also runs where WPF (the message box) is absent.
+        private void ShowUpdateError() => _errorDialog.Show(GenericError.PluginUpdateError);
 
         public bool CanUpdateOutputs()
         {
