@@ -33,7 +33,7 @@ namespace SnagitCommonDotNet.Tests
             c.RegisterInstance<IDateTime>(_clock);
         }
 
-        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, "");
+        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>()?.SetValue(StringItem.UserSettingsPath, "");
 
         private static SnagitLicenseInfo Retail(string url = "https://www.vendor.example/m?id=1") => new SnagitLicenseInfo
         {

@@ -17,7 +17,7 @@ namespace SnagitCommonDotNet.Tests
 {
     public class SurveyTests : IDisposable
     {
-        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, "");
+        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>()?.SetValue(StringItem.UserSettingsPath, "");
 
         [Fact]
         public void Survey_AnswerKeptLocallyUntilSignIn_ThenSynced_SkipStaysLocal()
