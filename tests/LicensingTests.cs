@@ -8,6 +8,7 @@ using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.Licensing;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Utilities;
+using SnagitCommonDotNet.Utilities.MessageBoxes;
 using Xunit;
 
 namespace SnagitCommonDotNet.Tests
@@ -71,6 +72,15 @@ namespace SnagitCommonDotNet.Tests
             Assert.False(ShowOn(-5, new SnagitLicenseInfo { LicenseType = LicenseType.Retail, MaintID = "M", ExpirationDate = "2030-03-31", MaintenanceWebViewUrl = "not a url" }));
             Assert.False(ShowOn(-5, new SnagitLicenseInfo { LicenseType = LicenseType.Retail, MaintID = "M", ExpirationDate = "soon", MaintenanceWebViewUrl = "https://a.example/" }));
             Assert.True(ShowOn(-5, new SnagitLicenseInfo { LicenseType = LicenseType.Subscription, ExpirationDate = "2030-03-31", MaintenanceWebViewUrl = "https://a.example/" }));
+        }
+
+        [Fact]
+        public void UserMessages_BlockedWhileAMessageBoxShows()
+        {
+            var messageBoxes = Dependency.DependencyContainer.Resolve<IMessageBoxFactory>();
+            Assert.True(UserMessagePermitter.CanShowMessage());
+            messageBoxes.SetIsMessageBoxShowing(true);
+            Assert.False(UserMessagePermitter.CanShowMessage());
         }
 
         [Fact]
