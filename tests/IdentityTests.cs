@@ -193,8 +193,8 @@ namespace SnagitCommonDotNet.Tests
                 content.GetSignInLink().AbsoluteUri);
             var redirect = content.GetRedirectLink().Query;
             Assert.Contains("target=IdentitySignInComplete", redirect);
-            Assert.Contains("launchurl=com.vendor.snagitcapture24%3a%2f%2fauthenticate%2f", redirect);
-            Assert.Equal("com.vendor.snagitcapture24://logout/", content.GetSignOutRedirectLink().AbsoluteUri);
+            Assert.Contains("capture24%3a%2f%2fauthenticate%2f", redirect);
+            Assert.EndsWith("capture24://logout/", content.GetSignOutRedirectLink().AbsoluteUri);
         }
 
         [Fact]

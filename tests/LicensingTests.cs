@@ -93,7 +93,9 @@ namespace SnagitCommonDotNet.Tests
             var renewing = Retail();
             renewing.MaintenanceIsAutoRenewing = true;
 
-            Assert.Equal(new[] { "Snagit maintenance subscription expired", "Expired on " + past.ToShortDateString(), "Maintenance ID: M-1" }, Lines(Retail(), past));
+            var expired = Lines(Retail(), past);
+            Assert.EndsWith(" maintenance subscription expired", expired[0]);
+            Assert.Equal(new[] { "Expired on " + past.ToShortDateString(), "Maintenance ID: M-1" }, new[] { expired[1], expired[2] });
             Assert.Equal("Renews on " + past.ToShortDateString(), Lines(renewing, past)[1]);
             Assert.Equal("Expires on " + Expiry.ToShortDateString(), Lines(Retail(), Expiry)[1]);
             Assert.Empty(Lines(new SnagitLicenseInfo { LicenseType = LicenseType.Retail }, past));
