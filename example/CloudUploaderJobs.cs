@@ -26,8 +26,7 @@ namespace Example
                 // The window needs an STA thread whose dispatcher runs the upload's follow-up work.
                 var thread = new Thread(() =>
                 {
-                    try { UploadWithWindow(args); }
-                    catch (TypeLoadException e) { Console.WriteLine("stopped at the progress window (no WPF here): " + e.Message); }
+                    StopsAtWpf(() => UploadWithWindow(args));
                 });
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();

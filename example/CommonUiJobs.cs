@@ -14,7 +14,7 @@ namespace Example
     {
         /// <summary>share-history DIR [DOCUMENT DESTINATION LINK]: records one share event in
         /// DIR/ShareHistory.xml, loads the history back and opens the history window.</summary>
-        static void ShareHistory(string[] args) => UntilWpf(() =>
+        static void ShareHistory(string[] args) => StopsAtWpf(() =>
         {
             var history = new DotNetShareHistory();
             history.CreateShareHistoryWindow(Dependency.DependencyContainer.Resolve<IShareHistoryController>(), args[1]);
@@ -28,7 +28,7 @@ namespace Example
 
         /// <summary>message-box TYPE [check]: shows a MessageBoxType, optionally with the
         /// don't-show-again box, and prints the answer.</summary>
-        static void MessageBox(string[] args) => UntilWpf(() =>
+        static void MessageBox(string[] args) => StopsAtWpf(() =>
         {
             var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactoryInterop>();
             var result = factory.ShowMessageBox((MessageBoxType)Enum.Parse(typeof(MessageBoxType), args[1]), Arg(args, 2, "") == "check");
@@ -37,7 +37,7 @@ namespace Example
 
         /// <summary>contextual-message-box TYPE DATA...: shows a ContextualMessageBoxType filled
         /// with DATA and prints the answer.</summary>
-        static void ContextualMessageBox(string[] args) => UntilWpf(() =>
+        static void ContextualMessageBox(string[] args) => StopsAtWpf(() =>
         {
             var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactoryInterop>();
             var result = factory.ShowContextualMessageBox((ContextualMessageBoxType)Enum.Parse(typeof(ContextualMessageBoxType), args[1]), args.Skip(2).ToList());
@@ -45,7 +45,7 @@ namespace Example
         });
 
         /// <summary>ok-message-box MESSAGE [TITLE [ICON]]: the plain OK box.</summary>
-        static void OkMessageBox(string[] args) => UntilWpf(() =>
+        static void OkMessageBox(string[] args) => StopsAtWpf(() =>
         {
             var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactoryInterop>();
             factory.ShowOkMessageBox(args[1], Arg(args, 2, null), (CustomMessageBoxIconType)Enum.Parse(typeof(CustomMessageBoxIconType), Arg(args, 3, "Information")));
@@ -54,7 +54,7 @@ namespace Example
 
         /// <summary>buttons-message-box MESSAGE TITLE BUTTON...: the box with the caller's buttons
         /// (ids 1, 2, ...; the last answers Escape) and the check box; prints the clicked id.</summary>
-        static void ButtonsMessageBox(string[] args) => UntilWpf(() =>
+        static void ButtonsMessageBox(string[] args) => StopsAtWpf(() =>
         {
             var factory = Dependency.DependencyContainer.Resolve<IMessageBoxFactory>();
             var buttons = args.Skip(3).Select((text, i) => new ButtonInfo { Text = text, Id = (uint)i + 1, IsDefault = i == 0, IsCancel = i == args.Length - 4 }).ToList();
@@ -63,7 +63,7 @@ namespace Example
         });
 
         /// <summary>error-dialog ERROR [DATA]: a GenericError, or a ContextSensitiveError with DATA.</summary>
-        static void ErrorDialog(string[] args) => UntilWpf(() =>
+        static void ErrorDialog(string[] args) => StopsAtWpf(() =>
         {
             var dialog = Dependency.DependencyContainer.Resolve<IErrorDialog>();
             var answer = Enum.TryParse(args[1], out GenericError generic)
@@ -73,14 +73,14 @@ namespace Example
         });
 
         /// <summary>information-dialog TITLE BODY: the information dialog, owned by no window.</summary>
-        static void InformationDialog(string[] args) => UntilWpf(() =>
+        static void InformationDialog(string[] args) => StopsAtWpf(() =>
         {
             new InformationDialog(args[1], args[2]).ShowInfoDialog(IntPtr.Zero);
         });
 
         /// <summary>toaster LINK [output]: the notification's view command (through the host for an
         /// output, else the link opens) and its copy-link command.</summary>
-        static void Toaster(string[] args) => UntilWpf(() =>
+        static void Toaster(string[] args) => StopsAtWpf(() =>
         {
             var toaster = Dependency.DependencyContainer.Resolve<ToasterVm>();
             toaster.ClipboardString = args[1];

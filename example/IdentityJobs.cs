@@ -70,28 +70,6 @@ namespace Example
                               $"SignInActive={interop.SignInActive} AccessToken='{interop.AccessToken}' Email='{interop.UserEmail}'");
         }
 
-        /// <summary>Runs the call; under Mono, where WPF is missing, says where it stopped and returns true.</summary>
-        static bool StopsAtWpf(Action call)
-        {
-            try
-            {
-                call();
-                return false;
-            }
-            catch (Exception e)
-            {
-                for (var inner = e; inner != null; inner = inner.InnerException)
-                {
-                    if (inner is TypeLoadException || inner is FileNotFoundException && inner.Message.Contains("Presentation"))
-                    {
-                        Console.WriteLine("stops at the WPF boundary (no PresentationCore/PresentationFramework here)");
-                        return true;
-                    }
-                }
-                throw;
-            }
-        }
-
         static void RegisterIdentityHost(DependencyContainer c)
         {
             var licensing = new LicensingWrapperControllerHost();

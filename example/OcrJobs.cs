@@ -19,15 +19,8 @@ namespace Example
             var previewInEditor = args.Length < 2 || bool.Parse(args[1]);
             var copyToClipboard = args.Length < 3 || bool.Parse(args[2]);
             Dependency.DependencyContainer.Resolve<ImageControllerHost>().HasSelection = args.Length > 3 && args[3] == "selection";
-            try
-            {
-                Dependency.DependencyContainer.Resolve<IOcr>().DoOcr(previewInEditor, copyToClipboard).Wait();
+            if (!StopsAtWpf(() => Dependency.DependencyContainer.Resolve<IOcr>().DoOcr(previewInEditor, copyToClipboard).Wait()))
                 Console.WriteLine("DoOcr: recognition started on the worker");
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine($"DoOcr stopped: {ex.GetBaseException().GetType().Name}: {ex.GetBaseException().Message}");
-            }
             Console.WriteLine("tracked: " + string.Join(", ", Dependency.DependencyContainer.Resolve<TrackerbirdControllerHost>().Events));
         }
 

@@ -223,7 +223,7 @@ public class SampleOutput : ObsaDexOutput
             vm.LoadAccessoryMenu(vm.GetAccessoryVmById(AccessoryGuids.PrintGuid));
             panel.UpdateAccessoryMenu(AccessoryGuids.PrintGuid, new List<AccessoryMenuItem> { new AccessoryMenuItem { Id = 1, Label = "Print preview" } });
             Console.WriteLine($"active {vm.ActiveAccessory?.Title}; Print menu: {string.Join(", ", vm.GetAccessoryVmById(AccessoryGuids.PrintGuid).Menu.Select(m => m.Label))}");
-            try
+            StopsAtWpf(() =>
             {
                 // CommandManager (WPF) is asked to requery here: under Mono the job stops at this point.
                 panel.SetCurrentShareType(shareType);
@@ -232,11 +232,7 @@ public class SampleOutput : ObsaDexOutput
                 Console.WriteLine($"progress {vm.OutputProgress}%");
                 vm.CancelOutput();
                 panel.FinishOutputProgress();
-            }
-            catch (FileNotFoundException e) when (e.Message.Contains("PresentationCore"))
-            {
-                Console.WriteLine("stops at CommandManager: WPF is absent here");
-            }
+            });
             Console.WriteLine("host calls: " + string.Join(", ", host.Calls));
         }
     }

@@ -3,6 +3,7 @@
 // named on the command line and prints what came back.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet;
 
@@ -59,6 +60,28 @@ namespace Example
             Dependency.DependencyContainer = container;
             CompositionRoot.Register(container);
             RegisterHostControllers(container);
+        }
+
+        /// <summary>Runs the call; under Mono, where WPF is missing, says where it stopped and returns true.</summary>
+        static bool StopsAtWpf(Action call)
+        {
+            try
+            {
+                call();
+                return false;
+            }
+            catch (Exception e)
+            {
+                for (var inner = e; inner != null; inner = inner.InnerException)
+                {
+                    if (inner is TypeLoadException || inner is FileNotFoundException && inner.Message.Contains("Presentation"))
+                    {
+                        Console.WriteLine("stops at the WPF boundary (no PresentationCore/PresentationFramework here)");
+                        return true;
+                    }
+                }
+                throw;
+            }
         }
 
         static void RegisterHostControllers(DependencyContainer container)

@@ -34,7 +34,7 @@ namespace Example
             }
             Directory.CreateDirectory(Path.GetDirectoryName(clone));
             Console.WriteLine($"sample clone: {clone}");
-            UntilWpf(() =>
+            StopsAtWpf(() =>
             {
                 Dependency.DependencyContainer.Resolve<ICoachmarkInteropMessenger>().SendContinueWorkflow(mode);
                 Console.WriteLine($"clone present: {File.Exists(clone)}");
@@ -52,7 +52,7 @@ namespace Example
             {
                 Environment.SetEnvironmentVariable(UpdateClient.ServerOverrideVariable, server.BaseAddress);
                 Console.WriteLine($"update server: {server.BaseAddress} offers {next}");
-                UntilWpf(() =>
+                StopsAtWpf(() =>
                 {
                     var vm = Dependency.DependencyContainer.Resolve<IUpdaterViewModel>();
                     var updater = Dependency.DependencyContainer.Resolve<IUpdater>();
@@ -81,18 +81,6 @@ namespace Example
         /// <summary>
         /// Runs a part of a job that goes through WPF types; under Mono it stops where they load.
         /// </summary>
-        static void UntilWpf(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e) when (e.ToString().Contains("PresentationCore") || e.ToString().Contains("PresentationFramework"))
-            {
-                Console.WriteLine("stops here: this part loads WPF (PresentationCore/PresentationFramework), which Mono lacks; it runs on Windows");
-            }
-        }
-
         static void RegisterTourUpdaterHost(DependencyContainer c)
         {
             c.RegisterInstance<IIPCNotifyController>(new IPCNotifyControllerHost());
