@@ -23,6 +23,7 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
                 RestartNowButton.Visibility = System.Windows.Visibility.Visible;
                 RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.OutputUpdateRestartLater;
                 RestartNowButton.IsDefault = true;
+                RestartNowButton.Click += (s, e) => DialogResult = true;
                 RestartLaterOkButton.IsCancel = true;
             }
             else

@@ -24,16 +24,13 @@ namespace ObsaDex.CloudServices.StandIn
         private readonly Dictionary<string, Dictionary<string, string>> _metadata = new Dictionary<string, Dictionary<string, string>>();
         private readonly List<JObject> _captures = new List<JObject>();
 
-        /// <summary>Listens on the given port of 127.0.0.1, or on a free one when it is 0.</summary>
-        public CloudStandInServer(int port = 0)
+        /// <summary>Listens on a free port of 127.0.0.1.</summary>
+        public CloudStandInServer()
         {
-            if (port == 0)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             BaseUrl = "http://127.0.0.1:" + port + "/";
             _listener.Prefixes.Add(BaseUrl);
             _listener.Start();
@@ -108,15 +105,14 @@ namespace ObsaDex.CloudServices.StandIn
                 _fileInfo[id] = new JObject { ["Id"] = id, ["Name"] = request.QueryString["name"], ["ContentUrl"] = root + "/" + id + "/content" };
                 Reply(response, 201, _fileInfo[id]);
             }
-            else if (route.Count == 3 && route[0] == "files" && route[2] == "metadata" && (method == "PUT" || method == "GET"))
+            else if (route.Count == 3 && route[0] == "files" && route[2] == "metadata" && method == "PUT")
             {
                 if (!_metadata.TryGetValue(route[1], out var entries))
                 {
                     Reply(response, 404, new JObject { ["error"] = "no such file" });
                     return;
                 }
-                if (method == "PUT")
-                    foreach (var entry in JArray.Parse(ReadText(request)))
+                foreach (var entry in JArray.Parse(ReadText(request)))
                         entries[(string)entry["Name"]] = (string)entry["Value"];
                 Reply(response, 200, new JArray(entries.Select(e => new JObject { ["Name"] = e.Key, ["Value"] = e.Value })));
             }

@@ -76,9 +76,6 @@ namespace ObsaDex.CloudServices.Api.Apis.Library.Model
     public class Capture
     {
         public string PublishId { get; set; }
-        public string FileId { get; set; }
-        public string JobType { get; set; }
-        public string JobData { get; set; }
         public Uri Url { get; set; }
     }
 

@@ -20,22 +20,12 @@ namespace ObsaDex.CloudServices.Api.OAuth
         public string IsActivated { get; set; }
     }
 
+    /// <summary>What the refresh exchange would send to the sign-in service; that exchange is not rebuilt.</summary>
     public class AccessTokenRequestConfig
     {
         public AccessTokenRequestConfig(string clientId, string clientSecret, string stsBaseUrl, Uri redirectUri, string[] scopes)
         {
-            ClientId = clientId;
-            ClientSecret = clientSecret;
-            StsBaseUrl = stsBaseUrl;
-            RedirectUri = redirectUri;
-            Scopes = scopes;
         }
-
-        public string ClientId { get; }
-        public string ClientSecret { get; }
-        public string StsBaseUrl { get; }
-        public Uri RedirectUri { get; }
-        public string[] Scopes { get; }
     }
 
     public interface IOauth2AccessTokenProvider
@@ -49,11 +39,8 @@ namespace ObsaDex.CloudServices.Api.OAuth
 
         public ExistingTokenPairAccessTokenProvider(AccessTokenRequestConfig config, ObsaDexAccessToken token)
         {
-            Config = config;
             _token = token;
         }
-
-        public AccessTokenRequestConfig Config { get; }
 
         public Task<string> GetAccessTokenAsync()
         {

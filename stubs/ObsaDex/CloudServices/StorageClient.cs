@@ -15,7 +15,6 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
     public class ObsaDexFile
     {
         public string Id { get; set; }
-        public string Name { get; set; }
         public string ContentUrl { get; set; }
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for the maker's ObsaDex.ExtensibilityFramework library (not served by any registry):
 // the store of resolved features and the MEF directory catalog that loads only the files a filter
 // lets through.
-using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
@@ -17,8 +16,6 @@ namespace ObsaDex.ExtensibilityFramework.Composition
         void AddFeatures(IEnumerable<IFeature> features);
 
         IReadOnlyList<T> GetModules<T>() where T : IFeatureModule;
-
-        event EventHandler<ModulesAddedEventArgs> ModulesAdded;
     }
 
     /// <summary>Keeps every feature added so far and hands out their modules by type.</summary>
@@ -28,14 +25,10 @@ namespace ObsaDex.ExtensibilityFramework.Composition
 
         public AppContextProvider AppContextProvider { get; set; }
 
-        public event EventHandler<ModulesAddedEventArgs> ModulesAdded;
-
         public void AddFeatures(IEnumerable<IFeature> features)
         {
-            var added = features.ToList();
             lock (_features)
-                _features.AddRange(added);
-            ModulesAdded?.Invoke(this, new ModulesAddedEventArgs(added.SelectMany(f => f.GetModules()).ToList()));
+                _features.AddRange(features);
         }
 
         public IReadOnlyList<T> GetModules<T>() where T : IFeatureModule

@@ -3,7 +3,6 @@
 // context store handed to plugins.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace ObsaDex.ExtensibilityFramework
 {
@@ -23,21 +22,17 @@ namespace ObsaDex.ExtensibilityFramework
     {
     }
 
-    /// <summary>Holds the contexts the application offers; a plugin asks for the one it needs.</summary>
+    /// <summary>Holds the contexts the application offers to its plugins.</summary>
     public class AppContextProvider
     {
         private readonly List<IPluginContext> _contexts = new List<IPluginContext>();
 
         public void Add(IPluginContext context) => _contexts.Add(context);
-
-        public T Get<T>() where T : class => _contexts.OfType<T>().FirstOrDefault();
     }
 
+    /// <summary>Named by the program's feature-provider interface; no member of it is called.</summary>
     public class ModulesAddedEventArgs : EventArgs
     {
-        public ModulesAddedEventArgs(IEnumerable<IFeatureModule> modules) => Modules = modules;
-
-        public IEnumerable<IFeatureModule> Modules { get; }
     }
 
     /// <summary>The version of this framework that a feature was built against, e.g. "2.0.0".</summary>
