@@ -122,7 +122,5 @@ namespace SnagitCommonDotNet.Outputs
         public RelayCommand ShowOptionsCommand { get; set; }
         public RelayCommand UninstallOutputCommand { get; set; }
         public RelayCommand UpdateOutputCommand { get; set; }
-
-        public override string ToString() => Title;
     }
 }
