@@ -78,9 +78,7 @@ namespace Example
             Dispatcher.PushFrame(frame);
         }
 
-        /// <summary>
-        /// Runs a part of a job that goes through WPF types; under Mono it stops where they load.
-        /// </summary>
+        /// <summary>The host's IPC controller, application setup and process controller.</summary>
         static void RegisterTourUpdaterHost(DependencyContainer c)
         {
             c.RegisterInstance<IIPCNotifyController>(new IPCNotifyControllerHost());

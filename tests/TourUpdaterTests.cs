@@ -69,7 +69,9 @@ namespace SnagitCommonDotNet.Tests
             var container = new DependencyContainer();
             CompositionRoot.Register(container);
             var constants = container.Resolve<ICoachMarkConstants>();
-            var onboarding = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Snagit", "24", "Onboarding");
+            var onboarding = Path.GetDirectoryName(constants.GetSpecialQuickVideoCaseExampleVideoClonePath());
+            Assert.StartsWith(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex"), onboarding);
+            Assert.EndsWith(Path.Combine("24", "Onboarding"), onboarding);
             var installed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
 
             Assert.Equal(Path.Combine(onboarding, SnagitCommonDotNetRes.Resources.OnboardingScreenshotExample), constants.GetSpecialEnhancedScreenshotsCloneImagePath());

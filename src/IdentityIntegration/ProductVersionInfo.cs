@@ -1,13 +1,11 @@
-using System.Reflection;
-
 namespace SnagitCommonDotNet.Utilities
 {
 	/// <summary>
-	/// The product's marketing version, taken from this library's assembly version.
+	/// The product's marketing version: the one the updater compares release versions against.
 	/// </summary>
 	public static class ProductVersionInfo
 	{
-		private static readonly System.Version Version = typeof(ProductVersionInfo).Assembly.GetName().Version;
+		private static readonly System.Version Version = Updater.SnagitVersionConstants.CurrVersionAsVersion;
 
 		/// <summary>Major.minor.build, e.g. "24.0.0".</summary>
 		public static string MarketingVersionString => Version.ToString(3);

@@ -11,10 +11,7 @@ namespace SnagitCommonDotNet.Licensing
     {
         public static bool CanShowMessage()
         {
-            var container = Dependency.DependencyContainer;
-            var messageBoxFactory = container != null && container.IsRegistered<IMessageBoxFactory>()
-                ? container.Resolve<IMessageBoxFactory>()
-                : null;
+            var messageBoxFactory = Dependency.DependencyContainer?.Resolve<IMessageBoxFactory>();
             return !(messageBoxFactory?.GetIsMessageBoxShowing() ?? false);
         }
     }

@@ -222,8 +222,7 @@ namespace TSCUpdater
                     var start = new ProcessStartInfo(result.FilePath)
                     {
                         UseShellExecute = true,
-                        Verb = "runas",
-                        Arguments = options == InstallOptions.Silent ? "/quiet" : ""
+                        Verb = "runas"
                     };
                     Process.Start(start);
                 }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -18,15 +17,12 @@ namespace TSCUpdater
         private readonly HttpListener _listener = new HttpListener();
         private readonly Version _latestVersion;
         private readonly byte[] _installer;
-        private readonly string _installerName;
-        private readonly Uri _releaseNotes;
+        private const string InstallerName = "setup.exe";
 
-        public UpdateServerStandIn(Version latestVersion, byte[] installer, string installerName = "setup.exe", Uri releaseNotes = null)
+        public UpdateServerStandIn(Version latestVersion, byte[] installer)
         {
             _latestVersion = latestVersion;
             _installer = installer;
-            _installerName = installerName;
-            _releaseNotes = releaseNotes;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -60,7 +56,7 @@ namespace TSCUpdater
         {
             var request = context.Request;
             byte[] body;
-            if (request.Url.AbsolutePath.EndsWith("/" + _installerName, StringComparison.OrdinalIgnoreCase))
+            if (request.Url.AbsolutePath.EndsWith("/" + InstallerName, StringComparison.OrdinalIgnoreCase))
             {
                 body = _installer;
                 context.Response.ContentType = "application/octet-stream";
@@ -89,8 +85,8 @@ namespace TSCUpdater
             }
             return "<UpdateResponse>" +
                    $"<NextVersion>{_latestVersion}</NextVersion>" +
-                   $"<ReleaseNotesURL>{SecurityElement.Escape(_releaseNotes?.ToString() ?? "")}</ReleaseNotesURL>" +
-                   $"<DownloadURL>{BaseAddress}{_installerName}</DownloadURL>" +
+                   "<ReleaseNotesURL />" +
+                   $"<DownloadURL>{BaseAddress}{InstallerName}</DownloadURL>" +
                    $"<Hash>{hash}</Hash>" +
                    "</UpdateResponse>";
         }

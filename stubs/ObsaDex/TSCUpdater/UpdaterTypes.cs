@@ -58,8 +58,7 @@ namespace TSCUpdater
         ConnectionError = 1,
         RemoteFileError = 2,
         LocalFileError = 3,
-        InvalidHashCode = 4,
-        Canceled = 5
+        InvalidHashCode = 4
     }
 
     public class DownloadResult
@@ -89,8 +88,7 @@ namespace TSCUpdater
 
     public enum InstallOptions
     {
-        Interactive,
-        Silent
+        Interactive
     }
 
     public class CheckForUpdatesException : Exception
