@@ -92,13 +92,11 @@ namespace Example
 
         static string Arg(string[] args, int index, string fallback) => args.Length > index ? args[index] : fallback;
 
-        /// <summary>Mono has no WPF: a job that reaches a WPF type stops there with this line.</summary>
+        /// <summary>The host's share-history and toaster controllers.</summary>
         static void RegisterCommonUiHost(DependencyContainer container)
         {
             container.RegisterInstance<IShareHistoryController>(new ShareHistoryControllerHost());
-            var toaster = new ToasterControllerHost();
-            container.RegisterInstance(toaster);
-            container.RegisterInstance<IToasterController>(toaster);
+            container.RegisterInstance<IToasterController>(new ToasterControllerHost());
         }
     }
 }

@@ -41,6 +41,7 @@ namespace Example
             ["about"] = AboutJob,
         };
 
+        [STAThread] // the host's UI thread: WPF windows need a single-threaded apartment
         public static int Main(string[] args)
         {
             if (args.Length == 0 || !Jobs.ContainsKey(args[0]))

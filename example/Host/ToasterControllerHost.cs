@@ -1,5 +1,5 @@
-// Stands in for the native host: opens the output a notification refers to (here it prints and
-// counts the request).
+// Stands in for the native host: opens the output a notification refers to (here it prints the
+// request).
 using System;
 using SnagitCommonDotNet;
 
@@ -7,12 +7,6 @@ namespace Example.Host
 {
     public class ToasterControllerHost : IToasterController
     {
-        public int ViewOutputCalls { get; private set; }
-
-        public void OnViewOutput()
-        {
-            ViewOutputCalls++;
-            Console.WriteLine("host: view output");
-        }
+        public void OnViewOutput() => Console.WriteLine("host: view output");
     }
 }

@@ -3,8 +3,7 @@ using System.Windows;
 namespace SnagitCommonDotNet.Controls
 {
     /// <summary>
-    /// Base of the library's windows: shown in the task bar only when no owner is set, and
-    /// centred on its owner.
+    /// Base of the library's windows: kept out of the task bar and centred on its owner.
     /// </summary>
     public class CommonWindow : Window
     {

@@ -39,6 +39,9 @@ namespace SnagitCommonDotNet.Progress
             _window = new Window { Title = title, Content = panel, Width = 360, SizeToContent = SizeToContent.Height, ResizeMode = ResizeMode.NoResize, WindowStartupLocation = WindowStartupLocation.CenterScreen };
             _window.Closed += (s, e) =>
             {
+                // CloseProgressWindow clears _window first, so only a close by the user cancels.
+                if (_window == null)
+                    return;
                 _window = null;
                 if (_cancelOnClose && !_canceled)
                     Cancel();

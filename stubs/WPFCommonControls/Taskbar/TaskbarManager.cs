@@ -1,8 +1,9 @@
 // Stand-in for Microsoft.WindowsAPICodePack.Taskbar (not served by the registry here): the
-// taskbar progress of the main window, kept as state; the shell's taskbar itself is not driven.
+// taskbar progress of the main window. The shell's taskbar is not driven here, so setting the
+// progress shows nothing.
 namespace Microsoft.WindowsAPICodePack.Taskbar
 {
-    public enum TaskbarProgressBarState { NoProgress = 0, Indeterminate = 1, Normal = 2, Error = 4, Paused = 8 }
+    public enum TaskbarProgressBarState { NoProgress = 0, Indeterminate = 1, Normal = 2 }
 
     public class TaskbarManager
     {
@@ -10,18 +11,8 @@ namespace Microsoft.WindowsAPICodePack.Taskbar
 
         public static bool IsPlatformSupported => System.Environment.OSVersion.Platform == System.PlatformID.Win32NT;
 
-        public TaskbarProgressBarState ProgressState { get; private set; }
+        public void SetProgressState(TaskbarProgressBarState state) { }
 
-        public int ProgressValue { get; private set; }
-
-        public int ProgressMaximum { get; private set; }
-
-        public void SetProgressState(TaskbarProgressBarState state) => ProgressState = state;
-
-        public void SetProgressValue(int currentValue, int maximumValue)
-        {
-            ProgressValue = currentValue;
-            ProgressMaximum = maximumValue;
-        }
+        public void SetProgressValue(int currentValue, int maximumValue) { }
     }
 }
