@@ -12,11 +12,7 @@ namespace ObsaDex.DependencyInjection
 
     public class DependencyContainer
     {
-        public DependencyContainer() : this(new UnityContainer()) { }
-
-        public DependencyContainer(IUnityContainer container) => Container = container;
-
-        public IUnityContainer Container { get; }
+        public IUnityContainer Container { get; } = new UnityContainer();
 
         /// <summary>
         /// An interface nothing registered resolves to null, as the callers' null checks expect
