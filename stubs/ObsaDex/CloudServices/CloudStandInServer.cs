@@ -113,7 +113,7 @@ namespace ObsaDex.CloudServices.StandIn
                     return;
                 }
                 foreach (var entry in JArray.Parse(ReadText(request)))
-                        entries[(string)entry["Name"]] = (string)entry["Value"];
+                    entries[(string)entry["Name"]] = (string)entry["Value"];
                 Reply(response, 200, new JArray(entries.Select(e => new JObject { ["Name"] = e.Key, ["Value"] = e.Value })));
             }
             else if (method == "POST" && route.Count == 2 && route[0] == "captures" && route[1] == "publish")
