@@ -11,7 +11,6 @@ namespace Example.Host
         public bool SignaturesValid { get; set; } = true;
         public string ManifestUrl { get; set; } = string.Empty;
         public List<string> InstalledPluginIds { get; } = new List<string>();
-        public int RestartRequests { get; private set; }
 
         public bool VerifySignature(string dllFilePath) => SignaturesValid;
 
@@ -21,7 +20,7 @@ namespace Example.Host
             Console.WriteLine("host: output installed " + pluginId);
         }
 
-        public void TryToRestartSnagit() => RestartRequests++;
+        public void TryToRestartSnagit() => Console.WriteLine("host: restart requested");
 
         public bool PrepareScreencast() => true;
 
