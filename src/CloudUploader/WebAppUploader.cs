@@ -160,8 +160,8 @@ namespace SnagitCommonDotNet.CloudUploader
             UploadToCloud();
         }
         /// <summary>
-        /// Calling this directly without UploadToWebApp leaves _webAppConfig null; completion then
-        /// fails reading Metadata.
+        /// Called directly, without UploadToWebApp, there is no web app config: the file is uploaded
+        /// and published to the library without metadata.
         /// </summary>
         public void UploadToCloud()
         {
@@ -375,7 +375,7 @@ namespace SnagitCommonDotNet.CloudUploader
                 _uploadedFileInfo = _tscFileTask.Result;
 
                 // Add the metadata to the uploaded file
-                if (_webAppConfig.Metadata.Count > 0)
+                if (_webAppConfig?.Metadata.Count > 0)
                 {
                     // Entries are added in dictionary enumeration order.
                     MetadataEntry[] metadata = new MetadataEntry[_webAppConfig.Metadata.Count];
