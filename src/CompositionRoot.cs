@@ -66,7 +66,7 @@ namespace SnagitCommonDotNet
             container.RegisterType<OCR.IOcrEngine, ABBYY.AbbyyFreOcr>();
             container.RegisterType<RenderedImage.IImageHelper, RenderedImage.ImageHelper>();
 
-            // Onboarding tour and updater (issue 7): one manager, messenger and spotlight per
+            // Onboarding tour and updater: one manager, messenger and spotlight per
             // process, since popups, markers and the host's messages must reach the same ones.
             container.RegisterSingleton<CoachmarkInteropMessenger>();
             container.RegisterType<ICoachmarkInteropMessenger, CoachmarkInteropMessenger>();
@@ -95,7 +95,7 @@ namespace SnagitCommonDotNet
         }
 
         /// <summary>
-        /// Issue 4: the output plugins (one feature store, resolver, installer, updater and
+        /// The output plugins (one feature store, resolver, installer, updater and
         /// manager for the whole program, each interface on the same instance) and the
         /// accessories panel.
         /// </summary>
@@ -120,7 +120,7 @@ namespace SnagitCommonDotNet
         }
 
         /// <summary>
-        /// Issue 5: identity sign-in and startup gate, survey, subscription notice and About
+        /// Identity sign-in and startup gate, survey, subscription notice and About
         /// dialog; one model, service and listener for the whole program.
         /// </summary>
         private static void RegisterIdentity(DependencyContainer container)
