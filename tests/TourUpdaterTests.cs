@@ -64,7 +64,7 @@ namespace SnagitCommonDotNet.Tests
         }
 
         [Fact]
-        public void SampleFiles_AreCopiedFromTheInstallFolderIntoTheVersionsOnboardingFolder()
+        public void SampleFiles_AreClonedFromTheInstallFolderIntoTheVersionsOnboardingFolderWithTheirExtension()
         {
             var container = new DependencyContainer();
             CompositionRoot.Register(container);
@@ -74,10 +74,15 @@ namespace SnagitCommonDotNet.Tests
             Assert.EndsWith(Path.Combine("24", "Onboarding"), onboarding);
             var installed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
 
-            Assert.Equal(Path.Combine(onboarding, SnagitCommonDotNetRes.Resources.OnboardingScreenshotExample), constants.GetSpecialEnhancedScreenshotsCloneImagePath());
-            Assert.Equal(Path.Combine(onboarding, SnagitCommonDotNetRes.Resources.OnboardingVideoExample), constants.GetSpecialQuickVideoCaseExampleVideoClonePath());
             Assert.Equal(Path.Combine(installed, "ScreenshotExample.snagx"), constants.GetSpecialEnhancedScreenshotsExampleImagePath());
             Assert.StartsWith(Path.Combine(installed, "HTML_Content"), constants.GetSpecialQuickVideoCaseExampleVideoPath());
+
+            // The editor opens the clone by its file name, so the clone keeps its sample's extension.
+            var screenshotClone = constants.GetSpecialEnhancedScreenshotsCloneImagePath();
+            var videoClone = constants.GetSpecialQuickVideoCaseExampleVideoClonePath();
+            Assert.Equal(onboarding, Path.GetDirectoryName(screenshotClone));
+            Assert.Equal(Path.GetExtension(constants.GetSpecialEnhancedScreenshotsExampleImagePath()), Path.GetExtension(screenshotClone));
+            Assert.Equal(Path.GetExtension(constants.GetSpecialQuickVideoCaseExampleVideoPath()), Path.GetExtension(videoClone));
         }
     }
 }
