@@ -20,7 +20,7 @@ namespace SnagitCommonDotNet.Tests
         public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>()?.SetValue(StringItem.UserSettingsPath, "");
 
         [Fact]
-        public void Survey_AnswerKeptLocallyUntilSignIn_ThenSynced_SkipStaysLocal()
+        public void Survey_AnswerKeptLocallyUntilSignIn_ThenSynced_BusinessKeyAndSkipStayLocal()
         {
             Example.Program.Start();
             var c = Dependency.DependencyContainer;
@@ -33,6 +33,7 @@ namespace SnagitCommonDotNet.Tests
             var local = c.Resolve<ILocalSettings>();
 
             var vm = c.Resolve<ISurveyWindowVm>();
+            vm.TrialMode = true;
             vm.SurveyQuestions = loader.LoadSurveys("JtbdSurvey.json", true);
             var survey = Assert.Single(vm.SurveyQuestions);
             survey.SelectedAnswer = survey.Answers[1];
@@ -48,7 +49,14 @@ namespace SnagitCommonDotNet.Tests
             Assert.Equal(survey.Answers[1], model.UserData.Survey.SurveyResponses[0].AnswerText);
 
             var registered = c.Resolve<ISurveyWindowVm>();
+            registered.IsSignedIn = true;
+            Assert.False(registered.SignInToSaveCommand.CanExecute(null));
             registered.SurveyQuestions = loader.LoadSurveys("JtbdSurvey.json", false);
+            // A registered key that may not save to the account (business): kept here only.
+            registered.SurveyQuestions[0].SelectedAnswer = registered.SurveyQuestions[0].Answers[0];
+            registered.SaveCommand.Execute(null);
+            Assert.Equal(AnswerSaveState.Complete, local.GetSaveState(registered.SurveyQuestions[0].Id));
+            Assert.Equal(survey.Id, model.UserData.Survey.Name);
             registered.SkipCommand.Execute(null);
             var skipped = registered.SurveyQuestions[0].Id;
             Assert.True(persistence.IsQuestionSkipped(skipped));

@@ -11,7 +11,8 @@ namespace SnagitCommonDotNet.Survey
 {
     /// <summary>
     /// Shows the survey questions and saves the answers, a skip, or the answers followed by a
-    /// sign-in that sends them to the account.
+    /// sign-in that sends them to the account. A signed-in user is not offered the sign-in; a
+    /// registered key that may not save to the account (a business licence) keeps its answers here.
     /// </summary>
     public class SurveyWindowVm : ViewModelBase, ISurveyWindowVm
     {
@@ -53,7 +54,7 @@ namespace SnagitCommonDotNet.Survey
         {
             Exit(ExitMode.SignIn);
             _identityService.SignInAsync();
-        });
+        }, () => !IsSignedIn);
 
         public ICommand SkipCommand => _skipCommand ??= new RelayCommand(() => Exit(ExitMode.Skip));
 
@@ -78,7 +79,7 @@ namespace SnagitCommonDotNet.Survey
                     QuestionText = survey.Question,
                     AnswerText = isSkipped ? null : survey.SelectedAnswer,
                     IsSkipped = isSkipped
-                });
+                }, !TrialMode && !CanSaveRegKeyTypeToCloud);
             }
         }
 

@@ -6,9 +6,10 @@ namespace SnagitCommonDotNet.Survey.Utils
     public interface ISurveyPersistence
     {
         /// <summary>
-        /// Returns the state the answer reached, which can stop short of Complete.
+        /// Returns the state the answer reached, which can stop short of Complete. A local-only
+        /// answer, like a skip, is complete once kept here and never sent to the account.
         /// </summary>
-        Task<AnswerSaveState> SaveAnswer(SurveyAnswer answer);
+        Task<AnswerSaveState> SaveAnswer(SurveyAnswer answer, bool localOnly = false);
         bool SyncToRemote();
         bool Clear();
         /// <summary>

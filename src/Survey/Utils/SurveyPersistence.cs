@@ -6,7 +6,7 @@ namespace SnagitCommonDotNet.Survey.Utils
 {
     /// <summary>
     /// Saves each answer locally first, then to the account; answers the account did not take yet
-    /// are sent again by SyncToRemote. A skip is only kept locally.
+    /// are sent again by SyncToRemote. A skip or a local-only answer is only kept locally.
     /// </summary>
     public class SurveyPersistence : ISurveyPersistence
     {
@@ -19,14 +19,15 @@ namespace SnagitCommonDotNet.Survey.Utils
             _webApi = webApi;
         }
 
-        public async Task<AnswerSaveState> SaveAnswer(SurveyAnswer answer)
+        public async Task<AnswerSaveState> SaveAnswer(SurveyAnswer answer, bool localOnly = false)
         {
-            if (!_localSettings.SetSaveState(answer, answer.IsSkipped ? AnswerSaveState.Complete : AnswerSaveState.SavedLocally))
+            localOnly |= answer.IsSkipped;
+            if (!_localSettings.SetSaveState(answer, localOnly ? AnswerSaveState.Complete : AnswerSaveState.SavedLocally))
             {
                 return AnswerSaveState.Undefined;
             }
 
-            if (answer.IsSkipped)
+            if (localOnly)
             {
                 return AnswerSaveState.Complete;
             }
