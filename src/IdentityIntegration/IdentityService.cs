@@ -182,7 +182,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
 
     public async Task<bool> SendSurveyAsync(bool optUserIntoEmailMarketing)
     {
-      return await Task.Run((() => _accountController?.SendSurveyAsync(optUserIntoEmailMarketing)));
+      return await Task.Run((() => _accountController?.SendSurveyAsync(optUserIntoEmailMarketing))).ConfigureAwait(false);
     }
 
     public Task CompleteAuthenticationAsync(string authCode)
