@@ -136,7 +136,6 @@ namespace SnagitCommonDotNet
             container.RegisterSingleton<IAccountListener, IdentityListener>();
             container.RegisterSingleton<IContentProvider, IdentityContentProvider>();
             container.RegisterSingleton<IUserAction, IdentityActionResponder>();
-            container.RegisterSingleton<IPluginSignInContext, PluginSignInContext>();
             container.RegisterSingleton<ISurveyLoader, SurveyLoader>();
             container.RegisterSingleton<ISettingsSerializer<List<SurveyAnswer>>, JsonSettingsSerializer<List<SurveyAnswer>>>();
             container.RegisterSingleton<ILocalSettings, LocalSettings>();
