@@ -5,7 +5,7 @@ namespace SnagitCommonDotNet.IdentityIntegration.UI.Constants
 	/// </summary>
 	public static class RedirectConstants
 	{
-		public const string LearnWhereToFindYourSoftwareKeyTarget = "LearnWhereToFindYourSoftwareKey";
+		public const string LearnWhereToFindYourSoftwareKeyTarget = Redirect.Redirects.SnagitKeyHelp;
 		public const string GetMoreOutOfYourTrialTutorialTarget = "GetMoreOutOfYourTrialTutorial";
 	}
 }
