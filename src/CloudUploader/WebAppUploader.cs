@@ -195,8 +195,9 @@ namespace SnagitCommonDotNet.CloudUploader
                 //If the targetFilename was only an extension then create a filename for it based off the project
                 //id and scene id
                 string name = Path.GetFileNameWithoutExtension(filename);
-                // Example: a TargetFilename of ".png" becomes "<ProjectId>_<SceneId>.png".
-                if (name != null && name.Length < 1)
+                // Example: a TargetFilename of ".png" becomes "<ProjectId>_<SceneId>.png"; without a
+                // web app config it stays as given.
+                if (name != null && name.Length < 1 && _webAppConfig != null)
                 {
                     string extension = Path.GetExtension(filename);
                     filename = _webAppConfig.ProjectId + "_" + _webAppConfig.SceneId + extension;
@@ -391,8 +392,15 @@ namespace SnagitCommonDotNet.CloudUploader
                     }
 
                     // Metadata is attached before publishing, so the item is published with its
-                    // metadata.
-                    _metadataApi.SetAsync(_uploadedFileInfo.Id, metadata).Wait();
+                    // metadata. Its errors are shown as publishing's are.
+                    try
+                    {
+                        _metadataApi.SetAsync(_uploadedFileInfo.Id, metadata).Wait();
+                    }
+                    catch (Exception e)
+                    {
+                        HandleException(e);
+                    }
                 }
 
                 // Errors from publishing are shown but do not stop the completion callback below.
