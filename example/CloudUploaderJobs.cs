@@ -11,8 +11,8 @@ namespace Example
     public static partial class Program
     {
         /// <summary>
-        /// cloud-upload FILE [PROJECTID SCENEID]: starts the cloud stand-in server (unless
-        /// OBSADEX_CLOUD_URL already points somewhere), then uploads FILE to the cloud library, or to
+        /// cloud-upload FILE [PROJECTID SCENEID]: starts the cloud stand-in server and points
+        /// OBSADEX_CLOUD_URL at it (unless that already points somewhere), then uploads FILE to the cloud library, or to
         /// the web app's scene when a scene id is given, showing the progress window. WebAppUploader
         /// holds a WPF window, so under Mono this stops where the class is loaded.
         /// </summary>

@@ -37,9 +37,17 @@ namespace SnagitCommonDotNet.Tests
                 var tokens = new ExistingTokenPairAccessTokenProvider(request, new Token { AccessToken = "access" }.ToObsaDexAccessToken());
                 var bytes = Enumerable.Range(0, 200000).Select(i => (byte)i).ToArray();
 
-                var file = new StorageClient(tokens, config.StorageBaseUrl).UploadAsync(new MemoryStream(bytes), "p1_s1.png", CancellationToken.None).Result;
-                new FileMetadataApi(tokens, new Uri(config.MetadataBaseUrl))
-                    .SetAsync(file.Id, new[] { new MetadataEntry { Name = "source", Value = "test" } }).Wait();
+                var storage = new StorageClient(tokens, config.StorageBaseUrl);
+                int completions = 0, percent = 0;
+                storage.UploadCompleted += (s, e) => completions++;
+                storage.UploadProgressChanged += (s, e) => percent = (int)((double)e.BytesSent / e.TotalBytes * 100);
+                var file = storage.UploadAsync(new MemoryStream(bytes), "p1_s1.png", CancellationToken.None).Result;
+                Assert.Equal(1, completions);
+                Assert.Equal(100, percent);
+                Assert.Equal("access", server.AccessToken);
+                var metadata = new FileMetadataApi(tokens, new Uri(config.MetadataBaseUrl))
+                    .SetAsync(file.Id, new[] { new MetadataEntry { Name = "source", Value = "test" } }).Result;
+                Assert.Equal("test", metadata.Single(m => m.Name == "source").Value);
                 var captures = new CapturesApi(tokens, new ApiConfig(config.ApiBaseUrl));
                 captures.PublishCapturesAsync(new CapturePublishRequest(new List<CaptureJobRequest> { new CaptureJobRequest(file.Id, "web-assembly", "{ ProjectId: 'p1', SceneId: 's1' }") })).Wait();
 

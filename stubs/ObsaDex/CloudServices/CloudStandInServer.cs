@@ -39,6 +39,9 @@ namespace ObsaDex.CloudServices.StandIn
 
         public string BaseUrl { get; }
 
+        /// <summary>The bearer token of the last call that had one.</summary>
+        public string AccessToken { get; private set; }
+
         public void Dispose()
         {
             _listener.Close();
@@ -71,7 +74,7 @@ namespace ObsaDex.CloudServices.StandIn
 
         private void Answer(HttpListenerRequest request, HttpListenerResponse response)
         {
-            // Path: /{original host}/.../files/{id}/content|metadata or /{original host}/.../captures[/publish|/{id}]
+            // Path: /{original host}/.../files/{id}/content|metadata or /{original host}/.../captures[/publish]
             var segments = request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToList();
             int at = Math.Max(segments.LastIndexOf("files"), segments.LastIndexOf("captures"));
             var route = at < 0 ? new List<string>() : segments.Skip(at).ToList();
@@ -92,6 +95,7 @@ namespace ObsaDex.CloudServices.StandIn
                 Reply(response, 401, new JObject { ["error"] = "no access token" });
                 return;
             }
+            AccessToken = auth.Substring("Bearer ".Length);
 
             if (method == "POST" && route.Count == 1 && route[0] == "files")
             {
@@ -102,7 +106,7 @@ namespace ObsaDex.CloudServices.StandIn
                     _files[id] = body.ToArray();
                 }
                 _metadata[id] = new Dictionary<string, string>();
-                _fileInfo[id] = new JObject { ["Id"] = id, ["Name"] = request.QueryString["name"], ["ContentUrl"] = root + "/" + id + "/content" };
+                _fileInfo[id] = new JObject { ["Id"] = id, ["ContentUrl"] = root + "/" + id + "/content" };
                 Reply(response, 201, _fileInfo[id]);
             }
             else if (route.Count == 3 && route[0] == "files" && route[2] == "metadata" && method == "PUT")
@@ -138,11 +142,6 @@ namespace ObsaDex.CloudServices.StandIn
             else if (method == "GET" && route.Count == 1 && route[0] == "captures")
             {
                 Reply(response, 200, new JObject { ["Publishes"] = new JArray(_captures) });
-            }
-            else if (method == "GET" && route.Count == 2 && route[0] == "captures")
-            {
-                var capture = _captures.FirstOrDefault(c => (string)c["PublishId"] == route[1]);
-                Reply(response, capture == null ? 404 : 200, capture ?? new JObject { ["error"] = "no such capture" });
             }
             else
             {

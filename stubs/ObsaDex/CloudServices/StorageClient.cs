@@ -53,7 +53,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload
 
         public event EventHandler<UploadProgressEventArgs> UploadProgressChanged;
 
-        /// <summary>Raised once the file is stored; a failed or cancelled upload faults the task instead.</summary>
+        /// <summary>Raised once the file is stored; a failed upload faults the task instead, a cancelled one ends Canceled.</summary>
         public event EventHandler UploadCompleted;
 
         public async Task<ObsaDexFile> UploadAsync(Stream stream, string fileName, CancellationToken cancellationToken)
