@@ -4,7 +4,12 @@ using System.Drawing;
 using System.Linq;
 using Example.Host;
 using ObsaDex.DependencyInjection;
+using System.Windows;
+using System.Windows.Controls;
 using SnagitCommonDotNet;
+using SnagitCommonDotNet.OfflineActivation.ReusableDialog.CustomControls;
+using SnagitCommonDotNet.OfflineActivation.ReusableDialog.Dialogs;
+using SnagitCommonDotNet.OfflineActivation.ReusableDialog.ViewModel;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
 
@@ -13,9 +18,11 @@ namespace Example
     public static partial class Program
     {
         /// <summary>share-history DIR [DOCUMENT DESTINATION LINK]: records one share event in
-        /// DIR/ShareHistory.xml, loads the history back and opens the history window.</summary>
+        /// DIR/ShareHistory.xml, loads the history back and opens the history window; the host's
+        /// message loop runs until the modeless window closes.</summary>
         static void ShareHistory(string[] args) => StopsAtWpf(() =>
         {
+            var application = new Application();
             var history = new DotNetShareHistory();
             history.CreateShareHistoryWindow(Dependency.DependencyContainer.Resolve<IShareHistoryController>(), args[1]);
             using (var image = new Bitmap(160, 120))
@@ -24,6 +31,7 @@ namespace Example
             }
             history.LoadShareHistory();
             history.OpenShareHistoryWindow();
+            application.Run();
         });
 
         /// <summary>message-box TYPE [check]: shows a MessageBoxType, optionally with the
@@ -79,7 +87,7 @@ namespace Example
         });
 
         /// <summary>toaster LINK [output]: the notification's view command (through the host for an
-        /// output, else the link opens) and its copy-link command.</summary>
+        /// output, else the link opens) and its copy-link command; prints what the clipboard holds.</summary>
         static void Toaster(string[] args) => StopsAtWpf(() =>
         {
             var toaster = Dependency.DependencyContainer.Resolve<ToasterVm>();
@@ -87,7 +95,20 @@ namespace Example
             toaster.FromOutput = Arg(args, 2, "") == "output";
             toaster.ViewOutputCommand.Execute(null);
             toaster.GetLinkCommand.Execute(null);
-            Console.WriteLine("link copied: " + toaster.CanGetLink);
+            Console.WriteLine("clipboard: " + Clipboard.GetText());
+        });
+
+        /// <summary>reusable-dialog TEXT [PRIMARY [SECONDARY [THIRD]]]: offline activation's dialog
+        /// around TEXT with the given button texts; prints the button clicked.</summary>
+        static void ReusableDialogJob(string[] args) => StopsAtWpf(() =>
+        {
+            new Application(); // ShowReusableDialog owns the dialog by its main window (none here)
+            var content = new ReusableDialogContent
+            {
+                Content = new TextBlock { Text = args[1], Margin = new Thickness(16) },
+                ViewModel = new ReusableDialogViewModel { PrimaryButtonText = Arg(args, 2, "OK"), SecondaryButtonText = Arg(args, 3, "Cancel"), ThirdButtonText = Arg(args, 4, "Later") },
+            };
+            Console.WriteLine(ReusableDialog.ShowReusableDialog(content));
         });
 
         static string Arg(string[] args, int index, string fallback) => args.Length > index ? args[index] : fallback;

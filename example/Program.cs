@@ -25,6 +25,7 @@ namespace Example
             ["buttons-message-box"] = ButtonsMessageBox,
             ["error-dialog"] = ErrorDialog,
             ["information-dialog"] = InformationDialog,
+            ["reusable-dialog"] = ReusableDialogJob,
             ["toaster"] = Toaster,
             ["cloud-upload"] = CloudUpload,
             ["output-make-plugin"] = OutputMakePluginJob,

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using Example.Host;
@@ -55,12 +56,20 @@ namespace Example
                 StopsAtWpf(() =>
                 {
                     var vm = Dependency.DependencyContainer.Resolve<IUpdaterViewModel>();
+                    // As in the host's UI thread: the view model's awaits resume on its dispatcher.
+                    SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext());
                     var updater = Dependency.DependencyContainer.Resolve<IUpdater>();
                     var downloaded = new TaskCompletionSource<bool>();
                     updater.DownloadCompleted += (s, e) => downloaded.TrySetResult(true);
                     updater.DownloadError += (s, e) => downloaded.TrySetResult(false);
                     // The host's message loop: the view model calls back on this thread's dispatcher.
-                    PumpUntil(args.Length > 1 && args[1] == "auto" ? vm.AutoCheckForUpdatesAsync() : vm.MenuCheckForUpdatesAsync());
+                    var check = args.Length > 1 && args[1] == "auto" ? vm.AutoCheckForUpdatesAsync() : vm.MenuCheckForUpdatesAsync();
+                    PumpUntil(check);
+                    if (check.IsFaulted)
+                    {
+                        Console.WriteLine($"check failed: {check.Exception.InnerException}");
+                        return;
+                    }
                     Console.WriteLine($"next version: {vm.LatestUpdateResponse?.NextVersion?.ToString() ?? "none (up to date)"}");
                     if (vm.LatestUpdateResponse?.DownloadURL != null)
                     {
