@@ -36,7 +36,6 @@ namespace Example
         {
             var featureSwitches = new FeatureSwitchControllerHost();
             container.RegisterInstance(featureSwitches);
-            container.RegisterInstance<IFeatureSwitchController>(featureSwitches);
             container.Resolve<InteropManager>().SetFsController(featureSwitches);
         }
     }

@@ -109,7 +109,7 @@ namespace SnagitCommonDotNet.Tests
         }
 
         [Fact]
-        public void Startup_TrialNotStarted_ShowsStartupWindow_AndStopsWhenUserCloses()
+        public void Startup_TrialNotStarted_StopsWhenUserCloses_WithoutTrialWelcome()
         {
             _shared.Captures = 1;
             _model.SnagitIsClosing = true;
@@ -120,7 +120,7 @@ namespace SnagitCommonDotNet.Tests
         }
 
         [Fact]
-        public void Startup_TrialExpired_ShowsStartupWindowAndMarksRegistrationShown()
+        public void Startup_TrialExpired_MarksRegistrationShown()
         {
             _shared.Captures = 1;
             _licensing.TrialInfo = new SnagitCommonDotNet.Licensing.SnagitTrialInfo { IsTrialStarted = true, IsExpired = true };

@@ -10,7 +10,6 @@ namespace Example.Host
         public bool IdentityInBeta { get; set; }
         public bool LimitedMode { get; set; }
         public bool AutoUpdateSupport { get; set; } = true;
-        public int TrialRemindersRecorded { get; private set; }
 
         public bool IsBetaActive() => BetaActive;
         public bool AllowRegistrationDialog() => false;
@@ -18,6 +17,6 @@ namespace Example.Host
         public bool AllowIdentityInBeta() => IdentityInBeta;
         public bool LimitedModeOnAndNotExpired() => LimitedMode;
         public bool IsHidden() => false;
-        public void SetLastTrialReminder() => TrialRemindersRecorded++;
+        public void SetLastTrialReminder() { }
     }
 }

@@ -1,5 +1,5 @@
-// Stands in for the native host: its messages to the capture and editor processes, kept in a list
-// and printed; the other process counts as running once it was started.
+// Stands in for the native host: its messages to the capture and editor processes, printed; the
+// other process counts as running once it was started.
 using System;
 using System.Collections.Generic;
 using SnagitCommonDotNet.Utilities;
@@ -8,14 +8,9 @@ namespace Example.Host
 {
     public class IPCNotifyControllerHost : IIPCNotifyController
     {
-        public List<string> Sent { get; } = new List<string>();
         public HashSet<SnagitProcess> Running { get; } = new HashSet<SnagitProcess>();
 
-        private void Record(string message)
-        {
-            Sent.Add(message);
-            Console.WriteLine("ipc: " + message);
-        }
+        private void Record(string message) => Console.WriteLine("ipc: " + message);
 
         public void SendIPCNotify(SnagitProcess process, IPCNotifyWhich notify, int data, SendIPCNotifyParameters parameters) =>
             Record($"{process} {notify} {data}");
