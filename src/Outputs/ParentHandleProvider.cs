@@ -1,12 +1,18 @@
 using System;
+using SnagitCommonDotNet.Utilities;
 
 namespace SnagitCommonDotNet.Outputs
 {
     /// <summary>
-    /// The native window that owns the output dialogs; IntPtr.Zero shows them without an owner.
+    /// The native window that owns the output dialogs: the root window the host hands in through
+    /// SetRootHandle; IntPtr.Zero shows them without an owner.
     /// </summary>
     public class ParentHandleProvider
     {
-        public IntPtr Handle { get; set; }
+        private readonly IParentWindowWrapper _parentWindow;
+
+        public ParentHandleProvider(IParentWindowWrapper parentWindow) => _parentWindow = parentWindow;
+
+        public IntPtr Handle => _parentWindow.Handle;
     }
 }

@@ -21,6 +21,7 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
                 WindowTitle.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowTitle;
                 WindowDescription.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowDescription;
                 RestartNowButton.Visibility = System.Windows.Visibility.Visible;
+                RestartNowButton.Content = SnagitCommonDotNetRes.Resources.RestartNowText;
                 RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.OutputUpdateRestartLater;
                 RestartNowButton.IsDefault = true;
                 RestartNowButton.Click += (s, e) => DialogResult = true;
