@@ -3,6 +3,8 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -15,9 +17,9 @@ using ObsaDex.DependencyInjection;
 using ObsaDex.ExtensibilityFramework.Plugins;
 using SnagitCommonDotNet.Outputs;
 using SnagitCommonDotNet.Outputs.Installer;
-using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.Outputs.Updater;
 using SnagitCommonDotNet.Utilities;
+using WPFCommonViewModel.Command;
 
 namespace Example
 {
@@ -29,7 +31,6 @@ namespace Example
         {
             c.RegisterInstance<IOutputController>(new OutputControllerHost());
             c.RegisterInstance<IAccessoryManagerController>(new AccessoryManagerControllerHost());
-            c.RegisterInstance<IAppUtilsController>(new AppUtilsControllerHost());
             // Without WPF (Mono) no error dialog can load (it returns a WPF MessageBoxResult); the
             // jobs here install without UI, where it is never shown.
             if (Type.GetType("System.Windows.MessageBox, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
@@ -38,12 +39,14 @@ namespace Example
 
         /// <summary>
         /// Builds a small output plugin (one class deriving from ObsaDexPlugin with the metadata
-        /// attributes, offering one output) and zips it into DIR/sample-VERSION.tscplugin.
+        /// attributes, offering one output with a menu item before and one after the export) and
+        /// zips it into DIR/sample-ID-VERSION.tscplugin (the id without braces).
         /// </summary>
         public static string MakePluginPackage(string dir, string pluginId = SamplePluginId, string version = "1.0.0.0",
             string architectureVersion = "2.0.0")
         {
-            var source = $@"using System.Collections.Generic;
+            var source = $@"using System;
+using System.Collections.Generic;
 using ObsaDex.ExtensibilityFramework;
 using ObsaDex.ExtensibilityFramework.Plugins;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
@@ -60,6 +63,9 @@ public class SampleOutput : ObsaDexOutput
     public override string Id {{ get {{ return ""{pluginId}""; }} }}
     public override string Name {{ get {{ return ""Sample output""; }} }}
     public override IEnumerable<FileFormat> SupportedFileFormats {{ get {{ return new[] {{ new FileFormat(FileFormatType.ImageFormat, "".png"", "".jpg"") }}; }} }}
+    public override IEnumerable<OutputMenuItem> Menu {{ get {{ return new OutputMenuItem[] {{
+        new ButtonOutputMenuItem {{ Text = ""Sign in first"", OutputTiming = MenuItemOutputTiming.BeforeExport, Callback = () => Console.WriteLine(""plugin: signed in"") }},
+        new ButtonOutputMenuItem {{ Text = ""Send and copy the link"", OutputTiming = MenuItemOutputTiming.AfterExport, Callback = () => Console.WriteLine(""plugin: link copied"") }} }}; }} }}
 }}";
             var work = Path.Combine(Path.GetTempPath(), "sample-plugin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
@@ -69,7 +75,7 @@ public class SampleOutput : ObsaDexOutput
             if (result.Errors.HasErrors)
                 throw new InvalidOperationException(string.Join("\n", result.Errors.Cast<CompilerError>()));
             Directory.CreateDirectory(dir);
-            var package = Path.Combine(Path.GetFullPath(dir), $"sample-{version}.tscplugin");
+            var package = Path.Combine(Path.GetFullPath(dir), $"sample-{pluginId.Trim('{', '}')}-{version}.tscplugin");
             File.Delete(package);
             ZipFile.CreateFromDirectory(work, package);
             Directory.Delete(work, true);
@@ -101,18 +107,26 @@ public class SampleOutput : ObsaDexOutput
             }
         }
 
-        /// <summary>What the host does at start: pending operations, then the installed outputs.</summary>
+        /// <summary>
+        /// What the host does at start: loads the installed outputs. Returns when the manager, on
+        /// its own thread, has sorted the list (moved its items) and told of it; an empty list has
+        /// nothing to move.
+        /// </summary>
         public static IOutputManager LoadOutputs()
         {
             var manager = Dependency.DependencyContainer.Resolve<IOutputManager>();
-            using (var resolved = new ManualResetEventSlim())
+            var outputs = manager.ViewModel.Outputs;
+            using (var sorted = new ManualResetEventSlim())
             {
-                EventHandler<OutputsResolvedEventArgs> handler = (s, e) => resolved.Set();
-                var resolver = Dependency.DependencyContainer.Resolve<IFeatureResolver>();
-                resolver.OutputsResolved += handler;
+                bool moved = false;
+                NotifyCollectionChangedEventHandler move = (s, e) => moved |= e.Action == NotifyCollectionChangedAction.Move;
+                PropertyChangedEventHandler notice = (s, e) => { if (moved || outputs.Count == 0) sorted.Set(); };
+                outputs.CollectionChanged += move;
+                manager.ViewModel.PropertyChanged += notice;
                 manager.LoadInstalledOutputs();
-                resolved.Wait(TimeSpan.FromSeconds(5));
-                resolver.OutputsResolved -= handler;
+                sorted.Wait(TimeSpan.FromSeconds(10));
+                outputs.CollectionChanged -= move;
+                manager.ViewModel.PropertyChanged -= notice;
             }
             return manager;
         }
@@ -137,9 +151,15 @@ public class SampleOutput : ObsaDexOutput
         {
             var manager = LoadOutputs();
             var installer = Dependency.DependencyContainer.Resolve<IOutputInstaller>();
+            var host = (OutputControllerHost)Dependency.DependencyContainer.Resolve<IOutputController>();
             int before = manager.ViewModel.Outputs.Count;
             InstallAndWait(installer, args[1]);
-            WaitFor(() => manager.ViewModel.Outputs.Count > before);
+            // Without UI the installer reports only to the host: an installed output, or nothing.
+            if (host.InstalledPluginIds.Count == 0)
+                Console.WriteLine("installer: finished, no output installed (the package is missing, invalid or incompatible, " +
+                                  "or replaces an installed output at the next start: output-pending)");
+            else
+                WaitFor(() => manager.ViewModel.Outputs.Count > before);
             PrintOutputs(manager);
         }
 
@@ -200,6 +220,29 @@ public class SampleOutput : ObsaDexOutput
                     WaitFor(() => output.CurrentUpdateState == UpdateState.PendingRestart);
                 }
                 PrintOutputs(manager);
+            }
+        }
+
+        /// <summary>
+        /// output-menu PLUGIN_ID: the host's share menu for an installed output, built by
+        /// OutputMenuFactory with the host's output command (send the document to the output);
+        /// prints the items (a separator as "-") and runs each.
+        /// </summary>
+        public static void OutputMenuJob(string[] args)
+        {
+            var output = LoadOutputs().GetOutputVmById(args[1]);
+            if (output == null)
+            {
+                Console.WriteLine("no output installed with id " + args[1]);
+                return;
+            }
+            var send = new RelayCommand<OutputViewModel>(o => Console.WriteLine("host: document sent to " + o.Title));
+            var items = new OutputMenuFactory(output, send).GetOutputMenuViewModels().ToList();
+            Console.WriteLine($"{output.Title} menu: " + string.Join(" | ", items.Select(i => i?.Text ?? "-")));
+            foreach (var item in items.Where(i => i != null))
+            {
+                Console.WriteLine("run: " + item.Text);
+                item.Command.Execute(item.CommandParameter);
             }
         }
 

@@ -34,6 +34,7 @@ namespace Example
             ["output-defaults"] = OutputDefaultsJob,
             ["output-uninstall"] = OutputUninstallJob,
             ["output-updates"] = OutputUpdatesJob,
+            ["output-menu"] = OutputMenuJob,
             ["accessories"] = AccessoriesJob,
             ["identity-startup"] = IdentityStartupJob,
             ["identity-signin"] = IdentitySignInJob,
