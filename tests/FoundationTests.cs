@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using Example.Host;
+using Microsoft.Win32;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet;
 using SnagitCommonDotNet.FeatureSwitch;
@@ -18,10 +22,15 @@ namespace SnagitCommonDotNet.Tests
         public void Settings_DefaultUntilWritten_ThenRoundTrip()
         {
             var path = typeof(RegistryKeyPath).GetField(nameof(RegistryKeyPath.SnagitVersion)).GetCustomAttribute<DescriptionAttribute>().Description;
-            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(path, false);
+            using var saved = new SavedSettings(IntItem.QuickStylesHeight, BoolItem.CanvasSnappingEnabled, StringItem.NextScheduledUpdateDate);
             var registry = new RegistryConfigBridge();
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path, true))
+            {
+                Assert.Equal(key != null, registry.KeyExists(RegistryKeyPath.SnagitVersion, RegistryKeyRoot.HKCU));
+                foreach (var name in new[] { "QuickStylesHeight", "CanvasSnappingEnabled", "NextScheduledUpdateDate" })
+                    key?.DeleteValue(name, false);
+            }
 
-            Assert.False(registry.KeyExists(RegistryKeyPath.SnagitVersion, RegistryKeyRoot.HKCU));
             Assert.Equal(253, registry.GetValue(IntItem.QuickStylesHeight));
             Assert.True(registry.GetValue(BoolItem.CanvasSnappingEnabled));
             Assert.Equal("", registry.GetValue(StringItem.NextScheduledUpdateDate));
@@ -49,6 +58,56 @@ namespace SnagitCommonDotNet.Tests
             Assert.False(featureSwitch.IsFeatureEnabled(SwitchedFeature.SUBSCRIPTION_FEATURE));
             host.Enabled.Add(SwitchedFeature.SUBSCRIPTION_FEATURE);
             Assert.True(featureSwitch.IsFeatureEnabled(SwitchedFeature.SUBSCRIPTION_FEATURE));
+        }
+    }
+
+    /// <summary>
+    /// Puts the user's settings (HKCU) back as they were: each item's value, or its absence, and
+    /// the absence of the keys on its path that did not exist. Paths are spelled as RegistryConfig
+    /// spells them (trailing backslash) and deleted deepest first: Mono's registry caches each key
+    /// by its spelling and forgets only the key it deletes.
+    /// </summary>
+    internal sealed class SavedSettings : IDisposable
+    {
+        private readonly List<(string Path, string Name, object Value, RegistryValueKind Kind)> _values = new List<(string, string, object, RegistryValueKind)>();
+        private readonly HashSet<string> _missingKeys = new HashSet<string>();
+
+        public SavedSettings(params Enum[] items)
+        {
+            foreach (var item in items)
+            {
+                var config = item.GetType().GetField(item.ToString()).GetCustomAttribute<ConfigItem>();
+                var path = typeof(RegistryKeyPath).GetField(config.Path.ToString()).GetCustomAttribute<DescriptionAttribute>().Description;
+                var parts = path.TrimEnd('\\').Split('\\');
+                var missing = Enumerable.Range(1, parts.Length).Select(n => string.Join("\\", parts.Take(n)) + "\\").Where(p => !Exists(p)).ToList();
+                _missingKeys.UnionWith(missing);
+                if (missing.Count == 0)
+                    using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+                    {
+                        var value = key.GetValue(config.Item, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+                        _values.Add((path, config.Item, value, value == null ? RegistryValueKind.Unknown : key.GetValueKind(config.Item)));
+                    }
+            }
+        }
+
+        private static bool Exists(string path)
+        {
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+                return key != null;
+        }
+
+        public void Dispose()
+        {
+            foreach (var v in _values)
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(v.Path, true))
+                {
+                    if (v.Value == null)
+                        key.DeleteValue(v.Name, false);
+                    else
+                        key.SetValue(v.Name, v.Value, v.Kind);
+                }
+            foreach (var path in _missingKeys.OrderByDescending(p => p.Length))
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(path, false);
         }
     }
 }

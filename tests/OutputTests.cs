@@ -117,6 +117,7 @@ namespace SnagitCommonDotNet.Tests
         [Fact]
         public void DefaultOutputs_AreInstalledOnce_ThenTheSettingGuardsThem()
         {
+            using var saved = new SavedSettings(BoolItem.DefaultOutputsInstalled);
             var registry = Get<IRegistryConfig>();
             registry.SetValue(BoolItem.DefaultOutputsInstalled, false);
             Program.MakePluginPackage(_paths.DefaultOutputsDirectory);
@@ -160,6 +161,7 @@ namespace SnagitCommonDotNet.Tests
         [Fact]
         public void BuiltInOutputs_AreOrderedAndKeepTheirRegistryOptions()
         {
+            using var saved = new SavedSettings(BoolItem.EmailOutputOptionsUseHtml, BoolItem.EmailOutputOptionEmbedImages, BoolItem.ClipboardOutputOptionPreventTransparency);
             foreach (var id in new[] { "25234", "25231", "25235" })
             {
                 try { _manager.LoadBuiltInOutput(id, id, "", IntPtr.Zero, DocumentShareType.ImageShareType); }
@@ -201,6 +203,22 @@ namespace SnagitCommonDotNet.Tests
                 return i.Text + ":" + string.Join(",", log);
             });
             Assert.Equal(new[] { "before:callback", "after:output,callback", "sync:callback,output" }, runs);
+        }
+
+        [Fact]
+        public void OutputMenuJob_PrintsTheInstalledPluginsMenu_AndRunsEachItemAtItsTiming()
+        {
+            Program.InstallAndWait(Get<IOutputInstaller>(), Package("p"));
+            Assert.True(Program.WaitFor(() => _manager.IsValidPluginId(Program.SamplePluginId)));
+            var console = Console.Out;
+            var printed = new StringWriter();
+            Console.SetOut(printed);
+            try { Program.OutputMenuJob(new[] { "output-menu", Program.SamplePluginId }); }
+            finally { Console.SetOut(console); }
+
+            Assert.Equal(new[] { "Sample output menu: Sign in first | Send and copy the link", "run: Sign in first", "plugin: signed in",
+                "run: Send and copy the link", "host: document sent to Sample output", "plugin: link copied" },
+                printed.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         [Fact]
