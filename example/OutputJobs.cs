@@ -32,7 +32,7 @@ namespace Example
             c.RegisterInstance<IOutputController>(new OutputControllerHost());
             c.RegisterInstance<IAccessoryManagerController>(new AccessoryManagerControllerHost());
             // Without WPF (Mono) no error dialog can load (it returns a WPF MessageBoxResult); the
-            // jobs here install without UI, where it is never shown.
+            // jobs here install without UI, where it is not shown (a failed update does call it).
             if (Type.GetType("System.Windows.MessageBox, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") == null)
                 c.Container.RegisterFactory<IErrorDialog>(_ => null);
         }
