@@ -62,52 +62,53 @@ namespace SnagitCommonDotNet.Tests
     }
 
     /// <summary>
-    /// Puts the user's settings (HKCU) back as they were: each item's value, or its absence, and
+    /// Puts the settings back as they were, under each item's root: each item's value, or its absence, and
     /// the absence of the keys on its path that did not exist. Paths are spelled as RegistryConfig
     /// spells them (trailing backslash) and deleted deepest first: Mono's registry caches each key
     /// by its spelling and forgets only the key it deletes.
     /// </summary>
     internal sealed class SavedSettings : IDisposable
     {
-        private readonly List<(string Path, string Name, object Value, RegistryValueKind Kind)> _values = new List<(string, string, object, RegistryValueKind)>();
-        private readonly HashSet<string> _missingKeys = new HashSet<string>();
+        private readonly List<(RegistryKey Root, string Path, string Name, object Value, RegistryValueKind Kind)> _values = new List<(RegistryKey, string, string, object, RegistryValueKind)>();
+        private readonly HashSet<(RegistryKey Root, string Path)> _missingKeys = new HashSet<(RegistryKey, string)>();
 
         public SavedSettings(params Enum[] items)
         {
             foreach (var item in items)
             {
                 var config = item.GetType().GetField(item.ToString()).GetCustomAttribute<ConfigItem>();
+                var root = config.Root == RegistryKeyRoot.HKLM ? Microsoft.Win32.Registry.LocalMachine : Microsoft.Win32.Registry.CurrentUser;
                 var path = typeof(RegistryKeyPath).GetField(config.Path.ToString()).GetCustomAttribute<DescriptionAttribute>().Description;
                 var parts = path.TrimEnd('\\').Split('\\');
-                var missing = Enumerable.Range(1, parts.Length).Select(n => string.Join("\\", parts.Take(n)) + "\\").Where(p => !Exists(p)).ToList();
+                var missing = Enumerable.Range(1, parts.Length).Select(n => (root, string.Join("\\", parts.Take(n)) + "\\")).Where(p => !Exists(p)).ToList();
                 _missingKeys.UnionWith(missing);
                 if (missing.Count == 0)
-                    using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+                    using (var key = root.OpenSubKey(path))
                     {
                         var value = key.GetValue(config.Item, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
-                        _values.Add((path, config.Item, value, value == null ? RegistryValueKind.Unknown : key.GetValueKind(config.Item)));
+                        _values.Add((root, path, config.Item, value, value == null ? RegistryValueKind.Unknown : key.GetValueKind(config.Item)));
                     }
             }
         }
 
-        private static bool Exists(string path)
+        private static bool Exists((RegistryKey Root, string Path) key)
         {
-            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
-                return key != null;
+            using (var open = key.Root.OpenSubKey(key.Path))
+                return open != null;
         }
 
         public void Dispose()
         {
             foreach (var v in _values)
-                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(v.Path, true))
+                using (var key = v.Root.OpenSubKey(v.Path, true))
                 {
                     if (v.Value == null)
                         key.DeleteValue(v.Name, false);
                     else
                         key.SetValue(v.Name, v.Value, v.Kind);
                 }
-            foreach (var path in _missingKeys.OrderByDescending(p => p.Length))
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(path, false);
+            foreach (var key in _missingKeys.OrderByDescending(k => k.Path.Length))
+                key.Root.DeleteSubKeyTree(key.Path, false);
         }
     }
 }

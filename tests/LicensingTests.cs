@@ -26,6 +26,8 @@ namespace SnagitCommonDotNet.Tests
         private readonly Clock _clock = new Clock();
         private static readonly DateTime Expiry = new DateTime(2030, 3, 31);
 
+        private readonly SavedSettings _saved = new SavedSettings(StringItem.UserSettingsPath);
+
         public LicensingTests()
         {
             Example.Program.Start();
@@ -34,7 +36,7 @@ namespace SnagitCommonDotNet.Tests
             c.RegisterInstance<IDateTime>(_clock);
         }
 
-        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>()?.SetValue(StringItem.UserSettingsPath, "");
+        public void Dispose() => _saved.Dispose();
 
         private static SnagitLicenseInfo Retail(string url = "https://www.vendor.example/m?id=1") => new SnagitLicenseInfo
         {

@@ -17,7 +17,9 @@ namespace SnagitCommonDotNet.Tests
 {
     public class SurveyTests : IDisposable
     {
-        public void Dispose() => Dependency.DependencyContainer.Resolve<IRegistryConfig>()?.SetValue(StringItem.UserSettingsPath, "");
+        private readonly SavedSettings _saved = new SavedSettings(StringItem.UserSettingsPath);
+
+        public void Dispose() => _saved.Dispose();
 
         [Fact]
         public void Survey_AnswerKeptLocallyUntilSignIn_ThenSynced_BusinessKeyAndSkipStayLocal()

@@ -4,6 +4,7 @@ using Example.Host;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.IUE;
 using SnagitCommonDotNet.IUE.Interfaces;
+using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Trackerbird;
 using SnagitCommonDotNet.Utilities;
 using Xunit;
@@ -66,8 +67,10 @@ namespace SnagitCommonDotNet.Tests
         [Fact]
         public void SampleFiles_AreClonedFromTheInstallFolderIntoTheVersionsOnboardingFolderWithTheirExtension()
         {
+            using var saved = new SavedSettings(StringItem.UserSettingsPath);
             var container = new DependencyContainer();
             CompositionRoot.Register(container);
+            container.Resolve<IRegistryConfig>().SetValue(StringItem.UserSettingsPath, "");
             var constants = container.Resolve<ICoachMarkConstants>();
             var onboarding = Path.GetDirectoryName(constants.GetSpecialQuickVideoCaseExampleVideoClonePath());
             Assert.StartsWith(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex"), onboarding);
