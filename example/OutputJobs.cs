@@ -179,8 +179,10 @@ public class SampleOutput : ObsaDexOutput
             var paths = Dependency.DependencyContainer.Resolve<ISnagitPaths>();
             Console.WriteLine("default packages: " + paths.DefaultOutputsDirectory);
             var manager = Dependency.DependencyContainer.Resolve<IOutputManager>();
+            var host = (OutputControllerHost)Dependency.DependencyContainer.Resolve<IOutputController>();
             Dependency.DependencyContainer.Resolve<ISilentOutputInstaller>().InstallDefaultOutputs();
-            WaitFor(() => manager.ViewModel.Outputs.Count > 0);
+            // Each installed package's output is added on the resolver's thread: print once all are in.
+            WaitFor(() => manager.ViewModel.Outputs.Count >= host.InstalledPluginIds.Count);
             PrintOutputs(manager);
         }
 
