@@ -2,6 +2,7 @@
 // manager, the output updater and the accessories panel.
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -173,17 +174,39 @@ public class SampleOutput : ObsaDexOutput
             PrintOutputs(LoadOutputs());
         }
 
-        // output-defaults: installs the packages in DefaultOutputsDirectory once
+        // output-defaults: the host's start (the installed outputs), then the packages in
+        // DefaultOutputsDirectory installed once; prints the list
         static void OutputDefaultsJob(string[] args)
         {
             var paths = Dependency.DependencyContainer.Resolve<ISnagitPaths>();
             Console.WriteLine("default packages: " + paths.DefaultOutputsDirectory);
-            var manager = Dependency.DependencyContainer.Resolve<IOutputManager>();
+            var manager = LoadOutputs();
             var host = (OutputControllerHost)Dependency.DependencyContainer.Resolve<IOutputController>();
+            // As on the host's UI thread: each install's resolve reports back on this thread, so the
+            // manager adds the outputs one at a time.
+            var uiThread = new UIThreadContext();
+            SynchronizationContext.SetSynchronizationContext(uiThread);
             Dependency.DependencyContainer.Resolve<ISilentOutputInstaller>().InstallDefaultOutputs();
-            // Each installed package's output is added on the resolver's thread: print once all are in.
-            WaitFor(() => manager.ViewModel.Outputs.Count >= host.InstalledPluginIds.Count);
+            uiThread.RunUntil(() => host.InstalledPluginIds.All(manager.IsValidPluginId));
             PrintOutputs(manager);
+        }
+
+        /// <summary>
+        /// The host's UI thread where no WPF dispatcher runs (Mono): what is posted to it runs on the
+        /// thread that calls RunUntil, one callback at a time.
+        /// </summary>
+        sealed class UIThreadContext : SynchronizationContext
+        {
+            readonly BlockingCollection<Action> _posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => _posted.Add(() => d(state));
+
+            /// <summary>Runs the posted callbacks until the condition holds or none comes for ten seconds.</summary>
+            public void RunUntil(Func<bool> condition)
+            {
+                while (!condition() && _posted.TryTake(out var callback, TimeSpan.FromSeconds(10)))
+                    callback();
+            }
         }
 
         // output-uninstall PLUGIN_ID | --all
