@@ -115,9 +115,10 @@ namespace SnagitCommonDotNet.ABBYY
 			{
 				frDocument.Export(filePath, FREngine.FileExportFormatEnum.FEF_RTF, rtfExportParams);
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				var hresult = ex.HResult;
+				// A failed export (write error, cancel) reaches Ocr, which maps it to a result.
+				throw;
 			}
 		}
 	}

@@ -18,7 +18,7 @@ namespace SnagitCommonDotNet.Converters
         }
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (!double.TryParse(value.ToString(), out var doubleConversion))
+            if (!double.TryParse(value?.ToString(), out var doubleConversion))
                 return value;
             var scale = (doubleConversion - InputMin) / (InputMax - InputMin);
             return OutputMin + (scale * (OutputMax - OutputMin));
@@ -26,7 +26,7 @@ namespace SnagitCommonDotNet.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (!double.TryParse(value.ToString(), out var doubleConversion))
+            if (!double.TryParse(value?.ToString(), out var doubleConversion))
                 return value;
             var scale = (doubleConversion - OutputMin) / (OutputMax - OutputMin);
             return InputMin + (scale * (InputMax- InputMin));

@@ -18,7 +18,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
     private const string SurveysJsonFile = "JtbdSurvey.json";
 
     private readonly ISurveyPersistence _surveyPersistence;
-    private readonly IParentWindowWrapper _parentWindowWrapper;
+    private IParentWindowWrapper _parentWindowWrapper;
     private readonly ILicensingWrapperController _licensingController;
     private readonly IAppUtilsController _appUtilsController;
     private readonly ISurveyLoader _surveyLoader;
@@ -148,7 +148,8 @@ namespace SnagitCommonDotNet.IdentityIntegration
       }
       var windowWrapper = DependencyContainer.Resolve<IParentWindowWrapper>();
       windowWrapper.WindowBeforeClosing += (_, __) => OnParentWindowBeforeClosing();
-      return windowWrapper;
+      // Kept, so that later calls neither resolve nor subscribe again.
+      return _parentWindowWrapper = windowWrapper;
     }
 
     private void ShowOnboardingWelcomeIfNeeded()

@@ -59,6 +59,9 @@ namespace SnagitCommonDotNet.OCR
 			}
 			catch (Exception exception)
 			{
+				// Dispose does nothing without an engine, so the library is freed here.
+				NativeMethods.FreeLibrary(_freEngineDllHandle);
+				_freEngineDllHandle = IntPtr.Zero;
 				throw;
 			}
 
@@ -135,8 +138,11 @@ namespace SnagitCommonDotNet.OCR
 			_freEngineDllCanUnloadNowDelegate = null;
 
 			// The deinitialize result is checked last, after the handles are cleared, so a failure
-			// still leaves the object torn down.
-			ThrowExceptionIfHresultIsBad(hresult);
+			// still leaves the object torn down. The finalizer must not throw, so it skips the check.
+			if (disposing)
+			{
+				ThrowExceptionIfHresultIsBad(hresult);
+			}
 		}
 
 		#endregion Destructor/IDisposable Method(s)

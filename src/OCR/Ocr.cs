@@ -149,10 +149,10 @@ namespace SnagitCommonDotNet.OCR
 				e.Cancel = _backgroundWorker.CancellationPending;
 				e.Result = backgroundWorkerRunWorkerCompletedArgs;
 
-				if (backgroundWorkerRunWorkerCompletedArgs.ocrEngineResult != OcrEngineResult.Success)
+				if (backgroundWorkerRunWorkerCompletedArgs.ocrEngineResult != OcrEngineResult.Success || e.Cancel)
 				{
-					// The temp RTF is kept only on success; the completion handler deletes it
-					// after use.
+					// The temp RTF is kept only on a success that was not cancelled; the completion
+					// handler deletes it after use.
 					_fileAccessor.DeleteIfExists(((BackgroundWorkerDoWorkArgs)e.Argument).rtfFilePath);
 				}
 			}
@@ -216,6 +216,7 @@ namespace SnagitCommonDotNet.OCR
 						{
 							_messageBoxFactory.ShowMessageBox(MessageBoxType.OcrFailedToGrabText, false);
 						}
+						richTextBox?.Dispose();
 						_fileAccessor.DeleteIfExists(rtfFilePath);
 						break;
 					case OcrEngineResult.OutOfMemory:

@@ -161,7 +161,7 @@ namespace SnagitCommonDotNet.Updater
                                       false,
                                       Resources.UpdaterCheckingForUpdatesHeader,
                                       cancelButton: true,
-                                      indeterminate: false);
+                                      indeterminate: true);
                     progressDialogShown = true;
                     await checkForUpdatesTask; // Wait for the check to complete
                 }
@@ -183,8 +183,8 @@ namespace SnagitCommonDotNet.Updater
                 {
                     var downloadOptions = GetDownloadOptions();
                     // A false return means no download was started, so no progress window is shown
-                    // or kept open. Completion and failure arrive later through the
-                    // DownloadCompleted and DownloadError events, which close the window.
+                    // and the check's window is closed. Completion and failure arrive later through
+                    // the DownloadCompleted and DownloadError events, which close the window.
                     if (await _updater.StartDownloadAsync(downloadOptions, LatestUpdateResponse, progressIndicator))
                     {
                         _messageLogger?.LogVerbose("TSC Updater: MenuCheckForUpdatesAsync() - StartDownloadAsync( with progressbar ) is downloading = 'true'.");
@@ -208,6 +208,7 @@ namespace SnagitCommonDotNet.Updater
                     else
                     {
                         _messageLogger?.LogVerbose("TSC Updater: MenuCheckForUpdatesAsync() - StartDownloadAsync( with progressbar ) returned is downloading = 'false'.");
+                        CloseProgressWindow();
                     }
                 }
             }

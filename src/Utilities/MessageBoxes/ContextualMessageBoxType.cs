@@ -84,15 +84,15 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
         IncompatibleTemplateMajor,
 
         /// <summary>
-        /// No argument documented; the member name says Minor while the resource key says Major.
+        /// No argument documented.
         /// </summary>
-        [MessageBoxDescription(MessageBoxCategory.Template, "IncompatibleTemplatesInstallMajorMessage")]
+        [MessageBoxDescription(MessageBoxCategory.Template, "IncompatibleTemplatesInstallMinorMessage")]
         IncompatibleTemplatesMinor,
 
         /// <summary>
-        /// No argument documented; the member name says Major while the resource key says Minor.
+        /// No argument documented.
         /// </summary>
-        [MessageBoxDescription(MessageBoxCategory.Template, "IncompatibleTemplatesInstallMinorMessage")]
+        [MessageBoxDescription(MessageBoxCategory.Template, "IncompatibleTemplatesInstallMajorMessage")]
         IncompatibleTemplatesMajor,
 
         /// <summary>

@@ -1472,10 +1472,10 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
                         string.Format(Resources.ToolThemeDeleteConfirmationMsg, data.First()),
                         Resources.DeleteFileDialogTitle);
 
-                    // Delete reports Yes but is flagged as the cancel button, while the default
-                    // flag sits on No, the reverse of the other confirmations in this class.
-                    messageBox.AddButton(Resources.DeleteFileDialogYes, YesId, true);
-                    messageBox.AddButton(Resources.DeleteFileDialogNo, NoId, false, true);
+                    // No is both the cancel and the default button, so Escape or Enter keeps the
+                    // theme.
+                    messageBox.AddButton(Resources.DeleteFileDialogYes, YesId, false);
+                    messageBox.AddButton(Resources.DeleteFileDialogNo, NoId, true, true);
                     break;
                 }
                 case ContextualMessageBoxType.ThemeFontCopyrightCheck:

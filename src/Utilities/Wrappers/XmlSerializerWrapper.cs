@@ -9,9 +9,9 @@ namespace SnagitCommonDotNet.Utilities.Wrappers
 
         public XmlSerializerWrapper()
         {
-            // FromTypes serializers are cached by the runtime per type, unlike some XmlSerializer
-            // constructors, so repeated wrapper instances avoid generating new assemblies.
-            _serializer = XmlSerializer.FromTypes(new[] { typeof(T) })[0];
+            // This constructor's serializers are cached by the runtime per type, unlike FromTypes,
+            // so repeated wrapper instances avoid generating new assemblies.
+            _serializer = new XmlSerializer(typeof(T));
         }
 
         public void Serialize(string filePath, bool append, T o)
