@@ -358,9 +358,9 @@ namespace SnagitCommonDotNet.CloudUploader
                     }
                 }
 
-                // Wait rethrows a faulted or cancelled task as AggregateException, which sends
+                // GetResult rethrows a faulted or cancelled task's own exception, which sends
                 // that case to HandleException and skips the rest.
-                _tscFileTask.Wait();
+                _tscFileTask.GetAwaiter().GetResult();
                 _isUploading = false;
             }
             catch (Exception exception)
@@ -369,7 +369,7 @@ namespace SnagitCommonDotNet.CloudUploader
                 return;
             }
 
-            // Only reached when Wait did not throw, so the task finished and Result is the
+            // Only reached when GetResult did not throw, so the task finished and Result is the
             // uploaded file.
             if (_tscFileTask.IsCompleted)
             {
@@ -395,7 +395,7 @@ namespace SnagitCommonDotNet.CloudUploader
                     // metadata. Its errors are shown as publishing's are.
                     try
                     {
-                        _metadataApi.SetAsync(_uploadedFileInfo.Id, metadata).Wait();
+                        _metadataApi.SetAsync(_uploadedFileInfo.Id, metadata).GetAwaiter().GetResult();
                     }
                     catch (Exception e)
                     {
@@ -406,9 +406,7 @@ namespace SnagitCommonDotNet.CloudUploader
                 // Errors from publishing are shown but do not stop the completion callback below.
                 AddMediaToSharedLibrary();
 
-                // No null check here, unlike the other callbacks, so a completion callback must be
-                // set before uploading.
-                _uploadCompletedCallback.OnUploadComplete();
+                _uploadCompletedCallback?.OnUploadComplete();
 
                 string message = _initiatedUploadForWebApp ? SnagitCommonDotNetRes.Resources.UploadReturnToBrowserMessage : SnagitCommonDotNetRes.Resources.UploadToSharedLibraryCompleteMessage;
                 _progressWindowVm.ShowUploadCompleted(message);
@@ -492,7 +490,7 @@ namespace SnagitCommonDotNet.CloudUploader
                 var request = new CapturePublishRequest(new List<CaptureJobRequest>() { job_request });
 
                 // Runs the publish request to completion before completion is signalled.
-                _capturesApi.PublishCapturesAsync(request).Wait();
+                _capturesApi.PublishCapturesAsync(request).GetAwaiter().GetResult();
             }
             catch (Exception e)
             {
@@ -505,7 +503,7 @@ namespace SnagitCommonDotNet.CloudUploader
             // Both 200 and 202 count as success.
             if (response.StatusCode == HttpStatusCode.Accepted || response.StatusCode == HttpStatusCode.OK)
             {
-                _uploadCompletedCallback.OnUploadComplete();
+                _uploadCompletedCallback?.OnUploadComplete();
             }
             else if (response.StatusDescription.Length > 0)
             {

@@ -42,12 +42,7 @@ namespace SnagitCommonDotNet.IUE
 
             this.Loaded += OnPopupLoaded;
             this.Opened += OnPopupOpened;
-
-            // The parent wrapper is static and never unsubscribed, so it keeps every popup
-            // instance alive.
-            ParentWindow.WindowActivated += OnParentWindowActivated;
-            ParentWindow.WindowHidden += OnParentWindowHidden;
-            ParentWindow.WindowPositionChanged += OnParentWindowPositionChanged;
+            this.Closed += OnPopupClosed;
         }
 
         private void OnPopupLoaded(object sender, RoutedEventArgs e)
@@ -64,6 +59,19 @@ namespace SnagitCommonDotNet.IUE
         private void OnPopupOpened(object sender, EventArgs eventArgs)
         {
             SetTopmostState(ParentWindow.IsActive);
+
+            // The parent wrapper is static, so the popup follows it only while open; otherwise it
+            // would keep every popup instance alive.
+            ParentWindow.WindowActivated += OnParentWindowActivated;
+            ParentWindow.WindowHidden += OnParentWindowHidden;
+            ParentWindow.WindowPositionChanged += OnParentWindowPositionChanged;
+        }
+
+        private void OnPopupClosed(object sender, EventArgs eventArgs)
+        {
+            ParentWindow.WindowActivated -= OnParentWindowActivated;
+            ParentWindow.WindowHidden -= OnParentWindowHidden;
+            ParentWindow.WindowPositionChanged -= OnParentWindowPositionChanged;
         }
 
         private void OnParentWindowActivated(object sender, WindowActivatedEventArgs e)

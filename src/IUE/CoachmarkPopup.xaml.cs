@@ -43,11 +43,17 @@ namespace SnagitCommonDotNet.IUE
             _coachmarkManager = DependencyContainer.Resolve<ICoachmarkManager>();
             Closed += CoachmarkPopup_Closed;
 
-            // The alignment is forced here and again after any SystemParameters change, so a later
-            // settings change cannot leave it on. The field is static, so every menu and popup in
-            // the process that reads MenuDropAlignment is affected, not just coachmarks.
+            // The alignment is forced here, at each open and, while open, after any SystemParameters
+            // change, so a later settings change cannot leave it on. The field is static, so every
+            // menu and popup in the process that reads MenuDropAlignment is affected, not just
+            // coachmarks. The static event is followed only while open, so that it does not keep
+            // closed popups alive.
             AlwaysAlignRightHanded();
-            SystemParameters.StaticPropertyChanged += SystemParametersOnStaticPropertyChanged;
+            Opened += (_, _) =>
+            {
+                AlwaysAlignRightHanded();
+                SystemParameters.StaticPropertyChanged += SystemParametersOnStaticPropertyChanged;
+            };
         }
 
         /// <summary>
@@ -77,6 +83,7 @@ namespace SnagitCommonDotNet.IUE
 
         private void CoachmarkPopup_Closed(object sender, EventArgs e)
         {
+            SystemParameters.StaticPropertyChanged -= SystemParametersOnStaticPropertyChanged;
             // DataContext must be a CoachmarkVm. Any other object makes the cast throw, and null
             // fails on IsLastStep. Closing the last step's popup ends the workflow; other steps
             // close without exiting.

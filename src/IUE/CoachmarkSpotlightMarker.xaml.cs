@@ -178,8 +178,8 @@ namespace SnagitCommonDotNet.IUE
         }
 
         /// <summary>
-        /// This renders PlacementTarget itself but sizes the Image from the popup's content when
-        /// the target is a Popup. DesiredSize stays zero until that element has been measured.
+        /// This renders the popup's content when the target is a Popup, else the target itself.
+        /// DesiredSize stays zero until that element has been measured.
         /// </summary>
         public Image GetPlacementTargetAsImage(DPI dpi)
         {
@@ -193,7 +193,7 @@ namespace SnagitCommonDotNet.IUE
                 placementTargetElement = PlacementTarget as FrameworkElement;
             }
             
-            var bitmap = UtilityMethods.RenderAsBitmapWithoutDisplaying(PlacementTarget, dpi);
+            var bitmap = UtilityMethods.RenderAsBitmapWithoutDisplaying(placementTargetElement, dpi);
             return new Image
             {
                 Width = placementTargetElement.DesiredSize.Width,

@@ -89,12 +89,13 @@ namespace SnagitCommonDotNet.Outputs
             {
                 _queuedOutputs.Enqueue(new OutputInstallParameters(packageFilePath, forceInstallOverExisting,
                     showUI));
-            }
 
-            if (_installationThread == null || !_installationThread.IsAlive)
-            {
-                _installationThread = new Thread(InstallQueuedOutputs);
-                _installationThread.Start();
+                // Under the lock: a worker that has found the queue empty has cleared the field.
+                if (_installationThread == null || !_installationThread.IsAlive)
+                {
+                    _installationThread = new Thread(InstallQueuedOutputs);
+                    _installationThread.Start();
+                }
             }
         }
 
@@ -105,6 +106,8 @@ namespace SnagitCommonDotNet.Outputs
             {
                 if (_queuedOutputs.Any())
                     outputInstallParameters = _queuedOutputs.Dequeue();
+                else if (Thread.CurrentThread == _installationThread)
+                    _installationThread = null;
             }
 
             if (outputInstallParameters != null)
@@ -245,6 +248,8 @@ namespace SnagitCommonDotNet.Outputs
         {
             if (RegistryConfig.GetValue(BoolItem.DefaultOutputsInstalled))
                 return;
+            // Set only when every step succeeded, so a failed one is tried again at the next start.
+            var allInstalled = true;
             try
             {
                 var previousInstallDirectory = _snagitPaths.PreviousOutputInstallDirectory;
@@ -259,13 +264,16 @@ namespace SnagitCommonDotNet.Outputs
                     }
                     catch
                     {
+                        allInstalled = false;
                     }
 
             }
             catch
             {
+                allInstalled = false;
             }
-            RegistryConfig.SetValue(BoolItem.DefaultOutputsInstalled, true);
+            if (allInstalled)
+                RegistryConfig.SetValue(BoolItem.DefaultOutputsInstalled, true);
         }
 
         public void UninstallOutputs()

@@ -25,8 +25,7 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 		/// </summary>
 		private Dictionary<OnboardingEnum, List<CoachmarkPopup>> _coachmarkDictionary = new Dictionary<OnboardingEnum, List<CoachmarkPopup>>();
 		/// <summary>
-		/// Total step count per tour, counted as if the tour started in capture; PrepareForStart
-		/// drops one when it did not.
+		/// Total step count per tour; PrepareForStart drops one for a tour that starts in capture.
 		/// </summary>
 		private Dictionary<OnboardingEnum, int> _walkthroughModeInfo = new Dictionary<OnboardingEnum, int> {
 			{ OnboardingEnum.VisualDocs, 6 },
@@ -126,8 +125,13 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 				IsWorkflowActive = false;
 				_cmInteropMessenger?.SendWorkflowActive(false);
 				HasLostFocusDuringTour = true;
-				ExitWorkflow();
+				// Tracked before ExitWorkflow, which may reset the popup and the step.
 				_coachmarkAnalytics?.TrackCustomEventExitedTour(_walkthroughMode, _currentCoachMark?.StepIndex ?? _coachmarkVm.CurrentStep, false, _snagitProcess, true, _coachmarkVm.WorkflowStartedFromEditor, false);
+				ExitWorkflow();
+				// Removing before adding keeps a single subscription, since capture's handler never
+				// unsubscribes.
+				_parentWindowWrapper.MouseLeftButtonDown -= OnParentWindowFocused;
+				_parentWindowWrapper.WindowPositionChanged -= OnParentWindowFocused;
 				_parentWindowWrapper.MouseLeftButtonDown += OnParentWindowFocused;
 				_parentWindowWrapper.WindowPositionChanged += OnParentWindowFocused;
 			}
@@ -468,9 +472,9 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 				_currentCoachMark.PrepareForNextStep();
 				_currentCoachmarkIndex++;
 				_currentCoachMark = _coachmarkDictionary[_walkthroughMode].ElementAt(_currentCoachmarkIndex);
-				// CurrentStep still holds the previous popup's step here, since it is only updated
-				// below.
-				if (_coachmarkVm.CurrentStep == _walkthroughModeInfo[_walkthroughMode])
+				// CurrentStep still holds the previous popup's step here, so the new popup's step is
+				// compared.
+				if (_currentCoachMark.StepIndex == _walkthroughModeInfo[_walkthroughMode])
 				{
 					_coachmarkVm.IsLastStep = true;
 				}
@@ -542,7 +546,6 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 				{
 					ShowFinalCoachmark();
 				}
-				_cmInteropMessenger?.SendEndWorkflow(HasLostFocusDuringTour);
 			}
 			else if (_snagitProcess == SnagitProcess.Capture)
 			{

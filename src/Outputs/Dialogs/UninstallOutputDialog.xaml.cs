@@ -24,9 +24,9 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
 		}
 
 		/// <summary>
-		/// Stays at its default, UninstallAndRestart, if the window is closed without any button.
+		/// Stays Cancel if the window is closed without any button.
 		/// </summary>
-		public UninstallOutputDialogResult Result { get; private set; }
+		public UninstallOutputDialogResult Result { get; private set; } = UninstallOutputDialogResult.Cancel;
 
 		/// <summary>
 		/// Converts the system question icon handle into a WPF image once per dialog.

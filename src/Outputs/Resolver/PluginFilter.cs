@@ -25,7 +25,16 @@ namespace SnagitCommonDotNet.Outputs.Resolver
 
         private static bool DllContainsPlugin(string dllFilePath)
         {
-            var types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
+            IEnumerable<TypeDefinition> types;
+            try
+            {
+                types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
+            }
+            catch (BadImageFormatException)
+            {
+                // A native (unmanaged) dll holds no plugin.
+                return false;
+            }
             foreach (var type in types)
             {
                 if (type?.BaseType?.Name == typeof(ObsaDexPlugin).Name )

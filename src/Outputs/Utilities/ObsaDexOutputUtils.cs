@@ -28,8 +28,8 @@ namespace SnagitCommonDotNet.Outputs.Utilities
                 string filePath = GetIconLocationForOutput(output.Id);
                 if (File.Exists(filePath))
                 {
-                    var icon = Icon.ExtractAssociatedIcon(filePath).Handle;
-                    return Imaging.CreateBitmapSourceFromHIcon(icon, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                    using (var icon = Icon.ExtractAssociatedIcon(filePath))
+                        return Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 }
             }
             return null;

@@ -1,5 +1,6 @@
 using Mono.Cecil;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using ObsaDex.ExtensibilityFramework;
 using ObsaDex.ExtensibilityFramework.Plugins;
@@ -64,7 +65,16 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         {
             foreach (var dllFilePath in _dlls)
             {
-                var types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
+                IEnumerable<TypeDefinition> types;
+                try
+                {
+                    types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
+                }
+                catch (BadImageFormatException)
+                {
+                    // A native (unmanaged) dll holds no plugin class.
+                    continue;
+                }
                 foreach (var type in types)
                 {
                     if (type?.BaseType?.Name == typeof(ObsaDexPlugin).Name)
@@ -78,7 +88,16 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         // Method retrieves a parameter inside of an attribute constructor for a class attrib
         private static string GetAttributeConstructorParameterIfExists(string filePath, Type attributeType, int parameterConstructorIdx)
         {
-            var types = AssemblyDefinition.ReadAssembly(filePath)?.MainModule?.Types;
+            IEnumerable<TypeDefinition> types;
+            try
+            {
+                types = AssemblyDefinition.ReadAssembly(filePath)?.MainModule?.Types;
+            }
+            catch (BadImageFormatException)
+            {
+                // A native (unmanaged) dll carries no attributes.
+                return string.Empty;
+            }
 
             foreach (var type in types)
             {
