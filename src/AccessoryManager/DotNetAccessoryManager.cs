@@ -79,7 +79,7 @@ public class DotNetAccessoryManager
 		// Only the main list is searched, not MyPlaces; an unknown id gives null and the next line
 		// throws.
 		AccessoryVm foundAccessory = AccessoriesVm.Accessories.FirstOrDefault((AccessoryVm x) => x.Id == accessoryId);
-		foundAccessory.UpdateMenu(menuItems);
+		foundAccessory.UpdateMenu(menuItems.MenuItems);
 	}
 
 	public void SetOutputAsyncState(bool isAsync)

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
 namespace AccessoryManager
 {
 /// <summary>
@@ -18,19 +21,19 @@ public class DotNetAccessoryManagerInterop : IAccessoryManagerInterop
 		DotNetAccessoryManager.Instance().SetCurrentShareType(documentShareType);
 	}
 
-	public void LoadAccessories(AccessoryList accessories)
+	public void LoadAccessories(List<AccessoryVm> accessories)
 	{
-		DotNetAccessoryManager.Instance().LoadAccessories(accessories);
+		DotNetAccessoryManager.Instance().LoadAccessories(new AccessoryList { Accessories = accessories });
 	}
 
-	public void LoadMyPlaces(AccessoryList myPlaces)
+	public void LoadMyPlaces(List<AccessoryVm> myPlaces)
 	{
-		DotNetAccessoryManager.Instance().LoadMyPlaces(myPlaces);
+		DotNetAccessoryManager.Instance().LoadMyPlaces(new AccessoryList { Accessories = myPlaces });
 	}
 
-	public void UpdateAccessoryMenu(string accessoryId, AccessoryMenu menuItems)
+	public void UpdateAccessoryMenu(string accessoryId, List<AccessoryMenuItem> menuItems)
 	{
-		DotNetAccessoryManager.Instance().UpdateAccessoryMenu(accessoryId, menuItems);
+		DotNetAccessoryManager.Instance().UpdateAccessoryMenu(accessoryId, new AccessoryMenu { MenuItems = new ObservableCollection<AccessoryMenuItem>(menuItems) });
 	}
 
 	public void SetOutputAsyncState(bool isAsync)
