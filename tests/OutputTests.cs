@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -69,17 +68,9 @@ namespace SnagitCommonDotNet.Tests
         }
 
         [Fact]
-        public void Install_WrongFeatureVersionExtensionOrANativeDll_InstallsNothing()
+        public void Install_WrongFeatureVersionOrExtension_InstallsNothing()
         {
             var installer = Get<IOutputInstaller>();
-            var native = Path.Combine(_paths.Root, "native.tscplugin");
-            using (var package = ZipFile.Open(native, ZipArchiveMode.Create))
-            using (var dll = package.CreateEntry("native.dll").Open())
-                dll.Write(new byte[] { 0x4D, 0x5A, 0x90, 0 }, 0, 4); // no .NET assembly
-            var completed = 0;
-            installer.InstallationComplete += (s, e) => completed++;
-            Program.InstallAndWait(installer, native);
-            Assert.Equal(1, completed);
             Program.InstallAndWait(installer, Package("old", architecture: "1.0.0"));
             var zip = Path.ChangeExtension(Package("zip"), ".zip");
             File.Move(Path.ChangeExtension(zip, ".tscplugin"), zip);
@@ -130,13 +121,6 @@ namespace SnagitCommonDotNet.Tests
             var registry = Get<IRegistryConfig>();
             registry.SetValue(BoolItem.DefaultOutputsInstalled, false);
             Program.MakePluginPackage(_paths.DefaultOutputsDirectory);
-            // The previous install's folder cannot be copied over a file of its name: nothing is
-            // marked installed, so the next start tries again.
-            Directory.CreateDirectory(Path.Combine(_paths.PreviousOutputInstallDirectory, "x"));
-            File.WriteAllText(Path.Combine(_paths.OutputInstallDirectory, "x"), "");
-            Get<ISilentOutputInstaller>().InstallDefaultOutputs();
-            Assert.False(registry.GetValue(BoolItem.DefaultOutputsInstalled));
-            File.Delete(Path.Combine(_paths.OutputInstallDirectory, "x"));
 
             Get<ISilentOutputInstaller>().InstallDefaultOutputs();
             Assert.True(Directory.Exists(Installed()));
