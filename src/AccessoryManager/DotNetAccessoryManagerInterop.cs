@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
+using WPFCommonControls.ExtensionMethods;
 
 namespace AccessoryManager
 {
@@ -33,7 +33,7 @@ public class DotNetAccessoryManagerInterop : IAccessoryManagerInterop
 
 	public void UpdateAccessoryMenu(string accessoryId, List<AccessoryMenuItem> menuItems)
 	{
-		DotNetAccessoryManager.Instance().UpdateAccessoryMenu(accessoryId, new AccessoryMenu { MenuItems = new ObservableCollection<AccessoryMenuItem>(menuItems) });
+		DotNetAccessoryManager.Instance().UpdateAccessoryMenu(accessoryId, new AccessoryMenu { MenuItems = menuItems.ToObservableCollection() });
 	}
 
 	public void SetOutputAsyncState(bool isAsync)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using ObsaDex.ExtensibilityFramework.Plugins;
 using ObsaDex.ExtensibilityFramework.Composition.Catalogs;
-using Mono.Cecil;
+using SnagitCommonDotNet.Outputs.Utilities;
 
 namespace SnagitCommonDotNet.Outputs.Resolver
 {
@@ -25,16 +25,7 @@ namespace SnagitCommonDotNet.Outputs.Resolver
 
         private static bool DllContainsPlugin(string dllFilePath)
         {
-            IEnumerable<TypeDefinition> types;
-            try
-            {
-                types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
-            }
-            catch (BadImageFormatException)
-            {
-                // A native (unmanaged) dll holds no plugin.
-                return false;
-            }
+            var types = PluginMetadataReader.ReadTypes(dllFilePath);
             foreach (var type in types)
             {
                 if (type?.BaseType?.Name == typeof(ObsaDexPlugin).Name )

@@ -2,6 +2,7 @@ using Mono.Cecil;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using ObsaDex.ExtensibilityFramework;
 using ObsaDex.ExtensibilityFramework.Plugins;
 
@@ -65,16 +66,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         {
             foreach (var dllFilePath in _dlls)
             {
-                IEnumerable<TypeDefinition> types;
-                try
-                {
-                    types = AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
-                }
-                catch (BadImageFormatException)
-                {
-                    // A native (unmanaged) dll holds no plugin class.
-                    continue;
-                }
+                var types = ReadTypes(dllFilePath);
                 foreach (var type in types)
                 {
                     if (type?.BaseType?.Name == typeof(ObsaDexPlugin).Name)
@@ -85,19 +77,23 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         }
 
 
-        // Method retrieves a parameter inside of an attribute constructor for a class attrib
-        private static string GetAttributeConstructorParameterIfExists(string filePath, Type attributeType, int parameterConstructorIdx)
+        /// <returns>the types of a managed dll; none for a native (unmanaged) dll, which Cecil cannot read</returns>
+        internal static IEnumerable<TypeDefinition> ReadTypes(string dllFilePath)
         {
-            IEnumerable<TypeDefinition> types;
             try
             {
-                types = AssemblyDefinition.ReadAssembly(filePath)?.MainModule?.Types;
+                return AssemblyDefinition.ReadAssembly(dllFilePath)?.MainModule?.Types;
             }
             catch (BadImageFormatException)
             {
-                // A native (unmanaged) dll carries no attributes.
-                return string.Empty;
+                return Enumerable.Empty<TypeDefinition>();
             }
+        }
+
+        // Method retrieves a parameter inside of an attribute constructor for a class attrib
+        private static string GetAttributeConstructorParameterIfExists(string filePath, Type attributeType, int parameterConstructorIdx)
+        {
+            var types = ReadTypes(filePath);
 
             foreach (var type in types)
             {
