@@ -276,7 +276,7 @@ namespace SnagitCommonDotNet.Updater
         private async Task CheckForUpdatesAsync(CancellationTokenSource cts)
         {
             SetUpdaterServerUri();
-            var currentVersion = new Version("24.0.0");
+            var currentVersion = SnagitVersionConstants.CurrVersionAsVersion;
             var product = new TSCUpdater.ProductInfo("Snagit", currentVersion);
             // The setter of LatestUpdateResponse reads ReleaseNotesURL from the new value, so a
             // null response throws there.
@@ -307,7 +307,7 @@ namespace SnagitCommonDotNet.Updater
         /// </summary>
         internal UpdateType GetUpdateType()
         {
-            var currentVersion = new Version("24.0.0");
+            var currentVersion = SnagitVersionConstants.CurrVersionAsVersion;
 
             _messageLogger?.LogVerbose($"TSC Updater: GetUpdateType() - Has current version '{currentVersion}' and next version '{LatestUpdateResponse?.NextVersion}'.");
 
@@ -636,8 +636,6 @@ namespace SnagitCommonDotNet.Updater
             {
                 ReleaseNotesHeaderText = string.Format(Resources.UpdaterWindowReleaseNotesHeader, 
                                                        "Snagit");
-                // This compares against SnagitVersionConstants instead of the hard-coded 24.0.0
-                // used by GetUpdateType.
                 if (LatestUpdateResponse.NextVersion.Major > SnagitVersionConstants.CurrVersionAsVersion.Major)
                 {
                     SetupReleaseNotesContentMajor();
@@ -699,7 +697,7 @@ namespace SnagitCommonDotNet.Updater
                 Resources.UpdaterWindowReleaseNotesDescriptionMinor, 
                 "Snagit",
                 LatestUpdateResponse.NextVersion,
-                "24.0.0");
+                ProductVersionInfo.MarketingVersionString);
             ReleaseNotesSecondaryButtonLabel = Resources.UpdaterWindowReleaseNotesLaterButton;
             ReleaseNotesPrimaryButtonLabel = Resources.UpdaterWindowReleaseNotesUpdateNowButton;
             // The install is refused while the app cannot close, because a successful install is
