@@ -130,25 +130,25 @@ namespace SnagitCommonDotNet.CloudUploader
 
             // The access token provider starts from the existing token pair, so no interactive
             // sign-in happens here.
-            IServerConfig _serverConfig = svrFactory.MakeServerConfiguration();
-            var redirectUri = new Uri(_serverConfig.RedirectUrl);
-            var accessTokenRequestConfig = new AccessTokenRequestConfig(_serverConfig.ClientId, _serverConfig.ClientSecret, _serverConfig.StsBaseUrl, redirectUri, new string[] { _serverConfig.Scope });
+            IServerConfig serverConfig = svrFactory.MakeServerConfiguration();
+            var redirectUri = new Uri(serverConfig.RedirectUrl);
+            var accessTokenRequestConfig = new AccessTokenRequestConfig(serverConfig.ClientId, serverConfig.ClientSecret, serverConfig.StsBaseUrl, redirectUri, new string[] { serverConfig.Scope });
             _accessTokenProvider = new ExistingTokenPairAccessTokenProvider(accessTokenRequestConfig, token.ToObsaDexAccessToken());
 
             // Add StorageClient
-            _storageClient = new StorageClient(_accessTokenProvider, _serverConfig.StorageBaseUrl);
+            _storageClient = new StorageClient(_accessTokenProvider, serverConfig.StorageBaseUrl);
             _storageClient.UploadProgressChanged += UploadProgressChanged;
             // The storage client raises completion off the UI thread; BeginInvoke moves the
             // follow-up work back to it.
             _storageClient.UploadCompleted += (s, e) => _uiDispatcher.BeginInvoke(new Action(FileUploadCompleted));
 
             // Add CaptureApi
-            ApiConfig config = new ApiConfig( _serverConfig.ApiBaseUrl );
+            ApiConfig config = new ApiConfig( serverConfig.ApiBaseUrl );
 
             _capturesApi = new CapturesApi(_accessTokenProvider, config );
 
             // Add MetatdataApi
-            _metadataApi = new FileMetadataApi(_accessTokenProvider, new Uri(_serverConfig.MetadataBaseUrl));
+            _metadataApi = new FileMetadataApi(_accessTokenProvider, new Uri(serverConfig.MetadataBaseUrl));
         }
 
         public void UploadToWebApp(IWebAppConfig appInfo)
