@@ -1131,8 +1131,7 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
                         CustomMessageBoxIconType.Error,
                         null);
 
-                    // The literal 1 equals YesId, so this button maps to Yes.
-                    messageBox.AddButton(Resources.ButtonOk, 1, false, true);
+                    messageBox.AddButton(Resources.ButtonOk, YesId, false, true);
                     break;
                 case MessageBoxType.FeatureDisabled:
                     messageBox = BuildSingleButtonDialog(
