@@ -1307,13 +1307,11 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
                 _ => MessageBoxResponse.Cancel
             };
 
-            var showMessageResult = new ShowMessageResult
+            return new ShowMessageResult
             {
                 MessageBoxResponse = response,
                 DontShowAgain = showDontShowAgainCheckBox && messageBox?.DontShowAgainChecked == true
             };
-
-            return showMessageResult;
         }
 
         public ShowMessageResult ShowContextualMessageBox(ContextualMessageBoxType messageBoxType, string data)
@@ -1581,13 +1579,11 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
             };
 
             // Contextual dialogs never offer the checkbox, so this result always reports false.
-            var showMessageResult = new ShowMessageResult
+            return new ShowMessageResult
             {
                 MessageBoxResponse = response,
                 DontShowAgain = false
             };
-
-            return showMessageResult;
         }
 
         /// <summary>
