@@ -1,12 +1,11 @@
 using System.Drawing;
-using Wrapper_PrivateFontCollection = SnagitCommonDotNet.Utilities.Wrappers.PrivateFontCollectionWrapper;
 
 namespace SnagitCommonDotNet.Utilities.Wrappers
 {
     /// <summary>
     /// Wrapper of <see cref="PrivateFontCollection"/>, used for unit testing.
     /// </summary>
-    /// <seealso cref="Wrapper_PrivateFontCollection"/>
+    /// <seealso cref="PrivateFontCollectionWrapper"/>
     public interface IPrivateFontCollectionWrapper
     {
         /// <inheritdoc cref="PrivateFontCollection.AddFontFile"/>
