@@ -1131,8 +1131,7 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
                         CustomMessageBoxIconType.Error,
                         null);
 
-                    // The literal 1 equals YesId, so this button maps to Yes.
-                    messageBox.AddButton(Resources.ButtonOk, 1, false, true);
+                    messageBox.AddButton(Resources.ButtonOk, YesId, false, true);
                     break;
                 case MessageBoxType.FeatureDisabled:
                     messageBox = BuildSingleButtonDialog(
@@ -1308,13 +1307,11 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
                 _ => MessageBoxResponse.Cancel
             };
 
-            var showMessageResult = new ShowMessageResult
+            return new ShowMessageResult
             {
                 MessageBoxResponse = response,
                 DontShowAgain = showDontShowAgainCheckBox && messageBox?.DontShowAgainChecked == true
             };
-
-            return showMessageResult;
         }
 
         public ShowMessageResult ShowContextualMessageBox(ContextualMessageBoxType messageBoxType, string data)
@@ -1582,13 +1579,11 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
             };
 
             // Contextual dialogs never offer the checkbox, so this result always reports false.
-            var showMessageResult = new ShowMessageResult
+            return new ShowMessageResult
             {
                 MessageBoxResponse = response,
                 DontShowAgain = false
             };
-
-            return showMessageResult;
         }
 
         /// <summary>
