@@ -88,7 +88,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
       if(!IsSurveyNeeded(surveys, isTrialMode))
         return;
       
-      SurveyWindowVm = GetSurvyeWindowVm();
+      SurveyWindowVm = GetSurveyWindowVm();
 
       var windowWrapper = GetWindowWrapper();
       if(SurveyWindowVm == null || windowWrapper == null)
@@ -194,7 +194,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
       return _surveyPersistence ?? DependencyContainer.Resolve<ISurveyPersistence>();
     }
 
-    private ISurveyWindowVm GetSurvyeWindowVm()
+    private ISurveyWindowVm GetSurveyWindowVm()
     {
       return SurveyWindowVm ?? DependencyContainer.Resolve<ISurveyWindowVm>();
     }
