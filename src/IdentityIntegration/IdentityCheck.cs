@@ -24,12 +24,12 @@ namespace SnagitCommonDotNet.IdentityIntegration
 		/// </summary>
 		public bool IsAllowed(bool isRegistered)
 		{
-			var isRegisteredCheck = !isRegistered;
+			var isUnregistered = !isRegistered;
 			var activePreferences = _registryConfig?.GetValue(BoolItem.AllowIdentity) ?? false;
 
 			var isBeta = _appUtilsController?.IsBetaActive() ?? false;
 			var isBetaIdCheck = isBeta && _appUtilsController.AllowIdentityInBeta();
-			return (activePreferences || isRegisteredCheck) && (!isBeta || isBetaIdCheck);
+			return (activePreferences || isUnregistered) && (!isBeta || isBetaIdCheck);
 		}
 	}
 }
