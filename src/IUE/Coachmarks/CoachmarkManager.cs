@@ -280,7 +280,7 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 		{
 			coachmark.DataContext = _coachmarkVm;
 
-			if (coachmark.StepIndex == -1)
+			if (coachmark.StepIndex == CoachmarkVm.EndingCoachmarkIdx)
 			{
 				_endingCoachmark = coachmark;
 				_endingCoachmark.Closed += EndingCoachmarkOnClosed;
