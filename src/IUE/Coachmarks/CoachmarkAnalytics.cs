@@ -84,21 +84,21 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 
 		public void TrackWorkflowCompleted(OnboardingEnum walkthroughMode, WorkflowStartedFrom workflowStartedFrom)
 		{
-			// The name is inverted: a welcome-window start yields the "FromTake2" event, and every
-			// other origin yields the plain completion event.
-			var isDiscovery = workflowStartedFrom == WorkflowStartedFrom.WelcomeWindow;
+			// A welcome-window start yields the "FromTake2" event, and every other origin yields the
+			// plain completion event.
+			var startedFromWelcome = workflowStartedFrom == WorkflowStartedFrom.WelcomeWindow;
 			switch (walkthroughMode)
 			{
 				// None is not a completable tour and throws, unlike in the start-from-welcome
 				// path.
 				case OnboardingEnum.QuickVideo:
-					_trackerbirdController?.TrackEventUnderGroup(TrackerGroup.Onboarding, isDiscovery ? TrackerEvent.OnboardingCompletedTourQVFromTake2 : TrackerEvent.OnboardingCompletedTourQV);
+					_trackerbirdController?.TrackEventUnderGroup(TrackerGroup.Onboarding, startedFromWelcome ? TrackerEvent.OnboardingCompletedTourQVFromTake2 : TrackerEvent.OnboardingCompletedTourQV);
 					break;
 				case OnboardingEnum.EnhancedScreenshots:
-					_trackerbirdController?.TrackEventUnderGroup(TrackerGroup.Onboarding, isDiscovery ? TrackerEvent.OnboardingCompletedTourESFromTake2 : TrackerEvent.OnboardingCompletedTourES);
+					_trackerbirdController?.TrackEventUnderGroup(TrackerGroup.Onboarding, startedFromWelcome ? TrackerEvent.OnboardingCompletedTourESFromTake2 : TrackerEvent.OnboardingCompletedTourES);
 					break;
 				case OnboardingEnum.VisualDocs:
-					_trackerbirdController?.TrackEventUnderGroup(TrackerGroup.Onboarding, isDiscovery ? TrackerEvent.OnboardingCompletedTourVDFromTake2 : TrackerEvent.OnboardingCompletedTourVD);
+					_trackerbirdController?.TrackEventUnderGroup(TrackerGroup.Onboarding, startedFromWelcome ? TrackerEvent.OnboardingCompletedTourVDFromTake2 : TrackerEvent.OnboardingCompletedTourVD);
 					break;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(walkthroughMode), walkthroughMode, null);
