@@ -204,12 +204,12 @@ namespace SnagitCommonDotNet.IUE.Coachmarks
 			AddFileToEditorTrayByFilepath(clonedPath, IPCNotifyWhich.ipcRegisterCMQuickVideoWorkflow);
 		}
 
-		private void AddFileToEditorTrayByFilepath(string filepath, IPCNotifyWhich workflowEnum)
+		private void AddFileToEditorTrayByFilepath(string filepath, IPCNotifyWhich methodToCall)
 		{
 			// Sends nothing for a missing file, so the tour just continues without a sample in the
 			// tray.
 			if (!_file.Exists(filepath)) return;
-			_ipcController?.SendIPCNotify(_snagitProcessToNotify, workflowEnum, filepath, new SendIPCNotifyParameters
+			_ipcController?.SendIPCNotify(_snagitProcessToNotify, methodToCall, filepath, new SendIPCNotifyParameters
 			{
 				StartProcessIfNotRunning = true
 			});
