@@ -40,10 +40,10 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         {
             foreach (var dllFilePath in _dlls)
             {
-                var parameter0 = GetAttributeConstructorParameterIfExists(dllFilePath, typeof(PluginMetadataAttribute), 0);
+                var pluginId = GetAttributeConstructorParameterIfExists(dllFilePath, typeof(PluginMetadataAttribute), 0);
 
-                if (!string.IsNullOrEmpty(parameter0))
-                    return parameter0;
+                if (!string.IsNullOrEmpty(pluginId))
+                    return pluginId;
             }
 
             throw new InvalidPluginException();
@@ -54,9 +54,9 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         {
             foreach (var dllFilePath in _dlls)
             {
-                var parameter0 = GetAttributeConstructorParameterIfExists(dllFilePath, typeof(FeatureMetadataAttribute), 0);
-                if (!string.IsNullOrEmpty(parameter0))
-                    return parameter0;
+                var architectureVersion = GetAttributeConstructorParameterIfExists(dllFilePath, typeof(FeatureMetadataAttribute), 0);
+                if (!string.IsNullOrEmpty(architectureVersion))
+                    return architectureVersion;
             }
             throw new InvalidPluginException();
         }
