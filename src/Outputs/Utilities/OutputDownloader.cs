@@ -20,8 +20,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
             {
                 try
                 {
-                    string responseBody = await client.GetStringAsync(manifestUrl);
-                    return responseBody;
+                    return await client.GetStringAsync(manifestUrl);
                 }
                 catch (HttpRequestException) { return string.Empty; }
             }

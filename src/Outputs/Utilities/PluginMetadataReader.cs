@@ -99,8 +99,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
             {
                 foreach (var customAttribute in type.CustomAttributes)
                 {
-                    var parameter0 = customAttribute?.AttributeType?.FullName == attributeType.FullName;
-                    if (parameter0)
+                    if (customAttribute?.AttributeType?.FullName == attributeType.FullName)
                     {
                         try
                         {
