@@ -238,12 +238,12 @@ namespace SnagitCommonDotNet.Outputs
             if (output?.SupportedFileFormats == null || !output.SupportsImages)
                 return new StringListContainer();
 
-            var cmp = output.SupportedFileFormats
+            var imageFormats = output.SupportedFileFormats
                 .Where(x => x.IsOfType(FileFormatType.ImageFormat));
 
             return new StringListContainer
             {
-                Values = cmp.SelectMany(x => x.GetExtensions())
+                Values = imageFormats.SelectMany(x => x.GetExtensions())
                                 .ToList()
             };
         }

@@ -42,10 +42,10 @@ namespace SnagitCommonDotNet.Outputs.Utilities
         /// <returns>the location of the icon</returns>
         public static string GetIconLocationForOutput(string outputId)
         {
-            var iFeatProvider = DependencyContainer.Resolve<IFeatureProvider>();
+            var featureProvider = DependencyContainer.Resolve<IFeatureProvider>();
             var snagitPaths = DependencyContainer.Resolve<ISnagitPaths>();
 
-            var output = iFeatProvider.GetModules<ObsaDexOutput>()?
+            var output = featureProvider.GetModules<ObsaDexOutput>()?
                 .FirstOrDefault(x => string.Equals(x.Id, outputId, System.StringComparison.OrdinalIgnoreCase));
 
             if (output != null)
