@@ -23,8 +23,8 @@ namespace SnagitCommonDotNet.Outputs
     {
         #region Fields
 
-        private const string ScreencastOutputPluginId = "{672CDBDB-0270-4eb9-83EC-216377522D21}";
-        private const string RelayOutputPluginId = "{094AE5CB-62E5-4845-8ED6-617D9FE893DD}";
+        internal const string ScreencastOutputPluginId = "{672CDBDB-0270-4eb9-83EC-216377522D21}";
+        internal const string RelayOutputPluginId = "{094AE5CB-62E5-4845-8ED6-617D9FE893DD}";
         private const string EmailOptionsId = "25231";
         private const string ClipboardOptionsId = "25234";
 
@@ -103,7 +103,7 @@ namespace SnagitCommonDotNet.Outputs
             {
                 var outputDirInfo = new System.IO.DirectoryInfo(_snagitPaths.OutputInstallDirectory);
                 var outputDirs = outputDirInfo.GetDirectories()
-                    .Where(dir => dir.Name != "PendingInstall") //A plugin can't be an output if it's in the InstallDirectory
+                    .Where(dir => dir.Name != OutputInstaller.PendingInstallDirectoryName) //A plugin can't be an output if it's in the InstallDirectory
                     .Select(x => x.FullName);
                 await _resolver.ResolveFeaturesInDirectoriesAsync(outputDirs);
             }

@@ -73,9 +73,9 @@ namespace SnagitCommonDotNet.Outputs
             
             switch (_outputVm.PluginId)
             {
-                case "{672CDBDB-0270-4eb9-83EC-216377522D21}":
+                case OutputManager.ScreencastOutputPluginId:
                     return _ => outputController.PrepareScreencast();
-                case "{094AE5CB-62E5-4845-8ED6-617D9FE893DD}":
+                case OutputManager.RelayOutputPluginId:
                     return _ => outputController.PrepareRelay();
             }
 

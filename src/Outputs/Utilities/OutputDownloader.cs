@@ -41,7 +41,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
                     string tempFile = Path.GetTempFileName();
                     File.WriteAllBytes(tempFile, responseBytes);
 
-                    string newFile = Path.ChangeExtension(tempFile, ".tscplugin");
+                    string newFile = Path.ChangeExtension(tempFile, OutputInstaller.PackageExtension);
                     File.Move(tempFile, newFile);
                     return newFile;
                 }
