@@ -7,7 +7,7 @@ namespace SnagitCommonDotNet.Outputs.Resolver
    /// <summary>
    /// This public interface will be implemented by the code that uses the external resolver library
    /// to resolve features into outputs and imports.  The information resolved by these functions
-   /// will be used to generate the output xml manifest which will be later packaged into a .snagoutput
+   /// will be used to generate the output xml manifest which will be later packaged into a .tscplugin
    /// file and tested before being installed.
    /// </summary>
    public interface IFeatureResolver

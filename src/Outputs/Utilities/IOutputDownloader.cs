@@ -13,7 +13,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
       Task<string> DownloadOutputManifestXmlAsync();
 
       /// <summary>
-      /// Downloads the .snagoutput package needed to update an output feature.
+      /// Downloads the .tscplugin package needed to update an output feature.
       /// </summary>
       Task<string> DownloadOutputPackageAsync(string url);
    }
