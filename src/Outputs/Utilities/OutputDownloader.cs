@@ -20,8 +20,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
             {
                 try
                 {
-                    string responseBody = await client.GetStringAsync(manifestUrl);
-                    return responseBody;
+                    return await client.GetStringAsync(manifestUrl);
                 }
                 catch (HttpRequestException) { return string.Empty; }
             }
@@ -42,7 +41,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
                     string tempFile = Path.GetTempFileName();
                     File.WriteAllBytes(tempFile, responseBytes);
 
-                    string newFile = Path.ChangeExtension(tempFile, ".tscplugin");
+                    string newFile = Path.ChangeExtension(tempFile, OutputInstaller.PackageExtension);
                     File.Move(tempFile, newFile);
                     return newFile;
                 }
