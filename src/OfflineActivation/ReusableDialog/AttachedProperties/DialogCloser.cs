@@ -3,8 +3,6 @@ using System.Windows;
 // ReSharper disable once CheckNamespace
 namespace SnagitCommonDotNet.OfflineActivation.ReusableDialog.AttachedProperties
 {
-	using SystemBoolNullable = System.Nullable<System.Boolean>;
-
 	/// <summary>
 	/// Lets a view model close a window by binding a nullable bool to DialogResult, which cannot be
 	/// bound directly.
@@ -13,17 +11,17 @@ namespace SnagitCommonDotNet.OfflineActivation.ReusableDialog.AttachedProperties
 	{
 		public static readonly DependencyProperty DialogResultProperty =
 			DependencyProperty.RegisterAttached(
-				"DialogResult", typeof(SystemBoolNullable), typeof(DialogCloser),
+				"DialogResult", typeof(bool?), typeof(DialogCloser),
 				new PropertyMetadata(DialogResultChanged));
 
-		public static void SetDialogResult(Window target, SystemBoolNullable value)
+		public static void SetDialogResult(Window target, bool? value)
 		{
 			target.SetValue(DialogResultProperty, value);
 		}
 
-		public static SystemBoolNullable GetDialogResult(Window target)
+		public static bool? GetDialogResult(Window target)
 		{
-			return (SystemBoolNullable) target.GetValue(DialogResultProperty);
+			return (bool?) target.GetValue(DialogResultProperty);
 		}
 
 		private static void DialogResultChanged(
@@ -34,7 +32,7 @@ namespace SnagitCommonDotNet.OfflineActivation.ReusableDialog.AttachedProperties
 			{
 				// Setting Window.DialogResult closes a window that was shown with ShowDialog;
 				// setting it on a window not shown modally throws.
-				window.DialogResult = e.NewValue as SystemBoolNullable;
+				window.DialogResult = e.NewValue as bool?;
 			}
 		}
 	}
