@@ -116,22 +116,22 @@ namespace SnagitCommonDotNet.OfflineActivation.ReusableDialog.Dialogs
 		/// <summary>
 		///     Sets the height for the window according to whether the footer shows
 		/// </summary>
-		public void SetHeightForContent(double d)
+		public void SetHeightForContent(double contentHeight)
 		{
 			var viewModel = DataContext as ReusableDialogViewModel;
 
 			// The 35 allows for chrome above the content and the 60 for the separator and button
-			// row; for example, d = 200 with the footer shown gives 295.
-			var heightToAdd = d + 35;
+			// row; for example, contentHeight = 200 with the footer shown gives 295.
+			var windowHeight = contentHeight + 35;
 			if (viewModel.ShouldShowFooter)
 			{
-				heightToAdd += 60;
+				windowHeight += 60;
 			}
 
 			// SizeToContent must be turned off first, or WPF keeps sizing the window to its
 			// content and ignores the explicit Height.
 			SizeToContent = SizeToContent.Manual;
-			Height = heightToAdd;
+			Height = windowHeight;
 		}
 	}
 }
