@@ -76,7 +76,7 @@ namespace SnagitCommonDotNet.Licensing
                                                     // The window must be created on the UI thread;
                                                     // Invoke blocks the timer thread until it is done.
                                                     _dispatcher?.Invoke(() => TryShowSubscriptionWindow(licenseInfo));
-                                                }, null, (int)TimeSpan.FromSeconds(RetryMaintenanceInfoDisplayDelay).TotalMilliseconds, -1);
+                                                }, null, (int)TimeSpan.FromSeconds(RetryMaintenanceInfoDisplayDelay).TotalMilliseconds, System.Threading.Timeout.Infinite);
         }
 
         /// <summary>
