@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
-using SnagitCommonDotNet.About;
 
 namespace SnagitCommonDotNet.About
 {
