@@ -56,11 +56,11 @@ namespace SnagitCommonDotNet.Behaviors
 			}
 
 			// The range covers the whole document, so loading replaces any existing content.
-			TextRange _text = new TextRange(inFlowDocument.ContentStart, inFlowDocument.ContentEnd);
+			TextRange range = new TextRange(inFlowDocument.ContentStart, inFlowDocument.ContentEnd);
 			// FileShare.Read lets other readers open the file while it is being loaded.
-			using (FileStream _aptFileReader = new FileStream(inFilename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+			using (FileStream fileStream = new FileStream(inFilename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
 			{
-				_text.Load(_aptFileReader, System.Windows.DataFormats.Rtf);
+				range.Load(fileStream, System.Windows.DataFormats.Rtf);
 			}
 		}
 

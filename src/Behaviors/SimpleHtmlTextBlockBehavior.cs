@@ -90,18 +90,18 @@ namespace SnagitCommonDotNet.Behaviors
 			AssociatedObject.Text = string.Empty;
 			AssociatedObject.Inlines.Clear();
 
-			string _text = Text;
+			string text = Text;
 			// If encoding leaves the string unchanged, it contains no markup characters, so it is
 			// shown as plain text without parsing.
-			if (_text == WebUtility.HtmlEncode(_text))
+			if (text == WebUtility.HtmlEncode(text))
 			{
-				AssociatedObject.Text = _text;
+				AssociatedObject.Text = text;
 				return;
 			}
 
 			// When parsing fails, the inlines added so far are replaced by the raw text, tags
 			// included.
-			if (!ParseText(AssociatedObject.Inlines, _text))
+			if (!ParseText(AssociatedObject.Inlines, text))
 			{
 				AssociatedObject.Text = Text;
 			}
@@ -125,13 +125,13 @@ namespace SnagitCommonDotNet.Behaviors
 				}
 				else
 				{
-					Inline _nextInline = ParseNextTextSegment(ref text);
-					if (_nextInline == null)
+					Inline nextInline = ParseNextTextSegment(ref text);
+					if (nextInline == null)
 					{
 						return false;
 					}
 
-					inlines.Add(_nextInline);
+					inlines.Add(nextInline);
 				}
 			}
 
@@ -158,13 +158,13 @@ namespace SnagitCommonDotNet.Behaviors
 				{
 					text = text.Substring(BulletStartTag.Length);
 
-					int _index = text.IndexOf(BulletEndTag, StringComparison.Ordinal);
+					int bulletEndIndex = text.IndexOf(BulletEndTag, StringComparison.Ordinal);
 					// An index of 0 means an empty bullet, such as "<li></li>", which is rejected
 					// the same way as a missing end tag.
-					if (_index > 0)
+					if (bulletEndIndex > 0)
 					{
-						string _bulletText = text.Substring(0, _index);
-						text = text.Substring(_bulletText.Length + BulletEndTag.Length);
+						string bulletText = text.Substring(0, bulletEndIndex);
+						text = text.Substring(bulletText.Length + BulletEndTag.Length);
 
 						// Each bullet is a nested TextBlock. It starts with a space run to
 						// separate the text from the bullet, and it copies the host font and
@@ -177,21 +177,21 @@ namespace SnagitCommonDotNet.Behaviors
 						};
 						// Bullet text is parsed recursively, so bold and links work inside items.
 						// Its failure result is ignored.
-						ParseText(container.Inlines, _bulletText);
+						ParseText(container.Inlines, bulletText);
 
 						// define the visual appearance of the bullet
-						var _bullet = new Ellipse
+						var bullet = new Ellipse
 						{
 							Height = 4,
 							Width = 4
 						};
 						// Using a resource reference lets the bullet colour follow theme changes
 						// to TextBrush.
-						_bullet.SetResourceReference(Shape.FillProperty, "TextBrush");
+						bullet.SetResourceReference(Shape.FillProperty, "TextBrush");
 
-						var _bulletDecorator = new BulletDecorator
+						var bulletDecorator = new BulletDecorator
 						{
-							Bullet = _bullet,
+							Bullet = bullet,
 							Child = container,
 							Margin = new Thickness(0, 4, 0, 0)
 						};
@@ -203,7 +203,7 @@ namespace SnagitCommonDotNet.Behaviors
 							inlines.Add(Environment.NewLine);
 						}
 
-						inlines.Add(_bulletDecorator);
+						inlines.Add(bulletDecorator);
 					}
 					else
 					{
@@ -232,14 +232,14 @@ namespace SnagitCommonDotNet.Behaviors
 			{
 				text = text.Substring(BoldStartTag.Length);
 
-				int _index = text.IndexOf(BoldEndTag, StringComparison.Ordinal);
+				int boldEndIndex = text.IndexOf(BoldEndTag, StringComparison.Ordinal);
 				// Requires at least one character between the bold tags.
-				if (_index > 0)
+				if (boldEndIndex > 0)
 				{
-					var _boldText = text.Substring(0, _index);
-					text = text.Substring(_boldText.Length + BoldEndTag.Length);
+					var boldText = text.Substring(0, boldEndIndex);
+					text = text.Substring(boldText.Length + BoldEndTag.Length);
 
-					return new Run(_boldText) { FontWeight = FontWeights.SemiBold };
+					return new Run(boldText) { FontWeight = FontWeights.SemiBold };
 				}
 
 				return null;
@@ -249,44 +249,44 @@ namespace SnagitCommonDotNet.Behaviors
 			{
 				text = text.Substring(LinkStartOpenTag.Length);
 
-				int _index = text.IndexOf(LinkStartCloseTag, StringComparison.Ordinal);
-				if (_index > 0)
+				int urlEndIndex = text.IndexOf(LinkStartCloseTag, StringComparison.Ordinal);
+				if (urlEndIndex > 0)
 				{
-					var _url = text.Substring(0, _index);
-					text = text.Substring(_url.Length + LinkStartCloseTag.Length);
+					var url = text.Substring(0, urlEndIndex);
+					text = text.Substring(url.Length + LinkStartCloseTag.Length);
 
-					int _index2 = text.IndexOf(LinkEndTag, StringComparison.Ordinal);
-					if (_index2 > 0)
+					int linkEndIndex = text.IndexOf(LinkEndTag, StringComparison.Ordinal);
+					if (linkEndIndex > 0)
 					{
-						var _linkText = text.Substring(0, _index2);
-						text = text.Substring(_linkText.Length + LinkEndTag.Length);
+						var linkText = text.Substring(0, linkEndIndex);
+						text = text.Substring(linkText.Length + LinkEndTag.Length);
 
-						var _newHyperlink = new Hyperlink(new Run(_linkText))
+						var newHyperlink = new Hyperlink(new Run(linkText))
 						{
 							Command = HyperlinkCommand,
-							CommandParameter = _url
+							CommandParameter = url
 						};
-						return _newHyperlink;
+						return newHyperlink;
 					}
 				}
 
 				return null;
 			}
 
-			int _nextTagIndex = text.IndexOf("<", StringComparison.Ordinal);
+			int nextTagIndex = text.IndexOf("<", StringComparison.Ordinal);
 			// An index of 0 means the text starts with an unsupported "<". The else branch then
 			// takes all remaining text as one run, tags included.
-			if (_nextTagIndex > 0)
+			if (nextTagIndex > 0)
 			{
-				string _text = text.Substring(0, _nextTagIndex);
-				text = text.Substring(_text.Length);
-				return new Run(_text);
+				string plainText = text.Substring(0, nextTagIndex);
+				text = text.Substring(plainText.Length);
+				return new Run(plainText);
 			}
 			else
 			{
-				var _run = new Run(text);
+				var run = new Run(text);
 				text = string.Empty;
-				return _run;
+				return run;
 			}
 		}
 	}
