@@ -261,12 +261,11 @@ namespace SnagitCommonDotNet.Behaviors
 						var linkText = text.Substring(0, linkEndIndex);
 						text = text.Substring(linkText.Length + LinkEndTag.Length);
 
-						var newHyperlink = new Hyperlink(new Run(linkText))
+						return new Hyperlink(new Run(linkText))
 						{
 							Command = HyperlinkCommand,
 							CommandParameter = url
 						};
-						return newHyperlink;
 					}
 				}
 

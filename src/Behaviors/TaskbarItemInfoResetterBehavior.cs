@@ -43,8 +43,7 @@ namespace SnagitCommonDotNet.Behaviors
 					// If creating or initializing the taskbar object fails, the taskbar is treated
 					// as unavailable rather than crashing.
 					TaskbarInstance taskBarInstance = new TaskbarInstance();
-					var hrInit = ((ITaskbarList)taskBarInstance);
-					hrInit.HrInit();
+					((ITaskbarList)taskBarInstance).HrInit();
 					_taskbarItemInfoAvailable = true;
 				}
 				catch (Exception)
