@@ -161,19 +161,19 @@ namespace SnagitCommonDotNet
           pathFigure.Segments.Add(arcSegment); // segment 4
         }
 
-        ArcSegment arcSegment2 = new ArcSegment();
-        arcSegment2.Point = new Point(xEndPoint, yEndPoint);
-        arcSegment2.SweepDirection = SweepDirection.Clockwise;
+        ArcSegment endArcSegment = new ArcSegment();
+        endArcSegment.Point = new Point(xEndPoint, yEndPoint);
+        endArcSegment.SweepDirection = SweepDirection.Clockwise;
         
-        arcSegment2.IsStroked = true;
-        arcSegment2.Size = new Size(centerPoint, centerPoint);
-        pathFigure.Segments.Add(arcSegment2); // arc up to the ending angle
+        endArcSegment.IsStroked = true;
+        endArcSegment.Size = new Size(centerPoint, centerPoint);
+        pathFigure.Segments.Add(endArcSegment); // arc up to the ending angle
       }
       
 
       //3 paths - Line segment
-      var pathLineSegment1 = new LineSegment { Point = new Point(centerPoint, centerPoint) };
-      pathFigure.Segments.Add(pathLineSegment1);
+      var closingLineSegment = new LineSegment { Point = new Point(centerPoint, centerPoint) };
+      pathFigure.Segments.Add(closingLineSegment);
 
       pathGeometry.Figures.Add(pathFigure);
       path.SetValue(Path.DataProperty, pathGeometry);
