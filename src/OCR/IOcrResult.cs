@@ -4,6 +4,6 @@ namespace SnagitCommonDotNet.OCR
 {
 	public interface IOcrResult
 	{
-		void ShowOcrResult(System.IntPtr intPtr);
+		void ShowOcrResult(IntPtr parentHandle);
 	}
 }

@@ -294,14 +294,14 @@ namespace SnagitCommonDotNet.OCR
 
 		#region Private Method(s)
 
-		private static int HorizResFromCompositeRes(int i)
+		private static int HorizResFromCompositeRes(int compositeRes)
 		{
-			return i >> 16;
+			return compositeRes >> 16;
 		}
 
-		private static int VertResFromCompositeRes(int i)
+		private static int VertResFromCompositeRes(int compositeRes)
 		{
-			return i & 0xFFFF;
+			return compositeRes & 0xFFFF;
 		}
 
 		private static void DebugWriteLine(string msg)
