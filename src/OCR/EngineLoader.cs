@@ -130,7 +130,7 @@ namespace SnagitCommonDotNet.OCR
 			// still alive.
 			if (_freEngineDllCanUnloadNowDelegate() == 0)
 			{
-				NativeMethods.FreeLibrary((IntPtr)_freEngineDllHandle);
+				NativeMethods.FreeLibrary(_freEngineDllHandle);
 			}
 
 			_freEngineDllHandle = IntPtr.Zero;

@@ -243,7 +243,7 @@ namespace SnagitCommonDotNet.OCR
 				richTextBox = new RichTextBox { Rtf = System.IO.File.ReadAllText(path) };
 			}
 			// ReSharper disable once EmptyGeneralCatchClause
-			catch (global::System.Exception ex)
+			catch (Exception)
 			{
 			}
 
