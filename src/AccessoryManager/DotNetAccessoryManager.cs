@@ -78,7 +78,7 @@ public class DotNetAccessoryManager
 	{
 		// Only the main list is searched, not MyPlaces; an unknown id gives null and the next line
 		// throws.
-		AccessoryVm foundAccessory = AccessoriesVm.Accessories.FirstOrDefault((AccessoryVm x) => x.Id == accessoryId);
+		AccessoryVm foundAccessory = AccessoriesVm.Accessories.FirstOrDefault(x => x.Id == accessoryId);
 		foundAccessory.UpdateMenu(menuItems.MenuItems);
 	}
 
@@ -134,13 +134,12 @@ public class DotNetAccessoryManager
 
 	public void SetActiveAccessory(string id)
 	{
-		AccessoriesVm.ActiveAccessory = AccessoriesVm.Accessories.FirstOrDefault((AccessoryVm x) => x.Id == id);
+		AccessoriesVm.ActiveAccessory = AccessoriesVm.Accessories.FirstOrDefault(x => x.Id == id);
 	}
 
 	public string GetNameById(string id)
 	{
-		AccessoryVm accessoryVmById = GetAccessoryVmById(id);
-		return accessoryVmById?.Title;
+		return GetAccessoryVmById(id)?.Title;
 	}
 
 	public AccessoryVm GetAccessoryVmById(string id)
@@ -153,17 +152,12 @@ public class DotNetAccessoryManager
 		}
 		// Main accessories are searched before MyPlaces, so a duplicate id resolves to the main
 		// entry.
-		AccessoryVm accessoryVm = AccessoriesVm.Accessories.FirstOrDefault((AccessoryVm x) => x.Id == id);
+		AccessoryVm accessoryVm = AccessoriesVm.Accessories.FirstOrDefault(x => x.Id == id);
 		if (accessoryVm != null)
 		{
 			return accessoryVm;
 		}
-		AccessoryVm accessoryVm2 = AccessoriesVm.MyPlaces.FirstOrDefault((AccessoryVm x) => x.Id == id);
-		if (accessoryVm2 != null)
-		{
-			return accessoryVm2;
-		}
-		return null;
+		return AccessoriesVm.MyPlaces.FirstOrDefault(x => x.Id == id);
 	}
 
 	public void LoadAccessoryMenu(AccessoryVm accessory)
