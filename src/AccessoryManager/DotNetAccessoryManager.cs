@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Windows.Input;
 using SnagitCommonDotNetRes;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.Logging;
 using WPFCommonControls;
 using WPFCommonControls.ExtensionMethods;
